@@ -1,0 +1,15 @@
+#region Header
+/**
+ * ExporterFunc.cs
+ *   Delegate for custom export functions.
+ **/
+#endregion
+
+
+namespace LitJson {
+	/// <summary>
+	/// The untyped form takes object, so one table can hold exporters for any type.
+	/// </summary>
+	internal delegate void ExporterFunc (object obj, JsonWriter writer);
+	public delegate void ExporterFunc<T> (T obj, JsonWriter writer);
+}
