@@ -37,9 +37,9 @@ public class AvatarItem : MonoBehaviour
 		spr_icon.gameObject.SetActive(true);
 		spr_icon.spriteName = data.AvatarId;
         spr_icon.color = Color.white;
-        // Only EQUIP-type outfits are greyed, and only when their pair type differs from the one
+        // Only weapon outfits are greyed, and only when their pair type differs from the one
         // the parent currently shows.
-        if (avatarData.Type == GameType.E_AvatarType.EQUIP && cParent.curPairType != avatarData.PairType)
+        if (avatarData.Type == GameType.E_EquipType.WEAPON && cParent.curPairType != avatarData.PairType)
         {
             spr_icon.color = Color.gray;
         }

@@ -1055,7 +1055,7 @@ public class BaseUnit : MonoBehaviour {
 
 		string resName = "HitedLabel";
 		Color color, shadowColor;
-		if (type == GameType.HitedType.ATTACK) {
+		if (type == GameType.HitedType.DAMAGE) {
 			if (bCri) {
 				color = Color.cyan;
 				shadowColor = Color.cyan;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using AssemblyCSharp.AssemblyCSharp;
+
 
 /// <summary>
 /// Shows cut scenes in order on each click; cuts stay on as later ones are added, and all are

@@ -499,7 +499,7 @@ public class ClientManager : ConnectServer
         myInfo.curStageNo = pd.curStageNo;
         myInfo.curMagicType = pd.curMagicType;
         myInfo.killNum = pd.killNum;
-        myInfo.playTime = pd.playTime;
+        myInfo.playTime = (long)pd.playTime;
         myInfo.ticket = pd.ticket;
         myInfo.ether = pd.ether;
         myInfo.awStone = pd.awStone;

@@ -16,7 +16,8 @@ public 	class	ConnectServer	: MonoBehaviour
 	public bool isLogin { get; set; }
 	public	string	heroName;
 
-	private	string	addr_live	= "203.0.113.10";
+	public	string	addr_live	= "203.0.113.10";
+	public	int		port_live	= 10000;
 	private	string	addr_ios_live	= "game-server.example";
 
 	public	int		port_ios_live	= 10000;
@@ -191,7 +192,7 @@ public 	class	ConnectServer	: MonoBehaviour
 			else
 			{
 				target = IPAddress.Parse(addr_live);
-				port = 10000;
+				port = port_live;
 			}
 
 			ConnTimer = Time.time;

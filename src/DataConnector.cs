@@ -8,7 +8,7 @@ using LitJson;
 /// </summary>
 public abstract class DataConnector : MonoBehaviour
 {
-    private string webServiceUrl = "https://script.google.com/macros/s/YOUR_SCRIPT_ID/exec";
+    public string webServiceUrl = "https://script.google.com/macros/s/YOUR_SCRIPT_ID/exec";
     public string spreadsheetId = string.Empty;
     private string password = string.Empty;
     public GameObject dataDestinationObject;

@@ -1,4 +1,4 @@
-using UnityEngine;
+using UnityEngine; using DG.Tweening;
 
 /// <summary>
 /// Elite monster that flags strong and unguardable attacks with a mark, blinks red before an
@@ -54,7 +54,7 @@ public class EliteUnit : BaseUnit
 		// 캐릭터 HP게이지
 		if (gm.sceneType == GameType.E_SceneType.GAME_PLAY)
 		{
-			AttachHpBar("HpBar");
+			AttachHpBar("HpBar", false);
 		
 			AttachMark();
 		}
@@ -508,7 +508,7 @@ public class EliteUnit : BaseUnit
 			isDead = true;
 			unitData.HealthPoint = 0;
 
-			SetDieKnockdown(0.5f);
+			SetDieKnockdown(0.5f, 1f, 0.5f);
 
 			if (gd.eliteDialogDBList.ContainsKey(unitData.UnitId) == true)
 			{

@@ -53,8 +53,8 @@ public class EquipItem : MonoBehaviour
             spr_icon.color = Color.white;
             // Greyed only when both the item and the current view have a pair type and the two
             // differ; NONE on either side stays white.
-            if (equipData.PairType != GameType.E_PairType.NONE
-                && cParent.curPairType != GameType.E_PairType.NONE
+            if (equipData.PairType != (int)GameType.E_PairType.NONE
+                && cParent.curPairType != (int)GameType.E_PairType.NONE
                 && equipData.PairType != cParent.curPairType)
             {
                 spr_icon.color = Color.gray;

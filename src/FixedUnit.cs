@@ -44,7 +44,7 @@ public class FixedUnit : BaseUnit
 		// 캐릭터 HP/SP게이지
 		if (gm.sceneType == GameType.E_SceneType.GAME_PLAY)
 		{
-			AttachHpBar("HpBar");
+			AttachHpBar("HpBar", false);
 
 			// 보스 체력 표시	
 			if (monType == GameType.E_MonType.BOSS)
@@ -436,11 +436,11 @@ public class FixedUnit : BaseUnit
 			// Only damage and freezing options affect fixed units; other option types are ignored.
 			if (opt.type == GameType.E_HitOption.DAMAGE)
 			{
-				((DamageOption)opt).Hited(this, shotBase.owner);
+				((HitOptionDamage)opt).Hited(this, shotBase.owner);
 			}
 			else if (opt.type == GameType.E_HitOption.FREEZING)
 			{
-				((FreezingOption)opt).Hited(this, shotBase.owner);
+				((HitOptionFreezing)opt).Hited(this, shotBase.owner);
 			}
 		}
 	}

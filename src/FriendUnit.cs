@@ -1,4 +1,4 @@
-using UnityEngine;
+using UnityEngine; using DG.Tweening;
 
 public class PassiveDash : MonoBehaviour
 {
@@ -270,7 +270,7 @@ public class FriendUnit : BaseUnit
 			isDead = true;
 			unitData.HealthPoint = 0;
 			
-			SetDieKnockdown(0.5f);
+			SetDieKnockdown(0.5f, 1f, 0.5f);
 		}
 
 

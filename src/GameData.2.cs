@@ -734,11 +734,11 @@ public partial class GameData : MonoBehaviour
 			tDB.BossStageNo[4] = (int)data["BossStageNo5"];
 			tDB.BossStageNo[5] = (int)data["BossStageNo6"];
 			tDB.BossGauge = (int)data["BossGauge"];
-			// Point is indexed by E_MONTYPE so that GetChallengePoint can look values up by
+			// Point is indexed by E_MonType so that GetChallengePoint can look values up by
 			// monster type.
-			tDB.Point[(int)GameType.E_MONTYPE.NORMAL] = (int)data["MonPoint"];		// Mon Point
-			tDB.Point[(int)GameType.E_MONTYPE.ELITE] = (int)data["ElitePoint"];		// Elite Point
-			tDB.Point[(int)GameType.E_MONTYPE.BOSS] = (int)data["BossPoint"];		// Boss Point
+			tDB.Point[(int)GameType.E_MonType.NORMAL] = (int)data["MonPoint"];		// Mon Point
+			tDB.Point[(int)GameType.E_MonType.ELITE] = (int)data["ElitePoint"];		// Elite Point
+			tDB.Point[(int)GameType.E_MonType.BOSS] = (int)data["BossPoint"];		// Boss Point
 			tDB.Time = (int)data["Time"];
 			tDB.RewardIcon[0] = data["RewardIcon1"].ToString();
 			tDB.RewardIcon[1] = data["RewardIcon2"].ToString();

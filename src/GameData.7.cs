@@ -20,411 +20,411 @@ public partial class GameData
 			// Clear empties the old collection object before the new one is assigned. Any other
 			// code still holding a reference to the old list or dictionary will see it empty after
 			// this.
-			GameData.globalTextDBList.Clear();
-			GameData.globalTextDBList = ES2.LoadDictionary<string, GlobalTextDB>("Data/GlobalTextDB.bytes?savelocation=resources");
+			this.globalTextDBList.Clear();
+			this.globalTextDBList = ES2.LoadDictionary<string, GlobalTextDB>("Data/GlobalTextDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/LoadingTextDB.bytes?savelocation=resources"))
 		{
-			GameData.loadingTextDBList.Clear();
-			GameData.loadingTextDBList = ES2.LoadList<LoadingTextDB>("Data/LoadingTextDB.bytes?savelocation=resources");
+			this.loadingTextDBList.Clear();
+			this.loadingTextDBList = ES2.LoadList<LoadingTextDB>("Data/LoadingTextDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/GlobalDB.bytes?savelocation=resources"))
 		{
-			GameData.globalDBList.Clear();
-			GameData.globalDBList = ES2.LoadList<float>("Data/GlobalDB.bytes?savelocation=resources");
+			this.globalDBList.Clear();
+			this.globalDBList = ES2.LoadList<float>("Data/GlobalDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/LanguageDB.bytes?savelocation=resources"))
 		{
-			GameData.languageDBList.Clear();
-			GameData.languageDBList = ES2.LoadDictionary<string, LanguageUIDB>("Data/LanguageDB.bytes?savelocation=resources");
+			this.languageDBList.Clear();
+			this.languageDBList = ES2.LoadDictionary<string, LanguageUIDB>("Data/LanguageDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/LanguageUITextDB.bytes?savelocation=resources"))
 		{
-			GameData.languageUITextDBList.Clear();
-			GameData.languageUITextDBList = ES2.LoadDictionary<string, LanguageUIDB>("Data/LanguageUITextDB.bytes?savelocation=resources");
+			this.languageUITextDBList.Clear();
+			this.languageUITextDBList = ES2.LoadDictionary<string, LanguageUIDB>("Data/LanguageUITextDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/ArtifactDB.bytes?savelocation=resources"))
 		{
-			GameData.artifactDBList.Clear();
-			GameData.artifactDBList = ES2.LoadList<ArtifactDB>("Data/ArtifactDB.bytes?savelocation=resources");
+			this.artifactDBList.Clear();
+			this.artifactDBList = ES2.LoadList<ArtifactDB>("Data/ArtifactDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/BoxRewardDB.bytes?savelocation=resources"))
 		{
-			GameData.boxRewardDBList.Clear();
-			GameData.boxRewardDBList = ES2.LoadList<BoxRewardDB>("Data/BoxRewardDB.bytes?savelocation=resources");
+			this.boxRewardDBList.Clear();
+			this.boxRewardDBList = ES2.LoadList<BoxRewardDB>("Data/BoxRewardDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/EquipWeaponDB.bytes?savelocation=resources"))
 		{
-			GameData.equipWeaponDBList.Clear();
-			GameData.equipWeaponDBList = ES2.LoadDictionary<string, EquipDB>("Data/EquipWeaponDB.bytes?savelocation=resources");
+			this.equipWeaponDBList.Clear();
+			this.equipWeaponDBList = ES2.LoadDictionary<string, EquipDB>("Data/EquipWeaponDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/EquipSubDB.bytes?savelocation=resources"))
 		{
-			GameData.equipSubDBList.Clear();
-			GameData.equipSubDBList = ES2.LoadDictionary<string, EquipDB>("Data/EquipSubDB.bytes?savelocation=resources");
+			this.equipSubDBList.Clear();
+			this.equipSubDBList = ES2.LoadDictionary<string, EquipDB>("Data/EquipSubDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/EquipHelmDB.bytes?savelocation=resources"))
 		{
-			GameData.equipHelmDBList.Clear();
-			GameData.equipHelmDBList = ES2.LoadDictionary<string, EquipDB>("Data/EquipHelmDB.bytes?savelocation=resources");
+			this.equipHelmDBList.Clear();
+			this.equipHelmDBList = ES2.LoadDictionary<string, EquipDB>("Data/EquipHelmDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/EquipArmorDB.bytes?savelocation=resources"))
 		{
-			GameData.equipArmorDBList.Clear();
-			GameData.equipArmorDBList = ES2.LoadDictionary<string, EquipDB>("Data/EquipArmorDB.bytes?savelocation=resources");
+			this.equipArmorDBList.Clear();
+			this.equipArmorDBList = ES2.LoadDictionary<string, EquipDB>("Data/EquipArmorDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/EquipEnhanceDB.bytes?savelocation=resources"))
 		{
-			GameData.equipEnhanceDBList.Clear();
-			GameData.equipEnhanceDBList = ES2.LoadList<EquipEnhanceDB>("Data/EquipEnhanceDB.bytes?savelocation=resources");
+			this.equipEnhanceDBList.Clear();
+			this.equipEnhanceDBList = ES2.LoadList<EquipEnhanceDB>("Data/EquipEnhanceDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/EquipEnhanceCostDB.bytes?savelocation=resources"))
 		{
-			GameData.equipEnhanceCostDBList.Clear();
-			GameData.equipEnhanceCostDBList = ES2.LoadList<EquipEnhanceCostDB>("Data/EquipEnhanceCostDB.bytes?savelocation=resources");
+			this.equipEnhanceCostDBList.Clear();
+			this.equipEnhanceCostDBList = ES2.LoadList<EquipEnhanceCostDB>("Data/EquipEnhanceCostDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/OptionNumDB.bytes?savelocation=resources"))
 		{
-			GameData.optionNumDBList.Clear();
-			GameData.optionNumDBList = ES2.LoadList<OptionNumDB>("Data/OptionNumDB.bytes?savelocation=resources");
+			this.optionNumDBList.Clear();
+			this.optionNumDBList = ES2.LoadList<OptionNumDB>("Data/OptionNumDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/EquipOptionWeaponDB.bytes?savelocation=resources"))
 		{
-			GameData.weaponOptionDBList.Clear();
-			GameData.weaponOptionDBList = ES2.LoadDictionary<string, EquipOptionDB>("Data/EquipOptionWeaponDB.bytes?savelocation=resources");
+			this.weaponOptionDBList.Clear();
+			this.weaponOptionDBList = ES2.LoadDictionary<string, EquipOptionDB>("Data/EquipOptionWeaponDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/EquipOptionSubDB.bytes?savelocation=resources"))
 		{
-			GameData.subOptionDBList.Clear();
-			GameData.subOptionDBList = ES2.LoadDictionary<string, EquipOptionDB>("Data/EquipOptionSubDB.bytes?savelocation=resources");
+			this.subOptionDBList.Clear();
+			this.subOptionDBList = ES2.LoadDictionary<string, EquipOptionDB>("Data/EquipOptionSubDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/EquipOptionHelmDB.bytes?savelocation=resources"))
 		{
-			GameData.helmOptionDBList.Clear();
-			GameData.helmOptionDBList = ES2.LoadDictionary<string, EquipOptionDB>("Data/EquipOptionHelmDB.bytes?savelocation=resources");
+			this.helmOptionDBList.Clear();
+			this.helmOptionDBList = ES2.LoadDictionary<string, EquipOptionDB>("Data/EquipOptionHelmDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/EquipOptionArmorDB.bytes?savelocation=resources"))
 		{
-			GameData.armorOptionDBList.Clear();
-			GameData.armorOptionDBList = ES2.LoadDictionary<string, EquipOptionDB>("Data/EquipOptionArmorDB.bytes?savelocation=resources");
+			this.armorOptionDBList.Clear();
+			this.armorOptionDBList = ES2.LoadDictionary<string, EquipOptionDB>("Data/EquipOptionArmorDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/EnhanceAddOptionDB.bytes?savelocation=resources"))
 		{
-			GameData.enhanceAddOptionDBList.Clear();
-			GameData.enhanceAddOptionDBList = ES2.LoadList<EnhanceAddOptionDB>("Data/EnhanceAddOptionDB.bytes?savelocation=resources");
+			this.enhanceAddOptionDBList.Clear();
+			this.enhanceAddOptionDBList = ES2.LoadList<EnhanceAddOptionDB>("Data/EnhanceAddOptionDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/OptionDescDB.bytes?savelocation=resources"))
 		{
-			GameData.optionDescDBList.Clear();
-			GameData.optionDescDBList = ES2.LoadDictionary<string, OptionDescDB>("Data/OptionDescDB.bytes?savelocation=resources");
+			this.optionDescDBList.Clear();
+			this.optionDescDBList = ES2.LoadDictionary<string, OptionDescDB>("Data/OptionDescDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/EquipSetDB.bytes?savelocation=resources"))
 		{
-			GameData.equipSetDBList.Clear();
-			GameData.equipSetDBList = ES2.LoadDictionary<string, EquipSetDB>("Data/EquipSetDB.bytes?savelocation=resources");
+			this.equipSetDBList.Clear();
+			this.equipSetDBList = ES2.LoadDictionary<string, EquipSetDB>("Data/EquipSetDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/FriendDB.bytes?savelocation=resources"))
 		{
-			GameData.unitFriendDBList.Clear();
-			GameData.unitFriendDBList = ES2.LoadDictionary<string, FriendDB>("Data/FriendDB.bytes?savelocation=resources");
+			this.unitFriendDBList.Clear();
+			this.unitFriendDBList = ES2.LoadDictionary<string, FriendDB>("Data/FriendDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/FriendEnhanceDB.bytes?savelocation=resources"))
 		{
-			GameData.friendEnhanceDBList.Clear();
-			GameData.friendEnhanceDBList = ES2.LoadList<FriendEnhanceDB>("Data/FriendEnhanceDB.bytes?savelocation=resources");
+			this.friendEnhanceDBList.Clear();
+			this.friendEnhanceDBList = ES2.LoadList<FriendEnhanceDB>("Data/FriendEnhanceDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/PubDB.bytes?savelocation=resources"))
 		{
-			GameData.pubDBList.Clear();
-			GameData.pubDBList = ES2.LoadDictionary<string, PubDB>("Data/PubDB.bytes?savelocation=resources");
+			this.pubDBList.Clear();
+			this.pubDBList = ES2.LoadDictionary<string, PubDB>("Data/PubDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/HeroDialogDB.bytes?savelocation=resources"))
 		{
-			GameData.heroDialogDBList.Clear();
-			GameData.heroDialogDBList = ES2.LoadList<HeroDialogDB>("Data/HeroDialogDB.bytes?savelocation=resources");
+			this.heroDialogDBList.Clear();
+			this.heroDialogDBList = ES2.LoadList<HeroDialogDB>("Data/HeroDialogDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/HeroLevelDB.bytes?savelocation=resources"))
 		{
-			GameData.heroLevelDBList.Clear();
-			GameData.heroLevelDBList = ES2.LoadList<HeroLevelDB>("Data/HeroLevelDB.bytes?savelocation=resources");
+			this.heroLevelDBList.Clear();
+			this.heroLevelDBList = ES2.LoadList<HeroLevelDB>("Data/HeroLevelDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/MagicDB.bytes?savelocation=resources"))
 		{
 			// Unlike the other tables, this one and the next two are assigned without a Clear
 			// first. The old collection is simply dropped and left unchanged.
-			GameData.magicDBList = ES2.LoadList<MagicDB>("Data/MagicDB.bytes?savelocation=resources");
+			this.magicDBList = ES2.LoadList<MagicDB>("Data/MagicDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/MaterialDB.bytes?savelocation=resources"))
 		{
-			GameData.materialDBList = ES2.LoadList<MaterialDB>("Data/MaterialDB.bytes?savelocation=resources");
+			this.materialDBList = ES2.LoadList<MaterialDB>("Data/MaterialDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/MagicKeyDB.bytes?savelocation=resources"))
 		{
-			GameData.magicKeyDBList = ES2.LoadList<MagicKeyDB>("Data/MagicKeyDB.bytes?savelocation=resources");
+			this.magicKeyDBList = ES2.LoadList<MagicKeyDB>("Data/MagicKeyDB.bytes?savelocation=resources");
 		}
 			
 		if (ES2.Exists("Data/MonDB.bytes?savelocation=resources"))
 		{
-			GameData.unitMonDBList.Clear();
-			GameData.unitMonDBList = ES2.LoadDictionary<string, MonDB>("Data/MonDB.bytes?savelocation=resources");
+			this.unitMonDBList.Clear();
+			this.unitMonDBList = ES2.LoadDictionary<string, MonDB>("Data/MonDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/MonDropDB.bytes?savelocation=resources"))
 		{
-			GameData.monDropDBList.Clear();
-			GameData.monDropDBList = ES2.LoadList<MonDropDB>("Data/MonDropDB.bytes?savelocation=resources");
+			this.monDropDBList.Clear();
+			this.monDropDBList = ES2.LoadList<MonDropDB>("Data/MonDropDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/RebirthDB.bytes?savelocation=resources"))
 		{
-			GameData.rebirthDBList.Clear();
-			GameData.rebirthDBList = ES2.LoadList<RebirthDB>("Data/RebirthDB.bytes?savelocation=resources");
+			this.rebirthDBList.Clear();
+			this.rebirthDBList = ES2.LoadList<RebirthDB>("Data/RebirthDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/ShopDB.bytes?savelocation=resources"))
 		{
-			GameData.shopDBList.Clear();
-			GameData.shopDBList = ES2.LoadList<ShopDB>("Data/ShopDB.bytes?savelocation=resources");
+			this.shopDBList.Clear();
+			this.shopDBList = ES2.LoadList<ShopDB>("Data/ShopDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/NewShopDB.bytes?savelocation=resources"))
 		{
-			GameData.newShopDBList.Clear();
-			GameData.newShopDBList = ES2.LoadList<NewShopDB>("Data/NewShopDB.bytes?savelocation=resources");
+			this.newShopDBList.Clear();
+			this.newShopDBList = ES2.LoadList<NewShopDB>("Data/NewShopDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/GameSpeedDB.bytes?savelocation=resources"))
 		{
-			GameData.gameSpeedDBList.Clear();
-			GameData.gameSpeedDBList = ES2.LoadDictionary<int, GameSpeedDB>("Data/GameSpeedDB.bytes?savelocation=resources");
+			this.gameSpeedDBList.Clear();
+			this.gameSpeedDBList = ES2.LoadDictionary<int, GameSpeedDB>("Data/GameSpeedDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/MainSpeechEntryDB.bytes?savelocation=resources"))
 		{
-			GameData.mainSpeechEntryDBList.Clear();
-			GameData.mainSpeechEntryDBList = ES2.LoadDictionary<string, SpeechEntryDB>("Data/MainSpeechEntryDB.bytes?savelocation=resources");
+			this.mainSpeechEntryDBList.Clear();
+			this.mainSpeechEntryDBList = ES2.LoadDictionary<string, SpeechEntryDB>("Data/MainSpeechEntryDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/MainSpeechDB.bytes?savelocation=resources"))
 		{
-			GameData.mainSpeechDBList.Clear();
-			GameData.mainSpeechDBList = ES2.LoadList<SpeechDB>("Data/MainSpeechDB.bytes?savelocation=resources");
+			this.mainSpeechDBList.Clear();
+			this.mainSpeechDBList = ES2.LoadList<SpeechDB>("Data/MainSpeechDB.bytes?savelocation=resources");
 		}
 
 
 		if (ES2.Exists("Data/SpeechEntryDB.bytes?savelocation=resources"))
 		{
-			GameData.speechEntryDBList.Clear();
-			GameData.speechEntryDBList = ES2.LoadDictionary<string, SpeechEntryDB>("Data/SpeechEntryDB.bytes?savelocation=resources");
+			this.speechEntryDBList.Clear();
+			this.speechEntryDBList = ES2.LoadDictionary<string, SpeechEntryDB>("Data/SpeechEntryDB.bytes?savelocation=resources");
 		}
 			
 		if (ES2.Exists("Data/SpeechDB.bytes?savelocation=resources"))
 		{
-			GameData.speechDBList.Clear();
-			GameData.speechDBList = ES2.LoadList<SpeechDB>("Data/SpeechDB.bytes?savelocation=resources");
+			this.speechDBList.Clear();
+			this.speechDBList = ES2.LoadList<SpeechDB>("Data/SpeechDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/ChallengeTierDB.bytes?savelocation=resources"))
 		{
-			GameData.challengeTierDBList.Clear();
-			GameData.challengeTierDBList = ES2.LoadList<TierDB>("Data/ChallengeTierDB.bytes?savelocation=resources");
+			this.challengeTierDBList.Clear();
+			this.challengeTierDBList = ES2.LoadList<TierDB>("Data/ChallengeTierDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/StageAbilityDB.bytes?savelocation=resources"))
 		{
-			GameData.stageAbilityDBList.Clear();
-			GameData.stageAbilityDBList = ES2.LoadList<StageAbilityDB>("Data/StageAbilityDB.bytes?savelocation=resources");
+			this.stageAbilityDBList.Clear();
+			this.stageAbilityDBList = ES2.LoadList<StageAbilityDB>("Data/StageAbilityDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/StageEntryDB.bytes?savelocation=resources"))
 		{
-			GameData.stageEntryDBList.Clear();
-			GameData.stageEntryDBList = ES2.LoadList<StageEntryDB>("Data/StageEntryDB.bytes?savelocation=resources");
+			this.stageEntryDBList.Clear();
+			this.stageEntryDBList = ES2.LoadList<StageEntryDB>("Data/StageEntryDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/StageWeightDB.bytes?savelocation=resources"))
 		{
-			GameData.stageWeightDBList.Clear();
-			GameData.stageWeightDBList = ES2.LoadList<StageWeightDB>("Data/StageWeightDB.bytes?savelocation=resources");
+			this.stageWeightDBList.Clear();
+			this.stageWeightDBList = ES2.LoadList<StageWeightDB>("Data/StageWeightDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/ChallengeEntryDB.bytes?savelocation=resources"))
 		{
-			GameData.challengeEntryDBList.Clear();
-			GameData.challengeEntryDBList = ES2.LoadDictionary<string, StageEntryDB>("Data/ChallengeEntryDB.bytes?savelocation=resources");
+			this.challengeEntryDBList.Clear();
+			this.challengeEntryDBList = ES2.LoadDictionary<string, StageEntryDB>("Data/ChallengeEntryDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/GoblinStageEntryDB.bytes?savelocation=resources"))
 		{
-			GameData.goblinStageEntryDBList.Clear();
-			GameData.goblinStageEntryDBList = ES2.LoadList<StageEntryDB>("Data/GoblinStageEntryDB.bytes?savelocation=resources");
+			this.goblinStageEntryDBList.Clear();
+			this.goblinStageEntryDBList = ES2.LoadList<StageEntryDB>("Data/GoblinStageEntryDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/FriendDialogDB.bytes?savelocation=resources"))
 		{
-			GameData.friendDialogDBList.Clear();
-			GameData.friendDialogDBList = ES2.LoadDictionary<string, UnitDialogDB>("Data/FriendDialogDB.bytes?savelocation=resources");
+			this.friendDialogDBList.Clear();
+			this.friendDialogDBList = ES2.LoadDictionary<string, UnitDialogDB>("Data/FriendDialogDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/BossDialogDB.bytes?savelocation=resources"))
 		{
-			GameData.bossDialogDBList.Clear();
-			GameData.bossDialogDBList = ES2.LoadDictionary<string, UnitDialogDB>("Data/BossDialogDB.bytes?savelocation=resources");
+			this.bossDialogDBList.Clear();
+			this.bossDialogDBList = ES2.LoadDictionary<string, UnitDialogDB>("Data/BossDialogDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/EliteDialogDB.bytes?savelocation=resources"))
 		{
-			GameData.eliteDialogDBList.Clear();
-			GameData.eliteDialogDBList = ES2.LoadDictionary<string, UnitDialogDB>("Data/EliteDialogDB.bytes?savelocation=resources");
+			this.eliteDialogDBList.Clear();
+			this.eliteDialogDBList = ES2.LoadDictionary<string, UnitDialogDB>("Data/EliteDialogDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/WaveEntryDB.bytes?savelocation=resources"))
 		{
-			GameData.waveEntryDBList.Clear();
-			GameData.waveEntryDBList = ES2.LoadList<WaveEntryDB>("Data/WaveEntryDB.bytes?savelocation=resources");
+			this.waveEntryDBList.Clear();
+			this.waveEntryDBList = ES2.LoadList<WaveEntryDB>("Data/WaveEntryDB.bytes?savelocation=resources");
 		}
 			
 		if (ES2.Exists("Data/WaveTypeDB.bytes?savelocation=resources"))
 		{
-			GameData.waveTypeDBList.Clear();
-			GameData.waveTypeDBList = ES2.LoadList<WaveTypeDB>("Data/WaveTypeDB.bytes?savelocation=resources");
+			this.waveTypeDBList.Clear();
+			this.waveTypeDBList = ES2.LoadList<WaveTypeDB>("Data/WaveTypeDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/MonEntryDB.bytes?savelocation=resources"))
 		{
-			GameData.monEntryDBList.Clear();
-			GameData.monEntryDBList = ES2.LoadList<MonEntryDB>("Data/MonEntryDB.bytes?savelocation=resources");
+			this.monEntryDBList.Clear();
+			this.monEntryDBList = ES2.LoadList<MonEntryDB>("Data/MonEntryDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/MonExtraEntryDB.bytes?savelocation=resources"))
 		{
-			GameData.monExtraEntryDBList.Clear();
-			GameData.monExtraEntryDBList = ES2.LoadList<MonEntryDB>("Data/MonExtraEntryDB.bytes?savelocation=resources");
+			this.monExtraEntryDBList.Clear();
+			this.monExtraEntryDBList = ES2.LoadList<MonEntryDB>("Data/MonExtraEntryDB.bytes?savelocation=resources");
 		}
 			
 		if (ES2.Exists("Data/BoxLockDB.bytes?savelocation=resources"))
 		{
-			GameData.boxLockDBList.Clear();
-			GameData.boxLockDBList = ES2.LoadList<BoxLockDB>("Data/BoxLockDB.bytes?savelocation=resources");
+			this.boxLockDBList.Clear();
+			this.boxLockDBList = ES2.LoadList<BoxLockDB>("Data/BoxLockDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/RandomBoxDB.bytes?savelocation=resources"))
 		{
-			GameData.randomboxDBList.Clear();
-			GameData.randomboxDBList = ES2.LoadList<RandomBoxDB>("Data/RandomBoxDB.bytes?savelocation=resources");
+			this.randomboxDBList.Clear();
+			this.randomboxDBList = ES2.LoadList<RandomBoxDB>("Data/RandomBoxDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/AvatarWeaponDB.bytes?savelocation=resources"))
 		{
-			GameData.avatarWeaponDBList.Clear();
-			GameData.avatarWeaponDBList = ES2.LoadDictionary<string, AvatarDB>("Data/AvatarWeaponDB.bytes?savelocation=resources");
+			this.avatarWeaponDBList.Clear();
+			this.avatarWeaponDBList = ES2.LoadDictionary<string, AvatarDB>("Data/AvatarWeaponDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/AvatarSubDB.bytes?savelocation=resources"))
 		{
-			GameData.avatarSubDBList.Clear();
-			GameData.avatarSubDBList = ES2.LoadDictionary<string, AvatarDB>("Data/AvatarSubDB.bytes?savelocation=resources");
+			this.avatarSubDBList.Clear();
+			this.avatarSubDBList = ES2.LoadDictionary<string, AvatarDB>("Data/AvatarSubDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/AvatarHelmDB.bytes?savelocation=resources"))
 		{
-			GameData.avatarHelmDBList.Clear();
-			GameData.avatarHelmDBList = ES2.LoadDictionary<string, AvatarDB>("Data/AvatarHelmDB.bytes?savelocation=resources");
+			this.avatarHelmDBList.Clear();
+			this.avatarHelmDBList = ES2.LoadDictionary<string, AvatarDB>("Data/AvatarHelmDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/AvatarArmorDB.bytes?savelocation=resources"))
 		{
-			GameData.avatarArmorDBList.Clear();
-			GameData.avatarArmorDBList = ES2.LoadDictionary<string, AvatarDB>("Data/AvatarArmorDB.bytes?savelocation=resources");
+			this.avatarArmorDBList.Clear();
+			this.avatarArmorDBList = ES2.LoadDictionary<string, AvatarDB>("Data/AvatarArmorDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/AvatarOptionWeaponDB.bytes?savelocation=resources"))
 		{
-			GameData.avatarWeaponOptionDBList.Clear();
-			GameData.avatarWeaponOptionDBList = ES2.LoadList<EquipOptionDB>("Data/AvatarOptionWeaponDB.bytes?savelocation=resources");
+			this.avatarWeaponOptionDBList.Clear();
+			this.avatarWeaponOptionDBList = ES2.LoadList<EquipOptionDB>("Data/AvatarOptionWeaponDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/AvatarOptionSubDB.bytes?savelocation=resources"))
 		{
-			GameData.avatarSubOptionDBList.Clear();
-			GameData.avatarSubOptionDBList = ES2.LoadList<EquipOptionDB>("Data/AvatarOptionSubDB.bytes?savelocation=resources");
+			this.avatarSubOptionDBList.Clear();
+			this.avatarSubOptionDBList = ES2.LoadList<EquipOptionDB>("Data/AvatarOptionSubDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/AvatarOptionHelmDB.bytes?savelocation=resources"))
 		{
-			GameData.avatarHelmOptionDBList.Clear();
-			GameData.avatarHelmOptionDBList = ES2.LoadList<EquipOptionDB>("Data/AvatarOptionHelmDB.bytes?savelocation=resources");
+			this.avatarHelmOptionDBList.Clear();
+			this.avatarHelmOptionDBList = ES2.LoadList<EquipOptionDB>("Data/AvatarOptionHelmDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/AvatarOptionArmorDB.bytes?savelocation=resources"))
 		{
-			GameData.avatarArmorOptionDBList.Clear();
-			GameData.avatarArmorOptionDBList = ES2.LoadList<EquipOptionDB>("Data/AvatarOptionArmorDB.bytes?savelocation=resources");
+			this.avatarArmorOptionDBList.Clear();
+			this.avatarArmorOptionDBList = ES2.LoadList<EquipOptionDB>("Data/AvatarOptionArmorDB.bytes?savelocation=resources");
 		}
 
 
 		if (ES2.Exists("Data/New_StageDropDB.bytes?savelocation=resources"))
 		{
-			GameData.newStageDropDBList.Clear();
-			GameData.newStageDropDBList = ES2.LoadList<New_StageDropDB>("Data/New_StageDropDB.bytes?savelocation=resources");
+			this.newStageDropDBList.Clear();
+			this.newStageDropDBList = ES2.LoadList<New_StageDropDB>("Data/New_StageDropDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/New_DungeonDropDB.bytes?savelocation=resources"))
 		{
-			GameData.newDungeonDropDBList.Clear();
-			GameData.newDungeonDropDBList = ES2.LoadList<New_DungeonDropDB>("Data/New_DungeonDropDB.bytes?savelocation=resources");
+			this.newDungeonDropDBList.Clear();
+			this.newDungeonDropDBList = ES2.LoadList<New_DungeonDropDB>("Data/New_DungeonDropDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/New_RewardDB.bytes?savelocation=resources"))
 		{
-			GameData.newRewardDBList.Clear();
-			GameData.newRewardDBList = ES2.LoadList<New_RewardDB>("Data/New_RewardDB.bytes?savelocation=resources");
+			this.newRewardDBList.Clear();
+			this.newRewardDBList = ES2.LoadList<New_RewardDB>("Data/New_RewardDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/New_BossDungeonDropDB.bytes?savelocation=resources"))
 		{
-			GameData.newBossDungeonDropDBDic.Clear();
-			GameData.newBossDungeonDropDBDic = ES2.LoadDictionary<int, New_BossDungeonDropDB>("Data/New_BossDungeonDropDB.bytes?savelocation=resources");
+			this.newBossDungeonDropDBDic.Clear();
+			this.newBossDungeonDropDBDic = ES2.LoadDictionary<int, New_BossDungeonDropDB>("Data/New_BossDungeonDropDB.bytes?savelocation=resources");
 		}
 
 		if (ES2.Exists("Data/BoxInfoDB.bytes?savelocation=resources"))
 		{
-			GameData.boxInfoDBDic.Clear();
-			GameData.boxInfoDBDic = ES2.LoadDictionary<string, BoxInfoDB>("Data/BoxInfoDB.bytes?savelocation=resources");
+			this.boxInfoDBDic.Clear();
+			this.boxInfoDBDic = ES2.LoadDictionary<string, BoxInfoDB>("Data/BoxInfoDB.bytes?savelocation=resources");
 		}
 
 		if(ES2.Exists("Data/GoldGoblinDB.bytes?savelocation=resources"))
 		{
-			GameData.goldGoblinDBList.Clear();
-			GameData.goldGoblinDBList = ES2.LoadList<GoldGoblinDB>("Data/GoldGoblinDB.bytes?savelocation=resources");
+			this.goldGoblinDBList.Clear();
+			this.goldGoblinDBList = ES2.LoadList<GoldGoblinDB>("Data/GoldGoblinDB.bytes?savelocation=resources");
 		}
 
 		Debug.Log("LoadDBFromFile Complete.");
@@ -695,29 +695,29 @@ public partial class GameData
 		{
 			// languageDBList is checked before languageUITextDBList, so a key that appears in both
 			// always takes the text from languageDBList.
-			if (GameData.languageDBList.ContainsKey(value))
+			if (this.languageDBList.ContainsKey(value))
 			{
 				switch (LangMgr.Instance._eLan)
 				{
 				// Every language other than CHI, including any added later, reads the Korean
 				// column.
 				default:
-					value = GameData.languageDBList[value].Kor;
+					value = this.languageDBList[value].Kor;
 					break;
 				case LangMgr.E_Lan.CHI:
-					value = GameData.languageDBList[value].Chi;
+					value = this.languageDBList[value].Chi;
 					break;
 				}
 			}
-			else if (GameData.languageUITextDBList.ContainsKey(value))
+			else if (this.languageUITextDBList.ContainsKey(value))
 			{
 				switch (LangMgr.Instance._eLan)
 				{
 				default:
-					value = GameData.languageUITextDBList[value].Kor;
+					value = this.languageUITextDBList[value].Kor;
 					break;
 				case LangMgr.E_Lan.CHI:
-					value = GameData.languageUITextDBList[value].Chi;
+					value = this.languageUITextDBList[value].Chi;
 					break;
 				}
 			}
@@ -741,9 +741,9 @@ public partial class GameData
 		switch (LangMgr.Instance._eLan)
 		{
 		default:
-			return GameData.loadingTextDBList[index].Text;
+			return this.loadingTextDBList[index].Text;
 		case LangMgr.E_Lan.CHI:
-			return GameData.loadingTextDBList[index].Text_chi;
+			return this.loadingTextDBList[index].Text_chi;
 		}
 	}
 
@@ -753,14 +753,14 @@ public partial class GameData
 	/// </summary>
 	public string GetTxt(string key)
 	{
-		if (GameData.globalTextDBList.ContainsKey(key))
+		if (this.globalTextDBList.ContainsKey(key))
 		{
 			switch (LangMgr.Instance._eLan)
 			{
 			default:
-				return GameData.globalTextDBList[key].Value;
+				return this.globalTextDBList[key].Value;
 			case LangMgr.E_Lan.CHI:
-				return GameData.globalTextDBList[key].Value_chi;
+				return this.globalTextDBList[key].Value_chi;
 			}
 		}
 
@@ -808,45 +808,45 @@ public partial class GameData
 		default:
 			if (type == E_HeroDialog.ObtainBox)
 			{
-				return GameData.heroDialogDBList[index].ObtainBox;
+				return this.heroDialogDBList[index].ObtainBox;
 			}
 			if (type == E_HeroDialog.Attack)
 			{
-				return GameData.heroDialogDBList[index].Attack;
+				return this.heroDialogDBList[index].Attack;
 			}
 			if (type == E_HeroDialog.Hited)
 			{
-				return GameData.heroDialogDBList[index].Hited;
+				return this.heroDialogDBList[index].Hited;
 			}
 			if (type == E_HeroDialog.Normal)
 			{
-				return GameData.heroDialogDBList[index].Normal;
+				return this.heroDialogDBList[index].Normal;
 			}
-			return GameData.heroDialogDBList[index].Die;
+			return this.heroDialogDBList[index].Die;
 		case LangMgr.E_Lan.CHI:
 			if (type == E_HeroDialog.ObtainBox)
 			{
-				return GameData.heroDialogDBList[index].ObtainBox_chi;
+				return this.heroDialogDBList[index].ObtainBox_chi;
 			}
 			if (type == E_HeroDialog.Attack)
 			{
-				return GameData.heroDialogDBList[index].Attack_chi;
+				return this.heroDialogDBList[index].Attack_chi;
 			}
 			if (type == E_HeroDialog.Hited)
 			{
-				return GameData.heroDialogDBList[index].Hited_chi;
+				return this.heroDialogDBList[index].Hited_chi;
 			}
 			if (type == E_HeroDialog.Normal)
 			{
-				return GameData.heroDialogDBList[index].Normal_chi;
+				return this.heroDialogDBList[index].Normal_chi;
 			}
-			return GameData.heroDialogDBList[index].Die_chi;
+			return this.heroDialogDBList[index].Die_chi;
 		}
 	}
 
 	/// <summary>
 	/// The key must exist in friendDialogDBList, or the indexer throws KeyNotFoundException.
-	/// E_FriendDialog.None maps to the Normal column, and any type other than None or Normal2 gets
+	/// E_FriendDialog.Normal maps to the Normal column, and any type other than Normal or Normal2 gets
 	/// Normal3.
 	/// </summary>
 	public string GetFriendDialogText(E_FriendDialog type, string key)
@@ -854,25 +854,25 @@ public partial class GameData
 		switch (LangMgr.Instance._eLan)
 		{
 		default:
-			if (type == E_FriendDialog.None)
+			if (type == E_FriendDialog.Normal)
 			{
-				return GameData.friendDialogDBList[key].Normal;
+				return this.friendDialogDBList[key].Normal;
 			}
 			if (type == E_FriendDialog.Normal2)
 			{
-				return GameData.friendDialogDBList[key].Normal2;
+				return this.friendDialogDBList[key].Normal2;
 			}
-			return GameData.friendDialogDBList[key].Normal3;
+			return this.friendDialogDBList[key].Normal3;
 		case LangMgr.E_Lan.CHI:
-			if (type == E_FriendDialog.None)
+			if (type == E_FriendDialog.Normal)
 			{
-				return GameData.friendDialogDBList[key].Normal_chi;
+				return this.friendDialogDBList[key].Normal_chi;
 			}
 			if (type == E_FriendDialog.Normal2)
 			{
-				return GameData.friendDialogDBList[key].Normal2_chi;
+				return this.friendDialogDBList[key].Normal2_chi;
 			}
-			return GameData.friendDialogDBList[key].Normal3_chi;
+			return this.friendDialogDBList[key].Normal3_chi;
 		}
 	}
 
@@ -887,31 +887,31 @@ public partial class GameData
 		default:
 			if (type == E_UnitDialog.Start)
 			{
-				return GameData.bossDialogDBList[key].Start;
+				return this.bossDialogDBList[key].Start;
 			}
 			if (type == E_UnitDialog.Attack)
 			{
-				return GameData.bossDialogDBList[key].Attack;
+				return this.bossDialogDBList[key].Attack;
 			}
 			if (type == E_UnitDialog.Hited)
 			{
-				return GameData.bossDialogDBList[key].Hited;
+				return this.bossDialogDBList[key].Hited;
 			}
-			return GameData.bossDialogDBList[key].Die;
+			return this.bossDialogDBList[key].Die;
 		case LangMgr.E_Lan.CHI:
 			if (type == E_UnitDialog.Start)
 			{
-				return GameData.bossDialogDBList[key].Start_chi;
+				return this.bossDialogDBList[key].Start_chi;
 			}
 			if (type == E_UnitDialog.Attack)
 			{
-				return GameData.bossDialogDBList[key].Attack_chi;
+				return this.bossDialogDBList[key].Attack_chi;
 			}
 			if (type == E_UnitDialog.Hited)
 			{
-				return GameData.bossDialogDBList[key].Hited_chi;
+				return this.bossDialogDBList[key].Hited_chi;
 			}
-			return GameData.bossDialogDBList[key].Die_chi;
+			return this.bossDialogDBList[key].Die_chi;
 		}
 	}
 
@@ -926,31 +926,31 @@ public partial class GameData
 		default:
 			if (type == E_UnitDialog.Start)
 			{
-				return GameData.eliteDialogDBList[key].Start;
+				return this.eliteDialogDBList[key].Start;
 			}
 			if (type == E_UnitDialog.Attack)
 			{
-				return GameData.eliteDialogDBList[key].Attack;
+				return this.eliteDialogDBList[key].Attack;
 			}
 			if (type == E_UnitDialog.Hited)
 			{
-				return GameData.eliteDialogDBList[key].Hited;
+				return this.eliteDialogDBList[key].Hited;
 			}
-			return GameData.eliteDialogDBList[key].Die;
+			return this.eliteDialogDBList[key].Die;
 		case LangMgr.E_Lan.CHI:
 			if (type == E_UnitDialog.Start)
 			{
-				return GameData.eliteDialogDBList[key].Start_chi;
+				return this.eliteDialogDBList[key].Start_chi;
 			}
 			if (type == E_UnitDialog.Attack)
 			{
-				return GameData.eliteDialogDBList[key].Attack_chi;
+				return this.eliteDialogDBList[key].Attack_chi;
 			}
 			if (type == E_UnitDialog.Hited)
 			{
-				return GameData.eliteDialogDBList[key].Hited_chi;
+				return this.eliteDialogDBList[key].Hited_chi;
 			}
-			return GameData.eliteDialogDBList[key].Die_chi;
+			return this.eliteDialogDBList[key].Die_chi;
 		}
 	}
 		

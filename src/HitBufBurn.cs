@@ -37,8 +37,8 @@ public class HitBufBurn : HitBuf {
 		// Only friendly units get the burn resistance option, added later to the defence-reduction
 		// cap.
 		if(cUnit.unitType == GameType.E_UnitType.FRIEND){
-			if(gd.addOptionList[(int)GameType.E_AddOption.INGREASE_RES_BURN] > 0){
-				damReduction = gd.addOptionList[(int)GameType.E_AddOption.INGREASE_RES_BURN];
+			if(gd.addOptionList[(int)GameType.E_EquipOption.DAMAGE_REDUCTION] > 0){
+				damReduction = gd.addOptionList[(int)GameType.E_EquipOption.DAMAGE_REDUCTION];
 			}
 		}
 
@@ -68,20 +68,20 @@ public class HitBufBurn : HitBuf {
 		if(cUnit.unitType == GameType.E_UnitType.MONSTER){
 			if(cUnit.unitType2 == GameType.E_UnitType2.BOSS_KING){
 				if(cAttacker.unitType == GameType.E_UnitType.FRIEND){
-					float per = gd.optionList[(int)GameType.E_AddOption.G_DMG_INC] + gd.optionList[(int)GameType.E_AddOption.BOSS_DMG_INC];
+					float per = gd.optionList[(int)GameType.E_EquipOption.ELITE_ATTACK_POINT] + gd.optionList[(int)GameType.E_EquipOption.BOSS_ATTACK_POINT];
 					damage += (long)(damage * (per/100f));
 				}
 			}
 			else if(cUnit.unitType2 == GameType.E_UnitType2.FIXED_OBJECT){
 			}
-			else if(cUnit.monType != GameType.E_MonsterType.BOSS){
+			else if(cUnit.monType != GameType.E_MonType.BOSS){
 				EliteUnit e = null;
 				if(cUnit.GetType() == typeof(EliteUnit) || cUnit.GetType() == typeof(BossUnit)){
 					e = (EliteUnit)cUnit;
 				}
 
 				if(cAttacker.unitType == GameType.E_UnitType.FRIEND){
-					float per = gd.optionList[(int)GameType.E_AddOption.G_DMG_INC] + gd.optionList[(int)GameType.E_AddOption.MON_DMG_INC];
+					float per = gd.optionList[(int)GameType.E_EquipOption.ELITE_ATTACK_POINT] + gd.optionList[(int)GameType.E_EquipOption.ELITE_BOSS_ATTACK_POINT];
 					damage += (long)(damage * (per/100f));
 				}
 			}
@@ -92,13 +92,13 @@ public class HitBufBurn : HitBuf {
 		
 		int attLv = cAttacker.unitData.Level;
 		if(cAttacker.unitType == GameType.E_UnitType.FRIEND){
-			attLv = (int)cAttacker.unitData.Level * (int)gd.globalDBList[(int)GameType.E_GlobalDB.AVATAR_LEVEL_FACTOR];
+			attLv = (int)cAttacker.unitData.Level * (int)gd.globalDBList[(int)GameType.E_GlobalData.ADD_FRIEND_LEVEL_ATTACK];
 		}
 
-		float reduction = (float)def/((float)def + (int)gd.globalDBList[(int)GameType.E_GlobalDB.DEF_INC_LV_CONST] * attLv);
+		float reduction = (float)def/((float)def + (int)gd.globalDBList[(int)GameType.E_GlobalData.DEFENSE_PER_LEVEL] * attLv);
 		
 		// Defence share is capped before inverting, so damage keeps at least 1 minus the cap.
-		reduction = 1f - Mathf.Min(reduction, gd.globalDBList[(int)GameType.E_GlobalDB.CAP_DEF_REDUCTION] + damReduction);
+		reduction = 1f - Mathf.Min(reduction, gd.globalDBList[(int)GameType.E_GlobalData.MAX_DEFENSE_MIGATION] + damReduction);
 
 		damage = (long)(damage * reduction);
 	}

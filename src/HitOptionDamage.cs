@@ -57,7 +57,7 @@ public class HitOptionDamage : HitOptionBase
 						damage -= (damage * cUnitHero.blockDamageRate)/100;
 					}
 					else {
-						damage -= (int)(damage * gd.globalDBList[(int)GameType.E_GlobalDB.BLOCK_DAMAGE_REDUCE_RATE]/100f);
+						damage -= (int)(damage * gd.globalDBList[(int)GameType.E_GlobalData.BLOCK_DAMAGE_REDUCE_RATE]/100f);
 					}
 				}
 			}
@@ -76,8 +76,8 @@ public class HitOptionDamage : HitOptionBase
 				}
 			}
 
-			if(gd.addOptionList[(int)GameType.E_PlusOption.DAMAGE_MATERIAL_ABSORPTION] > 0) {
-				addMagicDefRate = gd.addOptionList[(int)GameType.E_PlusOption.DAMAGE_MATERIAL_ABSORPTION];
+			if(gd.addOptionList[(int)GameType.E_EquipOption.DAMAGE_REDUCTION] > 0) {
+				addMagicDefRate = gd.addOptionList[(int)GameType.E_EquipOption.DAMAGE_REDUCTION];
 			}
 		}
 		else if(cUnit.unitType == GameType.E_UnitType.FRIEND) {
@@ -87,18 +87,18 @@ public class HitOptionDamage : HitOptionBase
 			if(gd.curScene == GameType.E_SceneType.GAME_PLAY) {
 				if(cUnit.unitType2 == GameType.E_UnitType2.BOSS_KING) {
 					if(cAttacker.attackStyle == GameType.E_AttackStyle.ATTACK_SKILL) {
-						damage = damage + (long)(damage * (gd.optionList[(int)GameType.E_HeroOption.ADD_SKILL_ATTACK] / 100f));
+						damage = damage + (long)(damage * (gd.optionList[(int)GameType.E_EquipOption.SKILL_POINT] / 100f));
 					}
 
 					if(cAttacker.unitType == GameType.E_UnitType.HERO) {
-						float rateOption = gd.optionList[(int)GameType.E_HeroOption.ADD_DAMAGE_RATE_MONSTER] + gd.optionList[(int)GameType.E_HeroOption.ADD_DAMAGE_RATE_BOSS_KING];
+						float rateOption = gd.optionList[(int)GameType.E_EquipOption.ELITE_ATTACK_POINT] + gd.optionList[(int)GameType.E_EquipOption.BOSS_ATTACK_POINT];
 						damage = damage + (long)(damage * (rateOption/100f));
 					}
 					cUnit.DamagedStep();
 				}
 				else if(cUnit.unitType2 == GameType.E_UnitType2.FIXED_OBJECT) {
 					if(cAttacker.attackStyle == GameType.E_AttackStyle.ATTACK_SKILL) {
-						damage = damage + (long)(damage * (gd.optionList[(int)GameType.E_HeroOption.ADD_SKILL_ATTACK] / 100f));
+						damage = damage + (long)(damage * (gd.optionList[(int)GameType.E_EquipOption.SKILL_POINT] / 100f));
 					}
 					cUnit.DamagedStep();
 				}
@@ -111,11 +111,11 @@ public class HitOptionDamage : HitOptionBase
 						}
 
 						if(cAttacker.attackStyle == GameType.E_AttackStyle.ATTACK_SKILL) {
-							damage = damage + (long)(damage * (gd.optionList[(int)GameType.E_HeroOption.ADD_SKILL_ATTACK] / 100f));
+							damage = damage + (long)(damage * (gd.optionList[(int)GameType.E_EquipOption.SKILL_POINT] / 100f));
 						}
 
 						if(cAttacker.unitType == GameType.E_UnitType.HERO) {
-							float rateOption = gd.optionList[(int)GameType.E_HeroOption.ADD_DAMAGE_RATE_MONSTER] + gd.optionList[(int)GameType.E_HeroOption.ADD_DAMAGE_RATE_ELITE_BOSS];
+							float rateOption = gd.optionList[(int)GameType.E_EquipOption.ELITE_ATTACK_POINT] + gd.optionList[(int)GameType.E_EquipOption.ELITE_BOSS_ATTACK_POINT];
 							damage = damage + (long)(damage * (rateOption/100f));
 						}
 						
@@ -139,7 +139,7 @@ public class HitOptionDamage : HitOptionBase
 					}
 					else {
 						if(cAttacker.attackStyle == GameType.E_AttackStyle.ATTACK_SKILL) {
-							damage = damage + (long)(damage * (gd.optionList[(int)GameType.E_HeroOption.ADD_SKILL_ATTACK] / 100f));
+							damage = damage + (long)(damage * (gd.optionList[(int)GameType.E_EquipOption.SKILL_POINT] / 100f));
 						}
 						cUnit.DamagedStep();
 					}
@@ -163,15 +163,15 @@ public class HitOptionDamage : HitOptionBase
 			// { 방어력 계산식 {{
 			int aLevel = cAttacker.unitData.Level;
 			if(cAttacker.unitType == GameType.E_UnitType.FRIEND) {
-				aLevel = cAttacker.unitData.Level * (int)gd.globalDBList[(int)GameType.E_GlobalDB.ADD_FRIEND_LEVEL_ATTACK];
+				aLevel = cAttacker.unitData.Level * (int)gd.globalDBList[(int)GameType.E_GlobalData.ADD_FRIEND_LEVEL_ATTACK];
 			}
 
 			// Reduction is uDef / (uDef + perLevel * attacker level); with uDef 100, perLevel 10,
 			// level 10 it is 0.5, so damage halves, bounded by the mitigation cap.
-			float rateDamage = (float)uDef / (float)(uDef + ((int)gd.globalDBList[(int)GameType.E_GlobalDB.DEFENSE_PER_LEVEL] * aLevel));
+			float rateDamage = (float)uDef / (float)(uDef + ((int)gd.globalDBList[(int)GameType.E_GlobalData.DEFENSE_PER_LEVEL] * aLevel));
 			// Material absorption raises the cap only for heroes, since addMagicDefRate is set
 			// only in the hero branch.
-			rateDamage = 1f - Mathf.Min(rateDamage, gd.globalDBList[(int)GameType.E_GlobalDB.MAX_DEFENSE_MIGATION] + addMagicDefRate);
+			rateDamage = 1f - Mathf.Min(rateDamage, gd.globalDBList[(int)GameType.E_GlobalData.MAX_DEFENSE_MIGATION] + addMagicDefRate);
 			damage = (long)(damage * rateDamage);
 
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using SmoothMoves;
-using AssemblyCSharp.AssemblyCSharp;
+
 
 /// <summary>
 /// Costume shop list shown inside PopEquip; slot i of contents shows row i of gd.avatarShopDBList,

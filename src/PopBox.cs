@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using AssemblyCSharp.AssemblyCSharp;
+
 
 //박스 리스트 팝업
 public class PopBox : PopBase {

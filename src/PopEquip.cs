@@ -704,7 +704,7 @@ public class PopEquip : PopBase
 		t_parent.gameObject.SetActive(false);
 		// Normal grade never shows a limit mark. For other grades it shows only when the item is
 		// transcended.
-		if( gd.GetGrade(equipData) == GameType.E_EquipGrade.NORMAL )
+		if( gd.GetGrade(equipData) == GameType.E_GRADE.NORMAL )
 		{
 			return;
 		}

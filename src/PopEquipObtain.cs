@@ -124,7 +124,7 @@ public class PopEquipObtain : PopSubBase
             cParent.main.cPopEquip.SetSkillData(skill, equipData);
         }
 
-        obj_special.SetActive((int)gd.GetGrade(equipDB) >= (int)GameType.E_Grade.Legend);
+        obj_special.SetActive((int)gd.GetGrade(equipDB) >= (int)GameType.E_GRADE.LEGEND);
     }
 
     /// <summary>

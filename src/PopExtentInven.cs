@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-using GameDB;
+
 
 /// <summary>
 /// Inventory extension prompt; the caller receives "OnExtendInvenOk" by SendMessage on confirm.
@@ -27,7 +27,7 @@ public class PopExtentInven : PopSubBase {
         // Price is re-read on every enable from the global table, so table changes show without
         // reopening.
         spr_costIcon.spriteName = gd.GetSpriteNameCostIcon109("awstone");
-        txt_cost.text = gd.globalDBList[(int)GameType.E_Global.INVEN_EXTEND_STONE].ToString();
+        txt_cost.text = gd.globalDBList[(int)GameType.E_GlobalData.INVEN_EXTEND_STONE].ToString();
     }
 
     private void OnDisable()

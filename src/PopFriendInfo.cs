@@ -67,7 +67,7 @@ public class PopFriendInfo : PopSubBase
     public void SetData(FriendData data)
     {
         // Max level is reloaded on each SetData so the level checks use the current global table.
-        maxLevel = (int)gd.globalDBList[(int)GameType.E_Global.MAX_FRIEND_LEVEL];
+        maxLevel = (int)gd.globalDBList[(int)GameType.E_GlobalData.MAX_FRIEND_LEVEL];
 
         unitData = data;
         friendDB = gd.GetUnitFriendDB(data.UnitId);

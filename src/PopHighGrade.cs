@@ -17,7 +17,7 @@ public class PopHighGrade : PopSubBase
     public void Open( GameObject go, GameType.E_PopupState s )
     {
         owner = go;
-        if( s == GameType.E_PopupState.CHAR_CHARACTER )
+        if( s == GameType.E_PopupState.POP_EQUIP )
         {
             equip.SetActive( true );
             friend.SetActive( false );

@@ -74,7 +74,7 @@ public class PopPause : PopSubBase
 	{
 		this.txt_box.text = pd.obtainedBoxList.Count + "/" + pd.openBoxInvenNum;
 
-        if( this.gd.stageMode == GameType.E_StageMode.STORY ) {
+        if( this.gd.stageMode == GameType.E_StageMode.NORMAL ) {
             if (this.pd.curStageNo >= this.pd.minRebirthStage) {
 				this.btn_rebirth.SetActive(true);
             }

@@ -499,7 +499,7 @@ public class PopShop : PopBase {
 	EquipData MakeEquipmentFromShop() {
 		EquipData ed = null;
 
-		if (curSlotIdx == GameType.E_ShopSlot.BOX_0) {
+		if (curSlotIdx == GameType.E_ShopSlot.BOX_2) {
 			if (!pd.speechClearList.ContainsKey ("tutor_play_game")) {
 				RwdDetail rd = RewardMgr.Instance.GetRewadDetail ("TutorialLegendBox", 1);
 				ed = main.cPopEquip.ObtainEquipItem (rd.EquipIndex, 0, false);

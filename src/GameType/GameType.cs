@@ -110,6 +110,7 @@ namespace GameType
 		GAME_PLAY,	/// 게임 플레이 씬.
 		ENDING,		/// 엔딩 씬.
 		TEST,		/// 테스트 씬.
+		GAME_PRE_SELECT,	/// 게임 전 선택 씬 (no scene sets it yet).
 	}
 
 	/// <summary>
@@ -169,6 +170,7 @@ namespace GameType
 		/// DASH is set apart from the attacks; it dodges and also hits enemies.
 		/// </summary>
 		DASH,		// 대쉬 (회피 + 적군 공격)
+		SELECT_ONE,	// 적 하나를 골라 공격, 대상이 없으면 발사 안 함
 	}
 
 	public enum E_StageAbility
@@ -215,5 +217,276 @@ namespace GameType
 	{
 		DAMAGE,		/// 데미지
 		HEAL,		/// 회복
+	}
+
+	/// <summary>
+	/// Indexes equipedSlot/equipedAvatarSlot and every per-type table column (Weapon, Sub, Helm,
+	/// Armor); ALL is the filter for every type.
+	/// </summary>
+	public enum E_EquipType
+	{
+		WEAPON,		/// 무기
+		SUB,		/// 보조무기
+		HELM,		/// 투구
+		ARMOR,		/// 갑옷
+		ALL,		/// 전체
+	}
+
+	public enum E_EquipState
+	{
+		MAIN,
+		ENHANCE,
+		DISASSEMBLE,
+		DISASSEMBLE_RESULT,
+		AVATAR,
+		AVATAR_SHOP,
+	}
+
+	public enum E_FriendState
+	{
+		MAIN,
+		INFO,
+		SELECT_PARTY,
+		SELL,
+		SELL_RESULT,
+	}
+
+	/// <summary>
+	/// Table grade minus 1 (GameData.GetGrade), in the tables' Normal, Rare, Legend, Ancient, Divine
+	/// order.
+	/// </summary>
+	public enum E_GRADE
+	{
+		NORMAL,		/// 일반
+		RARE,		/// 레어
+		LEGEND,		/// 전설
+		ANCIENT,	/// 고대
+		DIVINE,		/// 신성
+		SDIVINE,	/// 초월 신성
+		HELL,		/// 지옥
+	}
+
+	/// <summary>
+	/// Indexes optionList/addOptionList (float[34]); names are parsed from the option tables.
+	/// 0-20 are the set-bonus slots of GameData.MakeEquipSetOption.
+	/// </summary>
+	public enum E_EquipOption
+	{
+		ATTACK_POINT,		/// 공격력증가
+		CRITICAL_RATE,		/// 치명확률증가
+		ATTACK_SPEED,		/// 공격속도증가
+		CRITICAL_POINT,		/// 치명타피해증가
+		SKILL_POINT,		/// 스킬피해량증가
+		SKILL_COOL_DOWN,	/// 스킬쿨타임감소
+		DEFENSE_POINT,		/// 방어력증가
+		HEALTH_POINT,		/// 생명력증가
+		AVOID_RATE,		/// 회피율증가
+		EXP_AMOUNT,		/// 경험치획득량증가
+		GOLD_AMOUNT,		/// 골드드랍량증가
+		LEGEND_DROP_RATE,	/// 전설상자드랍확률증가
+		GOBLIN_RATE,		/// 고블린등장확률증가
+		FRIEND_ATTACK_POINT,	/// 동료공격력증가
+		FRIEND_DEFENSE_POINT,	/// 동료방어력증가
+		FRIEND_HEALTH_POINT,	/// 동료생명력증가
+		DASH_DISTANCE,		/// 대쉬거리증가
+		POTION_RATE,		/// 치유의물약효과증가
+		ELITE_BOSS_ATTACK_POINT,	/// 정예및보스피해증가
+		FRIEND_EVOLUTION,	/// 동료진화
+		DEC_ATTACK_DELAY,	/// 공격시간감소
+		PIERCE_POINT,		/// 관통
+		RUNE_SLOT,		/// 룬 슬롯
+		ATTACK_POINT_ADD,	/// 공격력 +
+		DEFENSE_POINT_ADD,	/// 방어력 +
+		POTION_ADD,		/// 물약 +
+		ELITE_ATTACK_POINT,	/// 정예 피해
+		BOSS_ATTACK_POINT,	/// 보스 피해
+		SKILL_OPEN,		/// 스킬 개방 (flag only)
+		FIXED_DAMAGE,		/// 고정 피해 (PopEquip: index 29)
+		DAMAGE_REDUCTION,	/// 피해 감소 (PopEquip: index 30)
+		HEALTH_POINT_ADD,	/// 생명력 +
+		CRITICAL_POINT_ADD,	/// 치명타피해 +
+		WEAPON_SKILL_COOL_DOWN,	/// 무기 스킬 쿨타임 감소
+	}
+
+	public enum E_EquipPoolType
+	{
+		BOX_BASE,
+		BOX_DEVIL_LIMIT,
+	}
+
+	public enum E_DropType
+	{
+		GOLD,
+		STONE,
+		KEY,
+		AW_STONE,
+		ETHER,
+		TICKET,
+	}
+
+	/// <summary>
+	/// Row of ArtifactData. 0-8 are the timed buffs and index pd.buffTime (float[9]); 0-3 end with
+	/// the scene, 4-8 (the ad buffs) are restored on load from COMBODAMAGE up.
+	/// </summary>
+	public enum E_ArtifactType
+	{
+		SPEED_UP,	/// 이동속도 증가
+		STAT_UP,	/// 능력치 증가
+		LIGHTING,	/// 번개
+		METEOR,		/// 메테오
+		BLESS_ADS,	/// 축복 (광고)
+		GSPEED_2X_ADS,	/// 게임속도 2배 (광고)
+		GSPEED_3X_ADS,	/// 게임속도 3배 (광고)
+		EXP_2X_ADS,	/// 경험치 2배 (광고)
+		GOLD_2X_ADS,	/// 골드 2배 (광고)
+		STONE_ADS,	/// 돌 (광고)
+		ETHER_ADS,	/// 에테르 (광고)
+		STONE,		/// 돌
+		ETHER,		/// 에테르
+		GOLD,		/// 골드
+		NO_ARTIFACT,	/// 꽝
+		COMBODAMAGE = BLESS_ADS,
+	}
+
+	public enum E_AttackType
+	{
+		NORMAL,			/// 일반 공격
+		ATTACK_STRONG,		/// 강한 공격
+		ATTACK_UNABLE_GUARD,	/// 막을 수 없는 공격
+	}
+
+	public enum E_AttackStyle
+	{
+		ATTACK_NORMAL,	/// 일반 공격
+		ATTACK_SKILL,	/// 스킬 공격
+		ATTACK_COUNTER,	/// 반격
+		ATTACK_SHIELD,	/// 방패 공격
+	}
+
+	/// <summary>
+	/// Names are prefab names (Rsc.Instance(option.ToString())).
+	/// </summary>
+	public enum E_HitOption
+	{
+		DAMAGE,
+		DIE,
+		BLOODSUCKING,
+		BLEEDING,
+		BURN,
+		ELECTRIC_SHOCK,
+		FREEZING,
+		KNOCKBACK,
+		KNOCKDOWN,
+		POISONING,
+		SLOW,
+		STUN,
+	}
+
+	public enum E_HitType
+	{
+		MELEE,		/// 0 = melee
+		EXPLOSION,	/// 1 = explosion
+	}
+
+	public enum E_HitPosition
+	{
+		CENTER,
+		FOOT,
+	}
+
+	/// <summary>
+	/// Indexes BaseUnit.debufList (9 slots).
+	/// </summary>
+	public enum E_BufState
+	{
+		STUN,
+		FREEZING,
+		KNOCKDOWN,
+		KNOCKBACK,
+		SLOW,
+		BURN,
+		POISONING,
+		BLEEDING,
+		ELECTRIC_SHOCK,
+	}
+
+	public enum E_CampType
+	{
+		UNIT,
+		MONSTER,
+	}
+
+	/// <summary>
+	/// Compared with the int PairType of the tables; 5 is the neutral pair (PopEquip.SetCurPairType).
+	/// </summary>
+	public enum E_PairType
+	{
+		RIGHT = 1,
+		NONE = 5,
+	}
+
+	public enum E_DivineTarget
+	{
+	}
+
+	/// <summary>
+	/// Row of GlobalData (gd.globalDBList). The rows the code reads by number are left out except
+	/// 26, 49 and 51, which are the same values read under these names.
+	/// </summary>
+	public enum E_GlobalData
+	{
+		SFX_Volume = 0,
+		Rebirth_Min_Stage = 1,
+		StartGold = 2,
+		StartStone = 3,
+		StartKey = 4,
+		StartEther = 5,
+		StartSoul = 6,
+		StartPotion = 7,
+		StartAwStone = 8,
+		TICKET_MAX_CNT = 9,
+		BLOCK_DAMAGE_REDUCE_RATE = 10,
+		ADD_FRIEND_LEVEL_ATTACK = 13,
+		DEFENSE_PER_LEVEL = 15,
+		MAX_DEFENSE_MIGATION = 18,
+		MAX_FRIEND_LEVEL = 20,
+		INVEN_EXTEND_STONE = 26,
+		EXP_PENAL_DECRE_RATIO_PER_COUNT = 49,
+		EXP_PENAL_MIN_RATIO = 50,
+		GOLD_PENAL_DECRE_RATIO_PER_COUNT = 51,
+		GOLD_PENAL_MIN_RATIO = 52,
+	}
+
+	/// <summary>
+	/// Animation clip names (value.ToString() is played); the one member is the default clip.
+	/// </summary>
+	public enum ClipAttackType
+	{
+		attack,
+	}
+
+	public enum ClipGuardType
+	{
+		guard,
+	}
+
+	public enum ClipMoveType
+	{
+		move,
+	}
+
+	public enum ClipIdleType
+	{
+		idle,
+	}
+
+	public enum ClipFallType
+	{
+		fall,
+	}
+
+	public enum ClipBackType
+	{
+		back,
 	}
 }
