@@ -11,6 +11,13 @@ namespace SmoothMoves
 		public string animationName;
 	}
 
+	// A clip's playback state: its speed scales how fast it plays.
+	public class AnimationState
+	{
+		public float speed = 1f;
+		public float length = BoneAnimation.DefaultClipLength;
+	}
+
 	public delegate void UserTriggerDelegate(UserTriggerEvent triggerEvent);
 
 	public class BoneAnimation : MonoBehaviour
@@ -25,10 +32,12 @@ namespace SmoothMoves
 
 		readonly List<UserTriggerDelegate> userTriggers = new List<UserTriggerDelegate>();
 		readonly Queue<string> queued = new Queue<string>();
-		string current;
-		bool playing;
-		bool triggerFired;
-		float clipTime;
+		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		// Runtime state, not serialized: a clone starts stopped, as in Unity.
+		[System.NonSerialized] string current;
+		[System.NonSerialized] bool playing;
+		[System.NonSerialized] bool triggerFired;
+		[System.NonSerialized] float clipTime;
 
 		public void RegisterUserTriggerDelegate(UserTriggerDelegate userTriggerDelegate)
 		{
@@ -57,6 +66,15 @@ namespace SmoothMoves
 			queued.Clear();
 		}
 
+		public AnimationState this[string clipName]
+		{
+			get {
+				AnimationState state;
+				if (!states.TryGetValue(clipName, out state)) states[clipName] = state = new AnimationState();
+				return state;
+			}
+		}
+
 		public bool IsPlaying(string clipName) { return playing && current == clipName; }
 
 		void Start()
@@ -76,14 +94,15 @@ namespace SmoothMoves
 		{
 			if (!playing) return;
 			string clip = current;
-			clipTime += Time.deltaTime;
-			if (!triggerFired && clipTime >= DefaultClipLength * 0.5f) {
+			AnimationState state = this[clip];
+			clipTime += Time.deltaTime * state.speed;
+			if (!triggerFired && clipTime >= state.length * 0.5f) {
 				triggerFired = true;
 				UserTriggerEvent evt = new UserTriggerEvent { animationName = clip };
 				foreach (UserTriggerDelegate d in userTriggers.ToArray()) d(evt);
 				if (!playing || current != clip || clipTime == 0f) return;
 			}
-			if (clipTime < DefaultClipLength) return;
+			if (clipTime < state.length) return;
 			playing = false;
 			if (queued.Count > 0) Begin(queued.Dequeue());
 		}

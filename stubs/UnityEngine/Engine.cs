@@ -62,7 +62,7 @@ namespace UnityStandIn
 			public bool dead;
 		}
 
-		static string FindResources()
+		public static string FindResources()
 		{
 			for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
 				if (Directory.Exists(Path.Combine(d.FullName, "Resources")) && Directory.Exists(Path.Combine(d.FullName, "stubs"))) return Path.Combine(d.FullName, "Resources");

@@ -28,10 +28,11 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
 	const string DefaultClipName = "default";
 	readonly Dictionary<string, tk2dSpriteAnimationClip> clips = new Dictionary<string, tk2dSpriteAnimationClip>();
-	tk2dSpriteAnimationClip current;
-	bool playing;
-	bool eventFired;
-	float clipTime;
+	// Runtime state, not serialized: a clone starts stopped, as in Unity.
+	[NonSerialized] tk2dSpriteAnimationClip current;
+	[NonSerialized] bool playing;
+	[NonSerialized] bool eventFired;
+	[NonSerialized] float clipTime;
 
 	public tk2dBaseSprite Sprite
 	{

@@ -1,0 +1,52 @@
+// Runs the game from its start (the host) for a test: a fresh save folder, the stand-ins on 127.0.0.1, typed lines.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class Play : IDisposable
+{
+	public readonly string Save = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+	readonly StringWriter log = new StringWriter();
+	public string Log { get { return log.ToString(); } }
+
+	public Play(params string[] args)
+	{
+		Engine.LogToConsole = false;
+		Host.Out = log;
+		Application.logMessageReceived += Record;
+		Start(args);
+	}
+
+	void Record(string text, string trace, LogType type) { log.WriteLine(type == LogType.Log ? text : type + ": " + text); }
+
+	// The README's start with these options (and this test's save folder).
+	public void Start(params string[] args)
+	{
+		Host.Stop();
+		Host.Start(args.Concat(new[] { "--save", Save }).ToArray());
+	}
+
+	// Typed lines; returns what the host and the game printed meanwhile.
+	public string Do(params string[] lines)
+	{
+		int at = log.GetStringBuilder().Length;
+		foreach (string line in lines) Host.Input(line);
+		return log.ToString().Substring(at);
+	}
+
+	public string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
+
+	public void Dispose()
+	{
+		Application.logMessageReceived -= Record;
+		Host.Stop();
+		Engine.Reset(true);
+		Host.Out = Console.Out;
+		try { Directory.Delete(Save, true); } catch (IOException) { }
+	}
+}
