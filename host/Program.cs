@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -43,6 +44,8 @@ public static class Host
 			else if (args[i] == "--scene") first = args[++i];
 		Engine.Reset(true);
 		Engine.QuitRequested = false;
+		// A start is a new process: the game's plain C# singletons (tables, progress) start over (a test's restart too).
+		foreach (Type t in new[] { typeof(GameData), typeof(PersistData) }) t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(t, true));
 		// The table cache goes to Application.dataPath + "/Resources/Data" and is read from ResourcesPath/Data, so
 		// Resources is the save folder's copy of the repo's Resources/ (as in Unity, dataPath/Resources).
 		Engine.PersistentDataPath = Path.GetFullPath(save);
@@ -59,6 +62,7 @@ public static class Host
 		Engine.LayerNames[9] = "MonsterLayer";
 		sheets = StandInServers.StartSheets(0, null);
 		sheetsUrl = "http://127.0.0.1:" + sheets.Port + "/";
+		ClientManager.Instance.Disconnect(); // its socket is static: a start (a test's restart) begins without the last start's, as a new process does
 		ClientManager.Instance.addr_live = "127.0.0.1";
 		if (online) ClientManager.Instance.port_live = (game = StandInServers.StartGame(0, Path.Combine(Engine.PersistentDataPath, "accounts.json"))).Port;
 		RegisterScenes();
@@ -83,19 +87,31 @@ public static class Host
 		Out.WriteLine("> " + line.Trim());
 		GameObject go = w.Length > 1 ? GameObject.Find(w[1]) : null;
 		if (w.Length > 1 && go == null && (w[0] == "tap" || w[0] == "show" || w[0] == "type")) Out.WriteLine("no active object " + w[1]);
-		else if (w[0] == "tap") go.SendMessage(w.Length > 2 ? w[2] : "OnClick", go);
+		else if (w[0] == "tap" && w.Length < 3 && go.GetComponentsInChildren<UnityEngine.UI.Button>().Length > 0) go.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke();
+		else if (w[0] == "tap") Receiver(go, w.Length > 2 ? w[2] : "OnClick").SendMessage(w.Length > 2 ? w[2] : "OnClick", go);
 		else if (w[0] == "key") Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
 		else if (w[0] == "wait") { for (int n = (int)Math.Round(float.Parse(w[1], CultureInfo.InvariantCulture) * 60f); n > 0 && !Engine.QuitRequested; n--) { Engine.Step(); Thread.Sleep(1); } return true; }
 		else if (w[0] == "show") { foreach (Component c in go.GetComponentsInChildren<Component>()) if (c is UILabel || c is tk2dTextMesh || c is UIInput) Out.WriteLine(PathOf(c.transform) + ": " + (c is UILabel ? ((UILabel)c).text : c is UIInput ? ((UIInput)c).value : ((tk2dTextMesh)c).text)); }
+		else if (w[0] == "type" && go.GetComponentsInChildren<UnityEngine.UI.InputField>().Length > 0) go.GetComponentsInChildren<UnityEngine.UI.InputField>()[0].text = w.Length > 2 ? w[2] : "";
 		else if (w[0] == "type") go.GetComponentsInChildren<UIInput>()[0].value = w.Length > 2 ? w[2] : "";
 		else if (w[0] == "scene") Out.WriteLine(SceneManager.GetActiveScene().name);
 		else if (w[0] == "quit") return false;
-		else Out.WriteLine("lines: tap NAME [Handler] | key escape | wait SECONDS | show NAME | type NAME TEXT | scene | quit");
+		else if (w[0] == "server") Out.WriteLine(game == null ? "no game server (--offline)" : game.Command(line.Trim().Substring(6)));
+		else Out.WriteLine("lines: tap NAME [Handler] | key escape | wait SECONDS | show NAME | type NAME TEXT | scene | server COMMAND | quit");
 		Engine.Step();
 		return true;
 	}
 
 	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+	// A tap's handler is on the tapped object or, as a slot's button message goes to its popup, on its nearest parent that has it.
+	static GameObject Receiver(GameObject go, string handler)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+			foreach (Component c in t.GetComponents<Component>())
+				if (c is MonoBehaviour && c.GetType().GetMember(handler, MemberTypes.Method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Length > 0) return t.gameObject;
+		return go;
+	}
 
 	// A scene object: a placeholder (its children and components are made blank on first lookup) with these components.
 	static GameObject Obj(string name, GameObject parent, params Type[] types)
@@ -130,7 +146,7 @@ public static class Host
 
 	// Fills the scene's serialized fields with the scene's components or placeholders (a widget in a holder of its
 	// own, since code hides a label's parent), and each empty array of widgets/objects with ten (code indexes them by
-	// slot or type); popups, loading screens, dialogs and the named objects start hidden, as they are in the scenes.
+	// slot or type; each widget again in a holder of its own); popups, loading screens, dialogs and the named objects start hidden, as they are in the scenes.
 	static void Fill(GameObject root, params string[] hidden)
 	{
 		Engine.FillSerialized(root);
@@ -146,7 +162,7 @@ public static class Host
 				Array a = Array.CreateInstance(e, 10);
 				for (int i = 0; i < 10 && (e == typeof(GameObject) || typeof(Component).IsAssignableFrom(e)); i++)
 				{
-					GameObject g = Obj(f.Name + i, c.gameObject);
+					GameObject g = Obj(f.Name + i, e == typeof(GameObject) ? c.gameObject : Obj(f.Name + i, c.gameObject));
 					a.SetValue(e == typeof(GameObject) ? g : (object)g.GetComponent(e), i);
 				}
 				f.SetValue(c, a);
@@ -204,13 +220,31 @@ public static class Host
 			Obj("cPopMan", root, typeof(PopupManager)).GetComponent<PopupManager>().popupList = popups;
 			Transform cells = popups[0].GetComponent<PopEquip>().contents = Obj("contents", popups[0]).transform;
 			for (int i = 0; i < 100; i++) Obj("Slot_" + i, cells.gameObject, typeof(EquipItem));
-			popups[1].GetComponent<PopFriend>().cPartySlotList = Array.ConvertAll(new int[4], i => Obj("partySlot", popups[1], typeof(FriendPartySlot)).GetComponent<FriendPartySlot>());
+			int n = 0;
+			popups[1].GetComponent<PopFriend>().cPartySlotList = Array.ConvertAll(new int[4], i => Obj("partySlot" + n++, popups[1], typeof(FriendPartySlot)).GetComponent<FriendPartySlot>());
+			cells = popups[1].GetComponent<PopFriend>().contents = Obj("contents", popups[1]).transform;
+			for (int i = 0; i < 100; i++) Obj("Slot_" + i, cells.gameObject, typeof(FriendItem));
 			Transform pub = popups[2].GetComponent<PopPub>().contents = Obj("contents", popups[2]).transform;
 			for (int i = 0; i < 4; i++) Obj("Slot_" + i, pub.gameObject, typeof(PubItem));
 			cells = popups[4].GetComponent<PopBox>().contents = Obj("contents", popups[4]).transform;
 			for (int i = 0; i < 180; i++) Obj("Slot_" + i, cells.gameObject, typeof(BoxItem));
 			cells = popups[5].GetComponent<PopShop>().contents = Obj("contents", popups[5]).transform;
 			foreach (GameType.E_ShopSlot s in Enum.GetValues(typeof(GameType.E_ShopSlot))) Obj(s.ToString(), cells.gameObject, typeof(ShopItem)).GetComponent<ShopItem>().type = s;
+			// The credits (StaffRoll) sit under NGUI's UIRoot, which scales a pixel to 2/1080 world units; a label names its text by key (PUILang).
+			(popups[7].GetComponent<PopOption>().popCredit = Obj("popCredit", popups[7], typeof(StaffRoll))).transform.localScale = Vector3.one * (2f / 1080f);
+			Obj("txt_save", popups[7], typeof(UILabel), typeof(PUILang)).GetComponent<PUILang>().key = "@save1";
+			cells = popups[9].GetComponent<PopMail>().contents = Obj("contents", popups[9]).transform;
+			for (int i = 0; i < 20; i++) Obj("Slot_" + i, cells.gameObject, typeof(MailSlot));
+			// The collection's set and companion cells; its piece info, and each storage's page prompt, are its own.
+			PopCollection collection = popups[3].GetComponent<PopCollection>();
+			collection.contents = Obj("contents", popups[3]).transform;
+			collection.contentsFriend = Obj("contentsFriend", popups[3]).transform;
+			for (int i = 0; i < 10; i++) Obj("Slot_" + i, collection.contents.gameObject, typeof(EquipSetItem));
+			for (int i = 0; i < 40; i++) Obj("Slot_" + i, collection.contentsFriend.gameObject, typeof(CollectFriendItem));
+			popups[0].GetComponent<PopEquip>().cPopEquipInfo = Obj("cPopEquipInfo", popups[0], typeof(PopEquipInfo)).GetComponent<PopEquipInfo>();
+			collection.cPopEquipInfo = Obj("cPopEquipInfo", popups[3], typeof(PopEquipInfo)).GetComponent<PopEquipInfo>();
+			popups[0].GetComponent<PopEquip>().cPopExtentInven = Obj("cPopExtentInven", popups[0], typeof(PopExtentInven)).GetComponent<PopExtentInven>();
+			popups[1].GetComponent<PopFriend>().cPopExtentInven = Obj("cPopExtentInven", popups[1], typeof(PopExtentInven)).GetComponent<PopExtentInven>();
 			GameObject tutor = Obj("tutorSystem", root, typeof(TutorSystem));
 			string[] tids = { "tutor_equip_btn", "tutor_equip_sel", "tutor_equip_info", "tutor_equip_enhance", "tutor_pub_btn", "tutor_pub_sel", "tutor_pub_buy_ok", "tutor_pub_refresh", "tutor_pub_refresh_ok", "tutor_friend_btn", "tutor_friend_sel", "tutor_friend_info", "tutor_friend_party", "tutor_friend_party_ok", "tutor_btn_desc_1", "tutor_btn_desc_2", "tutor_shop_btn", "tutor_shop_sel", "tutor_shop_buy_ok", "tutor_play_game" };
 			GameObject[] tutorObjs = Array.ConvertAll(tids, id => Obj(id, tutor, typeof(TutorEvent)));
@@ -219,21 +253,89 @@ public static class Host
 			main.popStageChange = Obj("popStageChange", root, typeof(PopStageChange));
 			main.cartoonPlayer = Obj("cartoonPlayer", root, typeof(CartoonPlayer));
 			main.popExit = Obj("popExit", root, typeof(PopSimple));
-			List<string> hidden = new List<string>(tids) { "popStageChange", "cartoonPlayer", "collectNoti", "boxGPG", "obj_connecting" };
+			popups[2].GetComponent<PopPub>().popChange = Obj("popChange", popups[2], typeof(PopPubChange));
+			PopSimple magicYes = (popups[6].GetComponent<PopMagic>().popChangeMagic = Obj("popChangeMagic", popups[6], typeof(PopSimple))).GetComponent<PopSimple>();
+			List<string> hidden = new List<string>(tids) { "popStageChange", "cartoonPlayer", "collectNoti", "boxGPG", "obj_connecting", "popCredit" };
 			Fill(root, hidden.ToArray());
 			Empty(root, "tutorSystem/gm");
 			main.dialogSystem.owner = root;
 			main.popExit.GetComponent<PopSimple>().parent = root;
 			main.popExit.GetComponent<PopSimple>().resultFuncName = "OnExit";
+			// The shop's quantity buttons (PopBuyConfirm.OnClickAdd reads the step from the button's name).
+			foreach (string b in new[] { "Btn_1", "Btn_10", "Btn_Max" }) foreach (GameObject panel in new[] { popups[5].GetComponent<PopShop>().cPopConfirm.box, popups[5].GetComponent<PopShop>().cPopConfirm.posion }) Obj(b, panel);
+			magicYes.parent = popups[6];
+			magicYes.resultFuncName = "OkChangeResult";
+			root.GetComponentsInChildren<PopHighGrade>(true)[0].transform.SetParent(root.transform, false); // serves equipment and companions
+			popups[1].GetComponent<PopFriend>().cPopFriendSell.cPopSellResult.transform.SetParent(popups[1].transform, false);
 			tutorObjs[5].GetComponent<TutorEvent>().objList = new[] { pub.GetChild(0).gameObject };
 			tutorObjs[11].GetComponent<TutorEvent>().objList = new[] { root.GetComponentsInChildren<PopFriendInfo>(true)[0].gameObject };
 			root.SetActive(true);
 		});
 
+		// GameScene's prefabs: units with a collider (a monster's class from its UnitMonData MonType), gear (a sub of
+		// PairType 0 is a shield), maps, drops, labels and debuff effects (Rsc loads these folders), and the host's one
+		// melee shot that the gear, the monsters and the magic/lighting/meteor prefabs fire.
+		Engine.RegisterPrefab("Prefabs/Unit/Hero/", typeof(HeroUnit), typeof(BoxCollider2D));
+		Engine.RegisterPrefab("Prefabs/Unit/Friend/", typeof(FriendUnit), typeof(BoxCollider2D));
+		Engine.RegisterPrefab("Prefabs/Unit/Npc/", typeof(NpcUnit), typeof(BoxCollider2D));
+		Engine.RegisterPrefab("Prefabs/Equip/Weapon/", typeof(EquipWeapon));
+		Engine.RegisterPrefab("Prefabs/Map/", typeof(ParallaxMap));
+		foreach (string s in new[] { "Shot/Attack", "Effect/Magic", "Effect/Lighting", "Effect/Meteor" }) Engine.RegisterPrefab("Prefabs/" + s, typeof(Attack_InstantShot), typeof(HitOptionDamage));
+		foreach (string s in Enum.GetNames(typeof(GameType.E_DropType))) Engine.RegisterPrefab("Prefabs/Drop/" + s, typeof(DropItem));
+		Engine.RegisterPrefab("Prefabs/Drop/BOX", typeof(DropBox));
+		Engine.RegisterPrefab("Prefabs/Drop/ARTIFACT_BOX", typeof(DropArtifactBox));
+		foreach (string s in new[] { "HpBar", "SpBar", "HpSpBar", "Mark", "SpeedUp", "DialogBox" }) Engine.RegisterPrefab("Prefabs/Etc/" + s);
+		foreach (Type t in new[] { typeof(HitedLabel), typeof(CoinLabel), typeof(Blood), typeof(MeatPiece) }) Engine.RegisterPrefab("Prefabs/Etc/" + t.Name, t);
+		Engine.RegisterPrefab("Prefabs/Etc/MissLabel", typeof(HitedLabel));
+		foreach (string s in Enum.GetNames(typeof(GameType.E_HitOption))) Engine.RegisterPrefab("Prefabs/HitBuf/" + s);
+		GameData gd = GameData.GetInstance();
+		Engine.PrefabComponents = path =>
+		{
+			string id = path.Substring(path.LastIndexOf('/') + 1);
+			if (path.StartsWith("Prefabs/Unit/Monster/")) return new[] { gd.GetUnitMonDB(id).MonType == 2 ? typeof(BossUnit) : gd.GetUnitMonDB(id).MonType == 1 ? typeof(EliteUnit) : typeof(BaseUnit), typeof(BoxCollider2D) };
+			if (path.StartsWith("Prefabs/Equip/Sub/")) return new[] { gd.GetEquipDB(id, GameType.E_EquipType.SUB).PairType == 0 ? typeof(EquipShield) : typeof(EquipSub) };
+			return null;
+		};
+
 		Engine.RegisterScene("GameScene", () =>
 		{
 			GameObject root = Root("GameManager", typeof(GameManager), typeof(AudioSource));
-			Fill(root);
+			GameData gd = GameData.GetInstance();
+			GameManager gm = root.GetComponent<GameManager>();
+			GameObject um = Obj("um", root, typeof(UIManager));
+			Obj("unitCamp", root, typeof(UnitCamp));
+			Obj("monCamp", root, typeof(MonCamp));
+			Obj("tkCamera", root, typeof(tk2dCamera));
+			// The pool: a holder per kind that is freed back, drops and artifact boxes with spares of their own.
+			GameObject pool = Obj("pool", root, typeof(ResourcePool));
+			foreach (string s in Enum.GetNames(typeof(GameType.E_DropType)).Concat(new[] { "BOX", "ARTIFACT_BOX", "HitedLabel", "MissLabel", "CoinLabel", "Blood", "MeatPiece" }))
+			{
+				GameObject kind = Obj(s, pool);
+				for (int i = 0; i < 3 && !s.EndsWith("Label") && s != "Blood" && s != "MeatPiece"; i++) Obj(s, kind, s == "BOX" ? typeof(DropBox) : s == "ARTIFACT_BOX" ? typeof(DropArtifactBox) : typeof(DropItem)).SetActive(false);
+			}
+			GameObject shot = Resources.Load<GameObject>("Prefabs/Shot/Attack");
+			shot.GetComponent<ShotBase>().shotRange = 1.5f;
+			GameObject meat = Resources.Load<GameObject>("Prefabs/Etc/MeatPiece");
+			meat.GetComponent<MeatPiece>().sprites = new[] { meat.transform.Find("spr_meat").GetComponent<tk2dSprite>() };
+			List<string> units = new List<string> { "Hero/Knight/Knight" };
+			foreach (string id in gd.unitMonDBList.Keys) units.Add("Monster/" + id + "/" + id);
+			foreach (string id in gd.unitFriendDBList.Keys) foreach (string evo in new[] { "", "_Evo", "_Evo_6" }) units.Add("Friend/" + id + evo + "/" + id + evo);
+			foreach (string u in units) Resources.Load<GameObject>("Prefabs/Unit/" + u).GetComponent<BaseUnit>().prefab_shot = shot;
+			foreach (EquipDB e in gd.equipWeaponDBList.Values)
+			{
+				EquipWeapon w = Resources.Load<GameObject>("Prefabs/Equip/Weapon/" + e.EquipId).GetComponent<EquipWeapon>();
+				w.shot_attack = new[] { new RefShotSet { clip_name = GameType.ClipAttackType.attack, prefab_shot = shot } };
+				w.shot_skill = new[] { new RefShotSet { clip_name = GameType.ClipAttackType.attack, prefab_shot = shot } };
+				w.shot_dash = new RefDashSet { prefab_shot = shot };
+			}
+			gm.prefab_lighting = Resources.Load<GameObject>("Prefabs/Effect/Lighting");
+			gm.prefab_meteor = Resources.Load<GameObject>("Prefabs/Effect/Meteor");
+			gm.prefab_magicList = Array.ConvertAll(new int[Math.Max(gd.magicDBList.Count, 6)], i => Resources.Load<GameObject>("Prefabs/Effect/Magic"));
+			GameObject tutor = Obj("tutorSystem", um, typeof(TutorSystem));
+			tutor.GetComponent<TutorSystem>().objectList = Array.ConvertAll(new[] { "tutor_desc", "tutor_gspeed", "tutor_gspeed_buy", "tutor_gspeed_buy_ok" }, id => Obj(id, tutor, typeof(TutorEvent)));
+			Fill(root, "tutor_desc", "tutor_gspeed", "tutor_gspeed_buy", "tutor_gspeed_buy_ok", "obj_sub1", "obj_sub2");
+			Empty(root, "unitCamp/cHero");
+			gm.um.dialogSystem.owner = um;
 			root.SetActive(true);
 		});
 
@@ -242,7 +344,54 @@ public static class Host
 			Obj("ES2Init", null, typeof(ES2Init)).SetActive(true);
 			GameObject root = Root("TestScene", typeof(TestScene));
 			Loader(root);
-			Fill(root);
+			TestScene test = root.GetComponent<TestScene>();
+			// GameScene's content, its UI hidden (its Awake reads the tables, which this scene loads later); the pool takes back labels.
+			GameObject gm = Obj("GameManager", root, typeof(GameManager), typeof(AudioSource));
+			gm.GetComponent<GameManager>().sceneType = GameType.E_SceneType.TEST;
+			Obj("um", gm, typeof(UIManager));
+			Obj("unitCamp", gm, typeof(UnitCamp));
+			Obj("monCamp", gm, typeof(MonCamp));
+			Obj("tkCamera", gm, typeof(tk2dCamera));
+			GameObject pool = Obj("pool", gm, typeof(ResourcePool));
+			foreach (string s in new[] { "HitedLabel", "MissLabel", "CoinLabel", "Blood", "MeatPiece" }) Obj(s, pool);
+			test.cHero = Obj("cHero", gm, typeof(HeroUnit), typeof(BoxCollider2D)).GetComponent<HeroUnit>();
+			test.cHero.prefab_shot = Resources.Load<GameObject>("Prefabs/Shot/Attack");
+			// The units the lists spawn carry their shot, as GameScene's do; their prefabs are known once the tables are in.
+			Action shots = null;
+			Engine.Tick += shots = () =>
+			{
+				if (!GameData.GetInstance().isLoaded) return;
+				Engine.Tick -= shots;
+				foreach (string id in GameData.GetInstance().unitMonDBList.Keys) Resources.Load<GameObject>("Prefabs/Unit/Monster/" + id + "/" + id).GetComponent<BaseUnit>().prefab_shot = test.cHero.prefab_shot;
+				foreach (string id in GameData.GetInstance().unitFriendDBList.Keys) Resources.Load<GameObject>("Prefabs/Unit/Friend/" + id + "/" + id).GetComponent<BaseUnit>().prefab_shot = test.cHero.prefab_shot;
+			};
+			// The three lists (opened by their buttons): slots whose txt_unitId/txt_name labels PlayGame fills.
+			Transform[] lists = Array.ConvertAll(new[] { "mon", "friend", "equip" }, s => Obj(s + "List", Obj(s + "Panel", root)).transform);
+			foreach (Transform l in lists) for (int i = 0; i < 25; i++) Obj(l.name.Replace("List", "_") + i, l.gameObject);
+			test.t_monList = lists[0];
+			test.t_friendList = lists[1];
+			test.t_equipList = lists[2];
+			Fill(root, "monPanel", "friendPanel", "equipPanel", "um");
+			root.SetActive(true);
+		});
+
+		// The developers' client demo on the game server stand-in: its login panel (Login -> StartServer) and, shown after
+		// the login, a lobby whose buttons send the demo's requests for the typed id.
+		Engine.RegisterScene("ClientDemo", () =>
+		{
+			GameObject root = Root("ClientDemo", typeof(ClientDemo));
+			ClientDemo demo = root.GetComponent<ClientDemo>();
+			Fill(root, "LobbyPanel");
+			demo.addr_live = demo.addr_notice = "127.0.0.1";
+			demo.port_live = ClientManager.Instance.port_live;
+			root.GetComponentInChildren<PLogger>()._isContinuous = false; // the game's save chain stays off: the demo uploads its own records
+			demo.Login.onClick.AddListener(demo.StartServer);
+			UnityEngine.UI.InputField code = Obj("CouponCode", demo.LobbyPanel, typeof(UnityEngine.UI.InputField)).GetComponent<UnityEngine.UI.InputField>();
+			Dictionary<string, UnityEngine.Events.UnityAction> buttons = new Dictionary<string, UnityEngine.Events.UnityAction> {
+				{ "Equip", () => demo.SendGetEquip(demo.YourID.text, 0) }, { "Avatar", () => demo.SendGetAvatar(demo.YourID.text, "0") },
+				{ "Relic", () => demo.SendGetRelic(demo.YourID.text, "test") }, { "Avopt", () => demo.SendGetAvopt(demo.YourID.text, 0) },
+				{ "Coupon", () => demo.SendUseCoupon(demo.YourID.text, code.text) }, { "Event", () => demo.SendGetEvent(demo.YourID.text) } };
+			foreach (KeyValuePair<string, UnityEngine.Events.UnityAction> b in buttons) Obj(b.Key, demo.LobbyPanel, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(b.Value);
 			root.SetActive(true);
 		});
 	}

@@ -44,6 +44,7 @@ public class ClientDemo : ConnectServer {
 	{
 		PlayerPrefs.SetString("YOURID", YourID.text);
 		googleid = YourID.text;
+		PersistData.GetInstance().googleId = googleid;
 
 		SendGetVersion();
 
@@ -166,7 +167,6 @@ public class ClientDemo : ConnectServer {
 			myinfo.platform = "ANDROID";
 			
 			SendMyInfo(myinfo);
-			SendGetUserInfo(googleid);
 
 		} else if (code == 3) {
 			Debug.Log ("동료 정보를 모두 받았습니다.");
@@ -394,6 +394,7 @@ public class ClientDemo : ConnectServer {
 			data.IsLock = true;					// 잠금 여부
 			data.fallPoint = 0;					// 강하 강화 수치
 			data.enhancePoint = 0;				// 상승 강화 수치
+			data.jewel = data.OptionTrans = string.Empty;
 			
 			SendReqEquip(data);
 		}

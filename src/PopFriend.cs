@@ -547,8 +547,8 @@ public class PopFriend : PopBase {
 
     public void OnClickInven1Tap()
     {
-        // Page tabs work only in the info state, not while selling.
-        if (curState != GameType.E_FriendState.INFO)
+        // Page tabs work only in the main state, not while selling.
+        if (curState != GameType.E_FriendState.MAIN)
         {
             return;
         }
@@ -559,7 +559,7 @@ public class PopFriend : PopBase {
 
     public void OnClickInven2Tap()
     {
-        if (curState != GameType.E_FriendState.INFO)
+        if (curState != GameType.E_FriendState.MAIN)
         {
             return;
         }
@@ -577,7 +577,7 @@ public class PopFriend : PopBase {
 
     public void OnClickInven3Tap()
     {
-        if (curState != GameType.E_FriendState.INFO)
+        if (curState != GameType.E_FriendState.MAIN)
         {
             return;
         }

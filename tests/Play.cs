@@ -22,6 +22,17 @@ public sealed class Play : IDisposable
 		Start(args);
 	}
 
+	// Past the first run (intro seen, hero named, as after the first battle): Logo -> Title -> MainScene.
+	public static Play Main(params string[] args)
+	{
+		Play p = new Play(args.Length == 0 ? new[] { "--offline" } : args);
+		PlayerPrefs.SetInt("intro", 1);
+		PlayerPrefs.SetString("heroname", "Tester");
+		p.Do("wait 5.5", "tap TitleScene OnClickTapTo", "wait 3");
+		Assert.Equal("MainScene", p.Scene);
+		return p;
+	}
+
 	void Record(string text, string trace, LogType type) { log.WriteLine(type == LogType.Log ? text : type + ": " + text); }
 
 	// The README's start with these options (and this test's save folder).
