@@ -97,9 +97,18 @@ public static class Host
 		else if (w[0] == "scene") Out.WriteLine(SceneManager.GetActiveScene().name);
 		else if (w[0] == "quit") return false;
 		else if (w[0] == "server") Out.WriteLine(game == null ? "no game server (--offline)" : game.Command(line.Trim().Substring(6)));
-		else Out.WriteLine("lines: tap NAME [Handler] | key escape | wait SECONDS | show NAME | type NAME TEXT | scene | server COMMAND | quit");
+		else if (w[0] == "ads" && w.Length > 1) Ads(w[1]);
+		else Out.WriteLine("lines: tap NAME [Handler] | key escape | wait SECONDS | show NAME | type NAME TEXT | scene | server COMMAND | ads finish|cancel|unready | quit");
 		Engine.Step();
 		return true;
+	}
+
+	// How the ad stand-ins answer the next ads: finish (as by default), cancel (the ad fails or is skipped) or unready.
+	static void Ads(string mode)
+	{
+		Together.TGSDK.StandInFailed = mode == "cancel";
+		Together.TGSDK.StandInReady = UnityEngine.Advertisements.Advertisement.StandInReady = mode != "unready";
+		UnityEngine.Advertisements.Advertisement.StandInResult = mode == "cancel" ? UnityEngine.Advertisements.ShowResult.Skipped : UnityEngine.Advertisements.ShowResult.Finished;
 	}
 
 	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
@@ -215,6 +224,8 @@ public static class Host
 		{
 			GameObject root = Root("MainScene", typeof(MainScene), typeof(AudioSource));
 			MainScene main = root.GetComponent<MainScene>();
+			root.GetComponent<AudioSource>().clip = new AudioClip();
+			root.GetComponent<AudioSource>().loop = true;
 			Type[] pops = { typeof(PopEquip), typeof(PopFriend), typeof(PopPub), typeof(PopCollection), typeof(PopBox), typeof(PopShop), typeof(PopMagic), typeof(PopOption), typeof(PopDungeon), typeof(PopMail), null, typeof(PopMonth) };
 			GameObject[] popups = Array.ConvertAll(pops, t => t == null ? Obj("POP_AVATAR", root) : Obj(t.Name, root, t));
 			Obj("cPopMan", root, typeof(PopupManager)).GetComponent<PopupManager>().popupList = popups;
@@ -231,7 +242,7 @@ public static class Host
 			cells = popups[5].GetComponent<PopShop>().contents = Obj("contents", popups[5]).transform;
 			foreach (GameType.E_ShopSlot s in Enum.GetValues(typeof(GameType.E_ShopSlot))) Obj(s.ToString(), cells.gameObject, typeof(ShopItem)).GetComponent<ShopItem>().type = s;
 			// The credits (StaffRoll) sit under NGUI's UIRoot, which scales a pixel to 2/1080 world units; a label names its text by key (PUILang).
-			(popups[7].GetComponent<PopOption>().popCredit = Obj("popCredit", popups[7], typeof(StaffRoll))).transform.localScale = Vector3.one * (2f / 1080f);
+			(popups[7].GetComponent<PopOption>().popCredit = Obj("popCredit", root, typeof(StaffRoll))).transform.localScale = Vector3.one * (2f / 1080f);
 			Obj("txt_save", popups[7], typeof(UILabel), typeof(PUILang)).GetComponent<PUILang>().key = "@save1";
 			cells = popups[9].GetComponent<PopMail>().contents = Obj("contents", popups[9]).transform;
 			for (int i = 0; i < 20; i++) Obj("Slot_" + i, cells.gameObject, typeof(MailSlot));
@@ -255,7 +266,7 @@ public static class Host
 			main.popExit = Obj("popExit", root, typeof(PopSimple));
 			popups[2].GetComponent<PopPub>().popChange = Obj("popChange", popups[2], typeof(PopPubChange));
 			PopSimple magicYes = (popups[6].GetComponent<PopMagic>().popChangeMagic = Obj("popChangeMagic", popups[6], typeof(PopSimple))).GetComponent<PopSimple>();
-			List<string> hidden = new List<string>(tids) { "popStageChange", "cartoonPlayer", "collectNoti", "boxGPG", "obj_connecting", "popCredit" };
+			List<string> hidden = new List<string>(tids) { "popStageChange", "cartoonPlayer", "collectNoti", "boxGPG", "obj_connecting", "popCredit", "obj_completed" };
 			Fill(root, hidden.ToArray());
 			Empty(root, "tutorSystem/gm");
 			main.dialogSystem.owner = root;
@@ -264,6 +275,8 @@ public static class Host
 			// The shop's quantity buttons (PopBuyConfirm.OnClickAdd reads the step from the button's name).
 			foreach (string b in new[] { "Btn_1", "Btn_10", "Btn_Max" }) foreach (GameObject panel in new[] { popups[5].GetComponent<PopShop>().cPopConfirm.box, popups[5].GetComponent<PopShop>().cPopConfirm.posion }) Obj(b, panel);
 			magicYes.parent = popups[6];
+			// The disassembly result stays up after its popup closes itself, so it sits beside it.
+			popups[0].GetComponent<PopEquip>().cPopDisassemble.cPopDisassembleResult.transform.SetParent(popups[0].transform, false);
 			magicYes.resultFuncName = "OkChangeResult";
 			root.GetComponentsInChildren<PopHighGrade>(true)[0].transform.SetParent(root.transform, false); // serves equipment and companions
 			popups[1].GetComponent<PopFriend>().cPopFriendSell.cPopSellResult.transform.SetParent(popups[1].transform, false);
@@ -336,6 +349,7 @@ public static class Host
 			Fill(root, "tutor_desc", "tutor_gspeed", "tutor_gspeed_buy", "tutor_gspeed_buy_ok", "obj_sub1", "obj_sub2");
 			Empty(root, "unitCamp/cHero");
 			gm.um.dialogSystem.owner = um;
+			gm.um.checkGoMain.SetActive(false);
 			root.SetActive(true);
 		});
 

@@ -777,9 +777,8 @@ public class ClientManager : ConnectServer
 
     public void UpdateCollectionFriend()
     {
-        // Completion is decided by the gear collection count, while the loop sends the companion
-        // collections.
-        if (pd.collectEquipDataList.Count == 0)
+        // No companion collections means nothing to send, so the save completes here.
+        if (pd.collectFriendDataList.Count == 0)
         {
             MainScene comp = GameData.GetInstance().GetMainSceneComponent();
 

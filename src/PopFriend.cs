@@ -531,7 +531,7 @@ public class PopFriend : PopBase {
         else
         {
 
-            main.cLineMsg.SetMsg(gd.GetTxt("TXT_LACK_STONE"), 1.0f, 0f);
+            main.cLineMsg.SetMsg(gd.GetTxt("TXT_LACK_AWSTONE"), 1.0f, 0f);
         }
     }
 

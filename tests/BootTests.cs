@@ -1,7 +1,11 @@
+// The start-up jobs (issue 7) from the start: boot and the table cache, the title tap, the intro, the name prompt, and
+// local progress after a restart of the host.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -22,6 +26,14 @@ public class BootTests
 		return t;
 	}
 
+	// LogoScene's 4 s and the sheets, which come over HTTP in real time: frames until the title.
+	static string ToTitle(Play p)
+	{
+		string log = "";
+		for (int i = 0; i < 80 && p.Scene != "TitleScene"; i++) log += p.Do("wait 0.25");
+		return log;
+	}
+
 	[Fact]
 	public void BootLoadsEverySheetCachesThemAndALocalStartReadsTheSameTables()
 	{
@@ -29,7 +41,7 @@ public class BootTests
 		{
 			string log = p.Do("wait 3.9");
 			Assert.Equal("LogoScene", p.Scene);
-			log += p.Do("wait 0.2");
+			log += ToTitle(p);
 			Assert.Equal("TitleScene", p.Scene);
 			Assert.True(GameData.GetInstance().isLoaded);
 			Assert.Contains("SaveDBToFile Complete.", log);
@@ -38,7 +50,10 @@ public class BootTests
 			Assert.Equal("Knight", PersistData.GetInstance().heroData.UnitId);
 			Assert.Equal((int)GameData.GetInstance().globalDBList[(int)GameType.E_GlobalData.StartGold], PlayerPrefs.GetInt("gold", -1));
 			Assert.True(File.Exists(Path.Combine(p.Save, "data", "Resources", "Data", "GlobalDB.bytes")));
+			Assert.Equal(58, Regex.Matches(log, "^완료:", RegexOptions.Multiline).Count);
 			Dictionary<string, string> first = Tables();
+			// Every table a sheet fills has rows (the connectors request no avatar or other-world sheet).
+			Assert.All(first.Where(t => t.Value == "0"), t => Assert.Matches("^(avatar|anotherWorld)", t.Key));
 
 			int at = p.Log.Length;
 			p.Start("--offline", "--local");
@@ -60,11 +75,10 @@ public class BootTests
 			Assert.Equal("TitleScene", p.Scene);
 
 			p.Start("--offline");
-			p.Do("wait 4.1");
+			ToTitle(p);
+			p.Do("tap TitleScene OnClickTapTo", "wait 0.9");
 			Assert.Equal("TitleScene", p.Scene);
-			p.Do("tap TitleScene OnClickTapTo", "wait 1");
-			Assert.Equal("TitleScene", p.Scene);
-			p.Do("wait 0.2", "tap TitleScene OnClickTapTo", "wait 1");
+			p.Do("wait 0.4", "tap TitleScene OnClickTapTo", "wait 1");
 			Assert.Equal("IntroScene", p.Scene);
 		}
 	}
@@ -74,13 +88,14 @@ public class BootTests
 	{
 		using (Play p = new Play("--offline"))
 		{
-			p.Do("wait 5.5", "tap TitleScene OnClickTapTo", "wait 1");
+			ToTitle(p);
+			p.Do("wait 1.3", "tap TitleScene OnClickTapTo", "wait 1");
 			Assert.Equal("IntroScene", p.Scene);
 			for (int i = 0; i < 6; i++) p.Do("tap IntroScene OnClickSkip");
 			Assert.Contains("The village is in danger.", p.Do("tap dialogSystem OnClickOk", "show dialogSystem"));
 			Assert.Contains("The dark lord woke up.", p.Do("tap IntroScene OnClickSkip", "tap dialogSystem OnClickOk", "show dialogSystem"));
 			Assert.Contains("Are you ready?", p.Do("key escape", "tap dialogSystem OnClickOk", "show dialogSystem"));
-			Assert.Contains("Then let us go.", p.Do("tap IntroScene OnClickSkip", "tap dialogSystem OnClickOk", "tap IntroScene OnClickSkip", "show dialogSystem"));
+			Assert.Contains("Then let us go.", p.Do("tap IntroScene OnClickSkip", "tap dialogSystem OnClickOk", "key escape", "show dialogSystem"));
 			Assert.False(PlayerPrefs.HasKey("intro"));
 			Assert.Contains("Good!", p.Do("tap dialogSystem OnClickOk", "tap dialogSystem OnClickOk", "show dialogSystem"));
 			p.Do("tap dialogSystem OnClickOk", "wait 1");
@@ -95,7 +110,8 @@ public class BootTests
 		using (Play p = new Play("--offline"))
 		{
 			PlayerPrefs.SetInt("intro", 0);
-			p.Do("wait 5.5", "tap TitleScene OnClickTapTo", "wait 3");
+			ToTitle(p);
+			p.Do("wait 1.3", "tap TitleScene OnClickTapTo", "wait 3");
 			Assert.Equal("MainScene", p.Scene);
 			Assert.Contains("Enter two or more characters.", p.Do("type popInput A", "tap popInput OnClickConfirm", "show cLineMsg"));
 			Assert.Contains("Enter without spaces.", p.Do("type popInput A B", "tap popInput OnClickConfirm", "show cLineMsg"));
@@ -112,7 +128,9 @@ public class BootTests
 		using (Play p = new Play("--offline"))
 		{
 			PlayerPrefs.SetInt("intro", 0);
-			p.Do("wait 5.5", "tap TitleScene OnClickTapTo", "wait 3", "type popInput Arthur", "tap popInput OnClickConfirm");
+			ToTitle(p);
+			p.Do("wait 1.3", "tap TitleScene OnClickTapTo", "wait 3", "type popInput Arthur", "tap popInput OnClickConfirm");
+			Assert.Equal("Arthur", PlayerPrefs.GetString("heroname"));
 			PersistData pd = PersistData.GetInstance();
 			pd.AddGold(250);
 			pd.curStageNo = 7;

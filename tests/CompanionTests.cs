@@ -1,19 +1,10 @@
 // Companion jobs from MainScene: hire and refresh in the pub; party, level up, lock and sell in the companion popup.
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class CompanionTests
 {
-	// A new run of the app: the game's two plain singletons start anew (as in a new process), then Play.Main.
-	internal static Play Fresh()
-	{
-		foreach (Type t in new[] { typeof(PersistData), typeof(GameData) })
-			t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(t, true));
-		return Play.Main();
-	}
-
 	static PersistData pd { get { return PersistData.GetInstance(); } }
 	static GameData gd { get { return GameData.GetInstance(); } }
 
@@ -33,7 +24,7 @@ public class CompanionTests
 	[Fact]
 	public void HireTheFirstRunPubsTutorialCompanion()
 	{
-		using (Play p = Fresh())
+		using (Play p = Play.Main())
 		{
 			p.Do("tap MainScene OnClickManagePub");
 			FriendData hired = pd.pubFriends[1];
@@ -58,7 +49,7 @@ public class CompanionTests
 	[Fact]
 	public void HireChargesTheCurrencyTheRankNames()
 	{
-		using (Play p = Fresh())
+		using (Play p = Play.Main())
 		{
 			PubDB db = gd.pubDBList["0_10"];
 			db.CostType[3] = "stone";
@@ -81,7 +72,7 @@ public class CompanionTests
 	[Fact]
 	public void HireIsRefusedWithoutCurrencyOrStorageRoom()
 	{
-		using (Play p = Fresh())
+		using (Play p = Play.Main())
 		{
 			p.Do("tap MainScene OnClickManagePub");
 			FriendData want = pd.pubFriends[1];
@@ -111,7 +102,7 @@ public class CompanionTests
 	[Fact]
 	public void RefreshingThePubCostsStonesAndRollsEachSlotFromItsOwnRows()
 	{
-		using (Play p = Fresh())
+		using (Play p = Play.Main())
 		{
 			p.Do("tap MainScene OnClickManagePub", "tap Slot_1 OnClickEmploy", "tap cPopEmploy OnClickYes");
 			int stone = pd.stone, cost = (int)gd.globalDBList[25];
@@ -137,7 +128,7 @@ public class CompanionTests
 	[Fact]
 	public void PutACompanionInAPartySlotAndTakeItOut()
 	{
-		using (Play p = Fresh())
+		using (Play p = Play.Main())
 		{
 			pd.AddFriendItem(gd.MakeFriendData("F_1_Guard"));
 			pd.SaveFriendItem();
@@ -170,7 +161,7 @@ public class CompanionTests
 	[Fact]
 	public void PartySlotsOpenWithHeroLevelAndTakeACompanionOnce()
 	{
-		using (Play p = Fresh())
+		using (Play p = Play.Main())
 		{
 			FriendData[] f = Own("F_1_Guard", "F_1_Archer");
 			p.Do("tap MainScene OnClickManageFriend", "tap PopFriend OnClickSetParty", "tap Slot_0", "tap partySlot1");
@@ -196,7 +187,7 @@ public class CompanionTests
 	[Fact]
 	public void LevelUpByOneAndByTenPaysSoul()
 	{
-		using (Play p = Fresh())
+		using (Play p = Play.Main())
 		{
 			FriendData f = Own("F_2_Cleric")[0];
 			pd.heroData.Level = 20;
@@ -222,7 +213,7 @@ public class CompanionTests
 	[Fact]
 	public void LevelUpStopsAtHeroLevelMaxLevelAndEmptySoul()
 	{
-		using (Play p = Fresh())
+		using (Play p = Play.Main())
 		{
 			FriendData f = Own("F_1_Guard")[0];
 			pd.heroData.Level = 5;
@@ -256,7 +247,7 @@ public class CompanionTests
 	[Fact]
 	public void SellOneCompanionForMaterialsAndSoul()
 	{
-		using (Play p = Fresh())
+		using (Play p = Play.Main())
 		{
 			FriendData f = Own("F_1_Guard", "F_1_Archer")[1];
 			f.Level = 3;
@@ -277,7 +268,7 @@ public class CompanionTests
 	[Fact]
 	public void SellAllOfAGradeKeepsLockedAndPartiedCompanions()
 	{
-		using (Play p = Fresh())
+		using (Play p = Play.Main())
 		{
 			FriendData[] f = Own("F_1_Guard", "F_1_Archer", "F_1_Guard", "F_1_Archer", "F_2_Cleric", "F_4_Sage");
 			p.Do("tap MainScene OnClickManageFriend", "tap Slot_1", "tap cPopFriendInfo OnClickLock");

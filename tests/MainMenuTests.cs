@@ -32,7 +32,7 @@ public class MainMenuTests
 	[Fact]
 	public void OpenAStoredBox()
 	{
-		using (Play p = CompanionTests.Fresh())
+		using (Play p = Play.Main())
 		{
 			BoxData box = Boxes(1, "Box_Stone")[0];
 			int before = Money(box.Detail.moneyType);
@@ -50,7 +50,7 @@ public class MainMenuTests
 	[Fact]
 	public void OpenAllAtOnceGrantsMoneyAndEquipment()
 	{
-		using (Play p = CompanionTests.Fresh())
+		using (Play p = Play.Main())
 		{
 			BoxData[] boxes = Boxes(2, "Box_N", "Box_Stone", "Box_R");
 			int equips = pd.equipItemList.Count, before = Money(boxes[1].Detail.moneyType);
@@ -72,7 +72,7 @@ public class MainMenuTests
 	[Fact]
 	public void OpenAllOneByOneTakesItsTimeAndIgnoresTapsMeanwhile()
 	{
-		using (Play p = CompanionTests.Fresh())
+		using (Play p = Play.Main())
 		{
 			BoxData[] boxes = Boxes(3, "Box_Stone", "Box_Stone", "Box_Stone");
 			p.Do("tap MainScene OnClickManageBox", "tap PopBox OnClickOpenAll");
@@ -89,7 +89,7 @@ public class MainMenuTests
 	[Fact]
 	public void OpeningStopsWhileEquipmentStorageIsFull()
 	{
-		using (Play p = CompanionTests.Fresh())
+		using (Play p = Play.Main())
 		{
 			BoxData[] boxes = Boxes(4, "Box_Stone", "Box_N");
 			pd.openEquipInvenNum = pd.equipItemList.Count;
@@ -108,7 +108,7 @@ public class MainMenuTests
 	[Fact]
 	public void ChangeTheMagic()
 	{
-		using (Play p = CompanionTests.Fresh())
+		using (Play p = Play.Main())
 		{
 			int was = pd.curMagicType, aw = pd.awStone;
 			p.Do("tap MainScene OnClickManageMagic", "tap PopMagic OnClickChange");
@@ -133,7 +133,7 @@ public class MainMenuTests
 	[Fact]
 	public void MagicIsRolledByRarityNeverTheSameAndNeedsAwakeningStones()
 	{
-		using (Play p = CompanionTests.Fresh())
+		using (Play p = Play.Main())
 		{
 			p.Do("tap MainScene OnClickManageMagic");
 			int[] picks = { Pick(11), Pick(12) };
@@ -170,7 +170,7 @@ public class MainMenuTests
 	[Fact]
 	public void JumpTenStagesForStones()
 	{
-		using (Play p = CompanionTests.Fresh())
+		using (Play p = Play.Main())
 		{
 			Reached(1, 50, 500);
 			p.Do("tap MainScene OnClickStageChange", "tap popStageChange OnClick10");
@@ -186,7 +186,7 @@ public class MainMenuTests
 	[Fact]
 	public void StageJumpStopsAtTheBestStageAndCostsMorePastAThousand()
 	{
-		using (Play p = CompanionTests.Fresh())
+		using (Play p = Play.Main())
 		{
 			Reached(1000, 1150, 1000);
 			p.Do("tap MainScene OnClickStageChange", "tap popStageChange OnClick100", "tap popStageChange OnClick1");
@@ -204,7 +204,7 @@ public class MainMenuTests
 	[Fact]
 	public void StageJumpIsRefusedWithoutStonesAndAboveTheLimit()
 	{
-		using (Play p = CompanionTests.Fresh())
+		using (Play p = Play.Main())
 		{
 			Reached(1, 50, 9);
 			p.Do("tap MainScene OnClickStageChange", "tap popStageChange OnClick10");

@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Together;
 using UnityEngine;
 using UnityStandIn;
@@ -12,14 +12,20 @@ public class ShopTests
 	static PersistData pd { get { return PersistData.GetInstance(); } }
 	static GameData gd { get { return GameData.GetInstance(); } }
 
+	// The app's memory (PersistData) is a new process's, not what an earlier test left.
+	internal static void NewProcess()
+	{
+		typeof(PersistData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(typeof(PersistData), true));
+	}
+
 	// Play.Main's start with MainScene's tutorials done (and the shop's first-visit dialog seen unless asked).
 	internal static Play Main(bool shopSeen = true)
 	{
+		NewProcess();
 		Play p = new Play("--offline");
 		PlayerPrefs.SetInt("intro", 1);
 		PlayerPrefs.SetString("heroname", "Tester");
 		p.Do("wait 1");
-		pd.speechClearList.Remove("상점");
 		foreach (string id in new[] { "tutor_equip_enhance", "tutor_pub_refresh_ok", "tutor_friend_party_ok", "tutor_btn_desc_2", "tutor_shop_buy_ok", "tutor_play_game", "tutor_gspeed_buy_ok" })
 			pd.SetSpeechClear(id);
 		if (shopSeen) pd.SetSpeechClear("상점");
@@ -27,9 +33,6 @@ public class ShopTests
 		p.Do("wait 1.5", "tap TitleScene OnClickTapTo", "wait 3");
 		Assert.Equal("MainScene", p.Scene);
 		Assert.False(gd.isTutor);
-		pd.SetTimeAmpliLevel(0);
-		pd.SetTimeAmpliRemain(0);
-		pd.autoPotion = false;
 		return p;
 	}
 
@@ -237,7 +240,7 @@ public class ShopTests
 			p.Do("tap MainScene OnClickKey", "tap PopShop/contents/ETC_TIME_AMPLI_1", "tap cPopConfirm OnClickYes", "wait 0.5");
 			Assert.Equal(0, pd.timeAmpliLevel);
 			Assert.Equal(0, pd.timeAmpliRemain);
-			Assert.Equal(0, ES2.Load<int>(pd.GameSaveKey("timeAmpliLevel")));
+			Assert.False(ES2.Exists(pd.GameSaveKey("timeAmpliLevel")));
 
 			TGSDK.StandInFailed = false;
 			TGSDK.StandInReady = false;
