@@ -255,7 +255,17 @@ public static class Host
 			popups[0].GetComponent<PopEquip>().cPopEquipInfo = Obj("cPopEquipInfo", popups[0], typeof(PopEquipInfo)).GetComponent<PopEquipInfo>();
 			collection.cPopEquipInfo = Obj("cPopEquipInfo", popups[3], typeof(PopEquipInfo)).GetComponent<PopEquipInfo>();
 			popups[0].GetComponent<PopEquip>().cPopExtentInven = Obj("cPopExtentInven", popups[0], typeof(PopExtentInven)).GetComponent<PopExtentInven>();
+			// The avatar list's cells and the avatar shop's rows (a row's buy button names its slot "Slot_<row>"); the shop, the buy
+			// prompt and the set-magic prompt start hidden.
+			PopEquip equip = popups[0].GetComponent<PopEquip>();
+			cells = equip.avatarContents = Obj("contents", equip.avatarScroll = Obj("avatarScroll", popups[0])).transform;
+			for (int i = 0; i < 20; i++) Obj("Slot_" + i, cells.gameObject, typeof(AvatarItem));
+			cells = (equip.cPopAvatarShop = Obj("cPopAvatarShop", popups[0], typeof(PopAvatarShop)).GetComponent<PopAvatarShop>()).contents = Obj("contents", equip.cPopAvatarShop.gameObject).transform;
+			for (int i = 0; i < 10; i++) Obj("Slot_" + i, cells.gameObject, typeof(AvatarShopItem));
 			popups[1].GetComponent<PopFriend>().cPopExtentInven = Obj("cPopExtentInven", popups[1], typeof(PopExtentInven)).GetComponent<PopExtentInven>();
+			// The dungeon's tier slots, one a ChallengeTierData row.
+			cells = popups[8].GetComponent<PopDungeon>().tierContents = Obj("tierContents", popups[8]).transform;
+			for (int i = 0; i < GameData.GetInstance().challengeTierDBList.Count; i++) Obj("Slot_" + i, cells.gameObject, typeof(DungeonTierSlot));
 			GameObject tutor = Obj("tutorSystem", root, typeof(TutorSystem));
 			string[] tids = { "tutor_equip_btn", "tutor_equip_sel", "tutor_equip_info", "tutor_equip_enhance", "tutor_pub_btn", "tutor_pub_sel", "tutor_pub_buy_ok", "tutor_pub_refresh", "tutor_pub_refresh_ok", "tutor_friend_btn", "tutor_friend_sel", "tutor_friend_info", "tutor_friend_party", "tutor_friend_party_ok", "tutor_btn_desc_1", "tutor_btn_desc_2", "tutor_shop_btn", "tutor_shop_sel", "tutor_shop_buy_ok", "tutor_play_game" };
 			GameObject[] tutorObjs = Array.ConvertAll(tids, id => Obj(id, tutor, typeof(TutorEvent)));
@@ -266,7 +276,7 @@ public static class Host
 			main.popExit = Obj("popExit", root, typeof(PopSimple));
 			popups[2].GetComponent<PopPub>().popChange = Obj("popChange", popups[2], typeof(PopPubChange));
 			PopSimple magicYes = (popups[6].GetComponent<PopMagic>().popChangeMagic = Obj("popChangeMagic", popups[6], typeof(PopSimple))).GetComponent<PopSimple>();
-			List<string> hidden = new List<string>(tids) { "popStageChange", "cartoonPlayer", "collectNoti", "boxGPG", "obj_connecting", "popCredit", "obj_completed" };
+			List<string> hidden = new List<string>(tids) { "popStageChange", "cartoonPlayer", "collectNoti", "boxGPG", "obj_connecting", "popCredit", "obj_completed", "cPopAvatarShop", "cPopBuyAvatar", "popSetMagic" };
 			Fill(root, hidden.ToArray());
 			Empty(root, "tutorSystem/gm");
 			main.dialogSystem.owner = root;
@@ -280,6 +290,7 @@ public static class Host
 			magicYes.resultFuncName = "OkChangeResult";
 			root.GetComponentsInChildren<PopHighGrade>(true)[0].transform.SetParent(root.transform, false); // serves equipment and companions
 			popups[1].GetComponent<PopFriend>().cPopFriendSell.cPopSellResult.transform.SetParent(popups[1].transform, false);
+			popups[8].GetComponent<PopDungeon>().cPopChallengeResult.transform.SetParent(root.transform, false); // shown on the way back from a dungeon
 			tutorObjs[5].GetComponent<TutorEvent>().objList = new[] { pub.GetChild(0).gameObject };
 			tutorObjs[11].GetComponent<TutorEvent>().objList = new[] { root.GetComponentsInChildren<PopFriendInfo>(true)[0].gameObject };
 			root.SetActive(true);
@@ -316,6 +327,8 @@ public static class Host
 			GameData gd = GameData.GetInstance();
 			GameManager gm = root.GetComponent<GameManager>();
 			GameObject um = Obj("um", root, typeof(UIManager));
+			um.GetComponent<UIManager>().popContinue = Obj("popContinue", um, typeof(PopContinue)); // the defeat and pause popups carry their handlers
+			um.GetComponent<UIManager>().popPause = Obj("popPause", um, typeof(PopPause));
 			Obj("unitCamp", root, typeof(UnitCamp));
 			Obj("monCamp", root, typeof(MonCamp));
 			Obj("tkCamera", root, typeof(tk2dCamera));
@@ -325,6 +338,7 @@ public static class Host
 			{
 				GameObject kind = Obj(s, pool);
 				for (int i = 0; i < 3 && !s.EndsWith("Label") && s != "Blood" && s != "MeatPiece"; i++) Obj(s, kind, s == "BOX" ? typeof(DropBox) : s == "ARTIFACT_BOX" ? typeof(DropArtifactBox) : typeof(DropItem)).SetActive(false);
+				foreach (DropItem d in kind.GetComponentsInChildren<DropItem>(true)) d.itemType = (GameType.E_DropType)Enum.Parse(typeof(GameType.E_DropType), s); // a drop's kind is its prefab's setting
 			}
 			GameObject shot = Resources.Load<GameObject>("Prefabs/Shot/Attack");
 			shot.GetComponent<ShotBase>().shotRange = 1.5f;
@@ -344,9 +358,14 @@ public static class Host
 			gm.prefab_lighting = Resources.Load<GameObject>("Prefabs/Effect/Lighting");
 			gm.prefab_meteor = Resources.Load<GameObject>("Prefabs/Effect/Meteor");
 			gm.prefab_magicList = Array.ConvertAll(new int[Math.Max(gd.magicDBList.Count, 6)], i => Resources.Load<GameObject>("Prefabs/Effect/Magic"));
+			// The rebirth popup and its scene (hidden), and the go-main toggle in a panel of its own (a dungeon hides the panel).
+			UIManager ui = um.GetComponent<UIManager>();
+			ui.popRebirth = Obj("popRebirth", um, typeof(PopRebirth));
+			ui.scene_rebirth = Obj("scene_rebirth", um, typeof(Scene_Rebirth));
+			ui.checkGoMain = Obj("checkGoMain", Obj("goMainPanel", um));
 			GameObject tutor = Obj("tutorSystem", um, typeof(TutorSystem));
 			tutor.GetComponent<TutorSystem>().objectList = Array.ConvertAll(new[] { "tutor_desc", "tutor_gspeed", "tutor_gspeed_buy", "tutor_gspeed_buy_ok" }, id => Obj(id, tutor, typeof(TutorEvent)));
-			Fill(root, "tutor_desc", "tutor_gspeed", "tutor_gspeed_buy", "tutor_gspeed_buy_ok", "obj_sub1", "obj_sub2");
+			Fill(root, "tutor_desc", "tutor_gspeed", "tutor_gspeed_buy", "tutor_gspeed_buy_ok", "obj_sub1", "obj_sub2", "scene_rebirth");
 			Empty(root, "unitCamp/cHero");
 			gm.um.dialogSystem.owner = um;
 			gm.um.checkGoMain.SetActive(false);

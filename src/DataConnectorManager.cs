@@ -22,6 +22,7 @@ public class DataConnectorManager : MonoBehaviour
 	{
 		if(gd.isLoaded == false)
         {
+            gd.LoadAvataDB();
             if(useLocalData == true)
             {
                 // Local mode loads from the cache file and finishes at once, with no network load.

@@ -77,6 +77,11 @@ public partial class GameData
 			avatarArmorDBList.Clear ();
 			avatarArmorDBList = ES2.LoadDictionary<string, AvatarDB> ("Data/AvatarArmorDB.bytes?savelocation=resources");
 		}
+
+		if (ES2.Exists ("Data/AvatarShopDB.bytes?savelocation=resources")) {
+			avatarShopDBList.Clear ();
+			avatarShopDBList = ES2.LoadList<AvatarShopDB> ("Data/AvatarShopDB.bytes?savelocation=resources");
+		}
 	}
 
 	#endregion

@@ -207,22 +207,7 @@ public class NpcUnit : MonoBehaviour {
 
     private void AddMoney(GameType.E_DropType type, int value)
     {
-        switch(type)
-        {
-            case GameType.E_DropType.GOLD:
-                pd.AddGold(value);
-                break;
-            case GameType.E_DropType.ETHER:
-                pd.AddEther(value);
-                break;
-            case GameType.E_DropType.STONE:
-                pd.AddStone(value);
-                break;
-            case GameType.E_DropType.AW_STONE:
-                pd.AddAwStone(value);
-                break;
-        } 
-
+        // The drop credits the amount when it lands (DropItem.Clear).
         gm.CreateItem(gameObject, value, type, 0f);
     }
 

@@ -256,6 +256,8 @@ public class PersistData
         LoadHero();
         LoadBuffTime();
 		LoadEquipItem();
+		LoadAvatarItem();
+		LoadRandomOptionAvatarPool();
 		LoadFriendItem();
 		LoadBoxItem();
 		LoadPubFriends();

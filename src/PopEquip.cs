@@ -184,6 +184,7 @@ public class PopEquip : PopBase
 	{
 		// Gear is saved on close, and the final stats are pushed to the main screen labels.
 		this.pd.SaveEquipItem();
+		this.pd.SaveAvatarItem();
 		SetPowerData(main.txt_fightPower, main.txt_viability);
 		SetHeroStatData(main.attr);
 		this.cPopEquipInfo.gameObject.SetActive(false);

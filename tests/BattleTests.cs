@@ -7,7 +7,7 @@ public class BattleTests
 	static GameManager gm { get { return GameObject.Find("GameManager").GetComponent<GameManager>(); } }
 
 	// MainScene's Play for a hero of level 20 past the first-run tutorials, with the x3 game speed ad buff running.
-	static Play Battle(int stage = 2)
+	static Play Battle(int stage = 2, System.Action setup = null)
 	{
 		Play p = Play.Main();
 		pd.curStageNo = stage;
@@ -17,6 +17,7 @@ public class BattleTests
 		pd.heroData.Level = 20;
 		pd.SetEquipedSlotStat(pd.heroData);
 		pd.buffTime[(int)GameType.E_ArtifactType.GSPEED_3X_ADS] = 300f;
+		if (setup != null) setup();
 		p.Do("tap MainScene OnClickPlay", "wait 3");
 		Assert.Equal("GameScene", p.Scene);
 		return p;
@@ -89,6 +90,221 @@ public class BattleTests
 			Assert.True(gm.um.popContinue.activeSelf);
 			Assert.Equal(deaths + 1, pd.deathCount);
 			Assert.Equal(2, pd.deathStageNo);
+		}
+	}
+
+	static HeroUnit hero { get { return gm.cHero; } }
+
+	[Fact]
+	public void AttackButtonStrikesAndGreysTheButtonForTheClip()
+	{
+		using (Play p = Battle())
+		{
+			// A press during the hero's own attack clip is ignored.
+			p.Until(() => p.Do("tap um OnPressHeroAttack") != null && gm.um.spr_attack.alpha == 0.5f);
+			Assert.True(hero.curAttackClipTime > 0f);
+			p.Until(() => gm.um.spr_attack.alpha == 1f);
+		}
+	}
+
+	[Fact]
+	public void GuardHoldsUntilReleaseWithItsCoolTimeAndCountersDuringTheMarkWindow()
+	{
+		using (Play p = Battle())
+		{
+			p.Do("wait 0.3", "tap um OnPressHeroGuard");
+			Assert.True(hero.isGuard);
+			p.Do("tap um OnReleaseHeroGuard", "tap um OnPressHeroGuard");
+			Assert.False(hero.isGuard);
+			p.Do("wait 0.3", "tap um OnPressHeroGuard");
+			Assert.True(hero.isGuard);
+			p.Do("tap um OnReleaseHeroGuard", "wait 0.3");
+			gm.monCamp.SetMarked(true, gm.monsterLayer.GetComponentInChildren<BaseUnit>());
+			p.Do("tap um OnPressHeroGuard");
+			Assert.False(hero.isGuard);
+			Assert.Equal(0.5f, gm.um.spr_guard.alpha);
+		}
+	}
+
+	[Fact]
+	public void SkillAndMagicRunTheirCoolTimes()
+	{
+		using (Play p = Battle())
+		{
+			p.Do("wait 0.3", "tap um OnClickHeroSkill");
+			Assert.True(hero.isSkill);
+			Assert.True(gm.um.txt_skill_time.gameObject.activeSelf);
+			float at = Time.time;
+			p.Until(() => !gm.um.txt_skill_time.gameObject.activeSelf);
+			Assert.InRange(Time.time - at, hero.skillCoolTime - 1f, hero.skillCoolTime + 0.5f);
+			p.Do("tap um OnClickMagic");
+			Assert.True(gm.um.txt_magic_time.gameObject.activeSelf);
+			at = Time.time;
+			int cool = GameData.GetInstance().magicDBList[pd.curMagicType].Cool;
+			p.Until(() => !gm.um.txt_magic_time.gameObject.activeSelf);
+			Assert.InRange(Time.time - at, cool - 1f, cool + 0.5f);
+		}
+	}
+
+	[Fact]
+	public void AutoPotionDrinksBelowHalfHealthFromABattleStockCappedByTheTable()
+	{
+		using (Play p = Battle(2, () => { pd.autoPotion = true; pd.potion = 20; }))
+		{
+			Assert.Equal((int)GameData.GetInstance().globalDBList[53], gm.um.posionNum);
+			Assert.True(gm.um.useAutoPosion);
+			hero.SetHealthPoint(-(hero.unitData.MaxHealthPoint * 6 / 10));
+			Assert.Equal(19, pd.potion);
+			Assert.Equal((int)GameData.GetInstance().globalDBList[53] - 1, gm.um.posionNum);
+			p.Do("tap um OnClickAutoPosion");
+			Assert.False(gm.um.useAutoPosion);
+		}
+	}
+
+	[Fact]
+	public void TimeAmplifierSpeedsTheBattleUpUntilTurnedOffAndCountsItsTimeDown()
+	{
+		using (Play p = Battle(2, () => { pd.buffTime[(int)GameType.E_ArtifactType.GSPEED_3X_ADS] = 0f; pd.timeAmpliLevel = 2; pd.timeAmpliRemain = 100; }))
+		{
+			Assert.Equal(GameData.GetInstance().gameSpeedDBList[2].Speed, Time.timeScale);
+			p.Do("tap um OnClickAmpli");
+			Assert.True(1f == Time.timeScale, Time.timeScale + " " + gm.um.isAmpliTime + " " + gm.artiTimeScale + " " + gm.isPause);
+			p.Do("tap um OnClickAmpli");
+			Assert.Equal(GameData.GetInstance().gameSpeedDBList[2].Speed, Time.timeScale);
+			p.Do("wait 2");
+			Assert.InRange(pd.timeAmpliRemain, 90, 99);
+			pd.timeAmpliRemain = 1;
+			p.Until(() => Time.timeScale == 1f);
+			p.Do("tap um OnClickAmpli");
+			Assert.True(gm.um.cPopTimeAmpli.gameObject.activeSelf);
+		}
+	}
+
+	// A box of this type, as MonCamp drops it (with ad types when ads can show).
+	static void DropBox(Play p, GameType.E_ArtifactType type)
+	{
+		gm.um.DropArtifactBox(true);
+		gm.um.cDropArtifactBox.artiType = type;
+		p.Do("tap rewardLayer/ARTIFACT_BOX OnClick");
+	}
+
+	[Fact]
+	public void AnArtifactBoxGivesItsTimedBuff()
+	{
+		using (Play p = Battle())
+		{
+			DropBox(p, GameType.E_ArtifactType.STAT_UP);
+			Assert.Equal(GameData.GetInstance().artifactDBList[1].Sec, pd.buffTime[1], 1);
+			Assert.True(gm.unitCamp.isStatUp);
+		}
+	}
+
+	[Fact]
+	public void AnAdArtifactBoxPaysAfterAFinishedAdNotACancelledOneAndItsBuffOutlastsTheScene()
+	{
+		using (Play p = Battle())
+		{
+			int exp = (int)GameType.E_ArtifactType.EXP_2X_ADS;
+			p.Do("ads cancel");
+			DropBox(p, GameType.E_ArtifactType.EXP_2X_ADS);
+			Assert.True(gm.um.cPopArtifact.gameObject.activeSelf);
+			p.Do("tap cPopArtifact OnClickYes");
+			p.Until(() => !gm.isPause);
+			Assert.Equal(0f, pd.buffTime[exp]);
+			p.Do("ads finish");
+			DropBox(p, GameType.E_ArtifactType.EXP_2X_ADS);
+			p.Do("tap cPopArtifact OnClickYes");
+			p.Until(() => pd.buffTime[exp] > 0f);
+			p.Do("tap um OnClickGoMain");
+			p.Until("MainScene");
+			p.Do("tap MainScene OnClickPlay");
+			p.Until("GameScene");
+			p.Do("wait 1");
+			Assert.InRange(pd.buffTime[exp], 200f, 300f);
+			Assert.Equal((int)GameData.GetInstance().artifactDBList[exp].Param1, gm.arti_exp_per);
+		}
+	}
+
+	[Fact]
+	public void TappingTheGoldGoblinPaysEachRewardOnceWhenItsDropLands()
+	{
+		using (Play p = Battle())
+		{
+			Random.InitState(5);
+			gm.monCamp.GenerateGoldGoblin();
+			NpcUnit goblin = gm.monsterLayer.GetComponentInChildren<NpcUnit>();
+			string tap = "tap monsterLayer/" + goblin.name + " OnClick";
+			for (int i = 0; i < 9; i++) p.Do(tap);
+			int gold = pd.gold, stone = pd.stone, ether = pd.ether;
+			p.Do(tap); // the touch count's hit: its rewards fly out as drops, not straight into the purse
+			Assert.Equal(gold, pd.gold);
+			Assert.Equal(stone, pd.stone);
+			p.Do("wait 6");
+			Assert.True(pd.gold > gold || pd.stone > stone || pd.ether > ether);
+		}
+	}
+
+	[Fact]
+	public void ContinueRevivesTheHeroForStonesAndIsRefusedWithoutThem()
+	{
+		using (Play p = Battle())
+		{
+			pd.stone = 100;
+			hero.SetHealthPoint(-100000);
+			p.Do("tap popContinue OnClickYes");
+			Assert.True(gm.um.popContinue.activeSelf);
+			Assert.Equal(100, pd.stone);
+			pd.stone = 300;
+			p.Do("tap popContinue OnClickYes");
+			Assert.False(gm.um.popContinue.activeSelf);
+			Assert.Equal(100, pd.stone);
+			Assert.False(hero.isDead);
+			Assert.False(GameData.GetInstance().isDefeat);
+		}
+	}
+
+	[Fact]
+	public void GivingUpGoesBackAStageWithTheDeathPenaltyOnExpAndGold()
+	{
+		using (Play p = Battle(3))
+		{
+			hero.SetHealthPoint(-100000);
+			p.Do("tap popContinue OnClickNo");
+			p.Until(() => pd.curStageNo == 2);
+			p.Do("wait 1");
+			Assert.False(GameData.GetInstance().isDefeat);
+			Assert.Equal(3, pd.deathStageNo);
+			Assert.True(gm.GetExpAdjustingDeathPenalty(1000) < 1000);
+			Assert.True(gm.GetGoldPenaltyRatioPercent() < 100);
+		}
+	}
+
+	[Fact]
+	public void PauseHoldsTheBattleAndGoesToMain()
+	{
+		using (Play p = Battle())
+		{
+			p.Do("tap um OnClickPause", "wait 1");
+			Assert.True(gm.isPause);
+			Assert.True(gm.um.popPause.activeSelf);
+			p.Do("tap popPause OnClickContinue");
+			Assert.False(gm.isPause);
+			p.Do("tap um OnClickPause", "wait 1", "tap popPause OnClickGoMain");
+			p.Until("MainScene");
+		}
+	}
+
+	[Fact]
+	public void AReservedGoMainLeavesAtTheNextStageChange()
+	{
+		using (Play p = Battle(3))
+		{
+			p.Do("tap um OnClickReservMain");
+			Assert.True(gm.um.checkGoMain.activeSelf);
+			hero.SetHealthPoint(-100000);
+			p.Do("tap popContinue OnClickNo");
+			p.Until("MainScene");
+			Assert.Equal(2, pd.curStageNo);
 		}
 	}
 }

@@ -28,7 +28,8 @@ public sealed class Play : IDisposable
 		Play p = new Play(args.Length == 0 ? new[] { "--offline" } : args);
 		PlayerPrefs.SetInt("intro", 1);
 		PlayerPrefs.SetString("heroname", "Tester");
-		p.Do("wait 5.5", "tap TitleScene OnClickTapTo", "wait 3");
+		p.Until("TitleScene");
+		p.Do("wait 1.5", "tap TitleScene OnClickTapTo", "wait 3");
 		Assert.Equal("MainScene", p.Scene);
 		return p;
 	}
@@ -49,6 +50,15 @@ public sealed class Play : IDisposable
 		foreach (string line in lines) Host.Input(line);
 		return log.ToString().Substring(at);
 	}
+
+	// Steps the clock (at most a simulated minute) until done: the stand-ins answer in real time.
+	public void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 600 && !done(); i++) Do("wait 0.1");
+		Assert.True(done());
+	}
+
+	public void Until(string scene) { Until(() => Scene == scene); }
 
 	public string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 

@@ -118,7 +118,8 @@ namespace UnityStandIn
 			Time.ut = (float)Time.utd;
 			Input.NextFrame();
 			RunStarts();
-			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.isOn && mb.started && !mb.destroyed) Call(mb, "Update");
+			// Behaviours switched on during this frame's Updates get theirs from the next frame on.
+			foreach (MonoBehaviour mb in behaviours.FindAll(b => b.isOn && b.started)) if (mb.isOn && !mb.destroyed) Call(mb, "Update");
 			RunInvokes();
 			RunCoroutines(false);
 			if (Tick != null)
@@ -384,6 +385,7 @@ namespace UnityStandIn
 		{
 			if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface) return null;
 			if (type == typeof(Transform)) return g.tf;
+			if (g.named && type.Assembly != typeof(Engine).Assembly) return null; // a prefab root the host named has only the game's components it named
 			return AddComponent(g, type, true);
 		}
 
@@ -475,7 +477,15 @@ namespace UnityStandIn
 			assets[path] = g;
 			Type[] types = PrefabFor(path);
 			if (types != null) foreach (Type t in types) if (g.Find(t) == null) AddComponent(g, t, true);
+			g.named = types != null && types.Length > 0;
 			return g;
+		}
+
+		// A child named after a registered prefab is one the code attaches itself (Rsc.Instance names it so): not made up.
+		internal static bool IsPrefabName(string name)
+		{
+			foreach (string k in prefabs.Keys) if (k.EndsWith("/" + name, StringComparison.OrdinalIgnoreCase)) return true;
+			return false;
 		}
 
 		internal static List<string> PrefabPathsUnder(string folder)
@@ -622,6 +632,7 @@ namespace UnityStandIn
 			d.layer = s.layer;
 			d.isStatic = s.isStatic;
 			d.placeholder = s.placeholder;
+			d.named = s.named;
 			d.fillDepth = s.fillDepth;
 			d.tf.localPosition = s.tf.localPosition;
 			d.tf.localRotation = s.tf.localRotation;

@@ -11,7 +11,7 @@ namespace UnityEngine
 	{
 		internal Transform tf;
 		internal readonly List<Component> comps = new List<Component>();
-		internal bool selfActive = true, inScene, placeholder, keep;
+		internal bool selfActive = true, inScene, placeholder, named, keep;
 		internal int fillDepth;
 		string tagName = "Untagged";
 
@@ -237,7 +237,7 @@ namespace UnityEngine
 				if (part.Length == 0) continue;
 				Transform found = null;
 				foreach (Transform c in t.children) if (c.go.name == part && !c.destroyed) { found = c; break; }
-				if (found == null && t.go.placeholder) found = Engine.MakePlaceholder(part, t).transform;
+				if (found == null && t.go.placeholder && !Engine.IsPrefabName(part)) found = Engine.MakePlaceholder(part, t).transform;
 				if (found == null) return null;
 				t = found;
 			}
