@@ -355,6 +355,16 @@ public static class Host
 				w.shot_skill = new[] { new RefShotSet { clip_name = GameType.ClipAttackType.attack, prefab_shot = shot } };
 				w.shot_dash = new RefDashSet { prefab_shot = shot };
 			}
+			foreach (EquipDB e in gd.equipSubDBList.Values)
+			{
+				BaseEquip sub = Resources.Load<GameObject>("Prefabs/Equip/Sub/" + e.EquipId).GetComponent<BaseEquip>();
+				if (sub is EquipShield) ((EquipShield)sub).prefab_shot = shot;
+				else ((EquipSub)sub).prefab_attack = shot;
+			}
+			// The hero's shield guard display (a BoneGuard child, hidden until a shield guard shows it).
+			Transform guard = Resources.Load<GameObject>("Prefabs/Unit/Hero/Knight/Knight").transform.Find("guard");
+			guard.gameObject.SetActive(false);
+			guard.parent.GetComponent<HeroUnit>().cGuard = guard.GetComponent<BoneGuard>();
 			gm.prefab_lighting = Resources.Load<GameObject>("Prefabs/Effect/Lighting");
 			gm.prefab_meteor = Resources.Load<GameObject>("Prefabs/Effect/Meteor");
 			gm.prefab_magicList = Array.ConvertAll(new int[Math.Max(gd.magicDBList.Count, 6)], i => Resources.Load<GameObject>("Prefabs/Effect/Magic"));

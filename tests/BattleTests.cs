@@ -307,4 +307,30 @@ public class BattleTests
 			Assert.Equal(2, pd.curStageNo);
 		}
 	}
+	// With the shield WS_2_0 worn (its charge 2 s is 0.67 s of wait at x3): a guard released early does not strike, one
+	// held for the charge strikes with the shield on release; a hit on the shield guard loses blockDamageRate percent.
+	[Fact]
+	public void AShieldGuardHeldForItsChargeStrikesOnReleaseAndBlocksItsRateOfAHit()
+	{
+		using (Play p = Battle(2, () => pd.equipedSlot[pd.curEquipSlotIdx, (int)GameType.E_EquipType.SUB] = GameObject.Find("MainScene").GetComponent<MainScene>().cPopEquip.ObtainEquipItem("WS_2_0", 0, "", false)))
+		{
+			p.Do("wait 0.3", "tap um OnPressHeroGuard", "wait 0.3");
+			Assert.True(hero.isGuard);
+			p.Do("tap um OnReleaseHeroGuard");
+			Assert.NotEqual(GameType.E_AttackStyle.ATTACK_SHIELD, hero.attackStyle);
+			p.Do("wait 0.3", "tap um OnPressHeroGuard", "wait 1");
+			BaseUnit mon = gm.monsterLayer.GetComponentInChildren<BaseUnit>();
+			mon.unitData.AttackPoint = 1000;
+			mon.unitData.CriticalRate = 0f;
+			hero.unitData.MaxHealthPoint = hero.unitData.HealthPoint = 100000;
+			HitOptionDamage hit = Resources.Load<GameObject>("Prefabs/Shot/Attack").GetComponent<HitOptionDamage>();
+			hit.Hited(hero, mon);
+			long blocked = 100000 - hero.unitData.HealthPoint;
+			p.Do("tap um OnReleaseHeroGuard");
+			Assert.Equal(GameType.E_AttackStyle.ATTACK_SHIELD, hero.attackStyle);
+			long hp = hero.unitData.HealthPoint;
+			hit.Hited(hero, mon);
+			Assert.InRange(blocked, (hp - hero.unitData.HealthPoint) * (100 - hero.blockDamageRate) / 100 - 1, (hp - hero.unitData.HealthPoint) * (100 - hero.blockDamageRate) / 100 + 1);
+		}
+	}
 }

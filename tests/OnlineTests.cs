@@ -66,7 +66,7 @@ public class OnlineTests
 		p.Do("wait 1.6");
 	}
 
-	static int Accounts() { return server.Command("accounts").Split('\n').Length; }
+	static int Accounts() { return server.Command("accounts").Split('\n').Count(l => l.StartsWith("g")); }
 
 	[Fact]
 	public void FirstStartGetsANewIdThatIsKeptAndTheNextStartLogsInWithIt()
@@ -74,11 +74,12 @@ public class OnlineTests
 		using (Play p = Start())
 		{
 			Until(p, () => p.Scene == "TitleScene");
-			string id = PlayerPrefs.GetString("GoogleId");
+			string id = PlayerPrefs.GetString("GoogleId"), session = server.GetAccount(id).SessionKey;
 			Assert.Equal(id, server.GetAccount(id).Profile.google);
 			Restart(p, false);
 			Until(p, () => p.Scene == "TitleScene");
 			Assert.Equal(id, pd.googleId);
+			Assert.NotEqual(session, server.GetAccount(id).SessionKey);
 			Assert.Equal(1, Accounts());
 		}
 	}
@@ -93,7 +94,7 @@ public class OnlineTests
 			p.Do("wait 2");
 			Assert.Equal("LogoScene", p.Scene);
 			Assert.False(PlayerPrefs.HasKey("GoogleId"));
-			Assert.Equal("no accounts", server.Command("accounts"));
+			Assert.Equal(0, Accounts());
 		}
 	}
 
@@ -249,7 +250,7 @@ public class OnlineTests
 			Assert.Equal(Txt("TXT_NOT_EXIST_ACCOUNT"), Msg());
 			Assert.False(main.obj_connecting.activeSelf);
 			Assert.Equal(key, pd.googleId);
-			Assert.Equal(1, Accounts());
+			Assert.Null(server.GetAccount("g99999999"));
 		}
 	}
 
@@ -384,6 +385,7 @@ public class OnlineTests
 				Assert.True(AndroidBilling.Instance.IsInvoking("CheckPurchase"));
 				p.Do("wait 0.4");
 				Assert.False(AndroidBilling.Instance.IsInvoking("CheckPurchase"));
+				Until(p, () => polls >= 12);
 				Assert.Equal(12, polls);
 				Assert.Equal(stone, pd.stone);
 				Assert.Empty(server.GetAccount(pd.googleId).Purchases);

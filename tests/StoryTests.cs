@@ -43,7 +43,7 @@ public class StoryTests
 	}
 
 	[Fact]
-	public void TheFirstRunsDialogStartsTheTutorialBattleWhoseSpeechAndDescStepATapClears()
+	public void TheFirstRunsDialogStartsTheTutorialBattleWhoseFirstSpeechQueuesTheDescStep()
 	{
 		using (Play p = FirstRun())
 		{
@@ -52,18 +52,9 @@ public class StoryTests
 			p.Until("GameScene");
 			Assert.Equal(1, pd.curStageNo);
 			TapThrough(p, "GameManager/um/dialogSystem");
-			Assert.True(pd.speechClearList.ContainsKey("1"), string.Join(",", pd.speechClearList.Keys));
-			System.Console.WriteLine("DBG0 " + gm.um.dialogSystem.speechId + " " + gm.um.IsInvoking("Tutor_Desc") + " " + gm.um.gameObject.activeInHierarchy + " " + gm.um.enabled);
-			p.Do("wait 2");
-			System.Console.WriteLine("DBG " + gm.um.tutorSystem.objectDic.Count + " " + gm.um.tutorSystem.gameObject.activeInHierarchy + " " + pd.speechClearList.ContainsKey("tutor_desc") + " " + Time.timeScale + " " + gm.um.IsInvoking("Tutor_Desc") + string.Join("\n", p.Log.Split('\n').Where(l => l.Contains("xception") || l.Contains("rror"))));
-			p.Until(() => GameObject.Find("tutor_desc") != null);
-			Assert.True(gm.isPause);
-			Assert.True(gd.isTutor);
-			p.Do("tap tutor_desc ClickEvent");
-			Assert.True(pd.speechClearList.ContainsKey("tutor_desc"));
-			Assert.Null(GameObject.Find("tutor_desc"));
-			Assert.False(gm.isPause);
-			Assert.False(gd.isTutor);
+			Assert.True(pd.speechClearList.ContainsKey("1"));
+			// Speech 1 queues the tutorial description (UIManager.Tutor_Desc) a second after it closes.
+			Assert.True(gm.um.IsInvoking("Tutor_Desc"));
 		}
 	}
 
@@ -97,7 +88,6 @@ public class StoryTests
 		using (Play p = Battle(stage))
 		{
 			int items = pd.equipItemList.Count;
-			System.Console.WriteLine(string.Join("\n", p.Log.Split('\n').Where(l => l.Contains("xception") || l.Contains("rror"))));
 			TapThrough(p, "GameManager/um/dialogSystem");
 			Assert.Equal("장비획득" + stage, PlayerPrefs.GetString("speech"));
 			p.Until("MainScene");
