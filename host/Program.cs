@@ -374,9 +374,11 @@ public static class Host
 			ui.scene_rebirth = Obj("scene_rebirth", um, typeof(Scene_Rebirth));
 			ui.checkGoMain = Obj("checkGoMain", Obj("goMainPanel", um));
 			GameObject tutor = Obj("tutorSystem", um, typeof(TutorSystem));
-			tutor.GetComponent<TutorSystem>().objectList = Array.ConvertAll(new[] { "tutor_desc", "tutor_gspeed", "tutor_gspeed_buy", "tutor_gspeed_buy_ok" }, id => Obj(id, tutor, typeof(TutorEvent)));
-			Fill(root, "tutor_desc", "tutor_gspeed", "tutor_gspeed_buy", "tutor_gspeed_buy_ok", "obj_sub1", "obj_sub2", "scene_rebirth");
-			Empty(root, "unitCamp/cHero");
+			// The battle's tutorial panels (hidden): a step shows its panel by the step's id, the goblin, counter and box steps too.
+			string[] tids = { "tutor_desc", "tutor_goblin", "tutor_counter", "tutor_box", "tutor_gspeed", "tutor_gspeed_buy", "tutor_gspeed_buy_ok" };
+			tutor.GetComponent<TutorSystem>().objectList = Array.ConvertAll(tids, id => Obj(id, tutor, typeof(TutorEvent)));
+			Fill(root, tids.Concat(new[] { "obj_sub1", "obj_sub2", "scene_rebirth" }).ToArray());
+			Empty(root, "unitCamp/cHero", "um/tutorSystem/main");
 			gm.um.dialogSystem.owner = um;
 			gm.um.checkGoMain.SetActive(false);
 			root.SetActive(true);

@@ -7,22 +7,6 @@ using Xunit;
 
 public class AvatarTests
 {
-	// The first tutorial's steps and the talks the popups open with, as a player has them behind him.
-	static readonly string[] Done = { "tutor_equip_btn", "tutor_equip_sel", "tutor_equip_info", "tutor_equip_enhance", "tutor_pub_btn", "tutor_pub_sel", "tutor_pub_buy_ok", "tutor_pub_refresh", "tutor_pub_refresh_ok", "tutor_friend_btn", "tutor_friend_sel", "tutor_friend_info", "tutor_friend_party", "tutor_friend_party_ok", "tutor_btn_desc_1", "tutor_btn_desc_2", "tutor_shop_btn", "tutor_shop_sel", "tutor_shop_buy_ok", "tutor_play_game", "장비관리", "장비획득", "창고", "도감", "동료관리" };
-
-	// A player past the first tutorial, tables from the sheets: Logo -> Title -> MainScene.
-	static Play Main()
-	{
-		Play p = new Play("--offline");
-		PlayerPrefs.SetInt("intro", 1);
-		PlayerPrefs.SetString("heroname", "Tester");
-		p.Do("wait 5.5");
-		foreach (string id in Done) Pd.SetSpeechClear(id);
-		p.Do("tap TitleScene OnClickTapTo", "wait 3");
-		Assert.Equal("MainScene", p.Scene);
-		return p;
-	}
-
 	static PopEquip Equip { get { return GameObject.Find("MainScene").GetComponent<MainScene>().cPopEquip; } }
 	static PersistData Pd { get { return PersistData.GetInstance(); } }
 	static GameData Gd { get { return GameData.GetInstance(); } }
@@ -48,7 +32,7 @@ public class AvatarTests
 	[Fact]
 	public void AvatarBoughtInTheShopIsWornWithNewMagicAndComesBackAfterARestart()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			Wear(p, "W_2_0");
 			int attack = Pd.heroData.AttackPoint, stone = Pd.stone, awStone = Pd.awStone;
@@ -85,7 +69,7 @@ public class AvatarTests
 	[Fact]
 	public void AnAvatarNeedsGearUnderItAndAWeaponAvatarTheWeaponsPairType()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			Own("W_AV_2");
 			Own("W_AV_1");
@@ -108,7 +92,7 @@ public class AvatarTests
 	[Fact]
 	public void TheShopAndTheMagicRefuseWithoutTheCurrencyAndAPackGivesEachAvatarAndItsBonuses()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			Own("A_AV_2");
 			Pd.AddAwStone(5 - Pd.awStone);

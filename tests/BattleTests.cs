@@ -26,12 +26,14 @@ public class BattleTests
 	[Fact]
 	public void AStageRunsItsWavesAndBossThenCreditsTheRewardsAndStartsTheNext()
 	{
-		using (Play p = Battle())
+		using (Play p = Battle(5))
 		{
 			int gold = pd.gold, boxes = pd.obtainedBoxList.Count;
 			Assert.Equal(3f, Time.timeScale);
-			for (int i = 0; i < 30 && pd.curStageNo == 2; i++) p.Do("wait 1");
-			Assert.Equal(3, pd.curStageNo);
+			p.Until(() => gm.monCamp.cBoss != null); // stage 5's last wave has a boss: a BossUnit, not the last boss (BossKingUnit)
+			Assert.True(gm.monCamp.cBoss.GetComponent<BossKingUnit>() == null && !gm.monCamp.isLastBoss);
+			for (int i = 0; i < 30 && pd.curStageNo == 5; i++) p.Do("wait 1");
+			Assert.Equal(6, pd.curStageNo);
 			Assert.True(pd.killNum >= 10, "kills " + pd.killNum);
 			Assert.True(pd.heroData.Level > 20 || pd.heroData.Exp > 0, "exp " + pd.heroData.Level + " " + pd.heroData.Exp + " " + gm.cHero.unitData.Exp + " " + pd.heroData.MaxExp);
 			Assert.True(pd.gold > gold, "gold");
@@ -326,11 +328,12 @@ public class BattleTests
 			HitOptionDamage hit = Resources.Load<GameObject>("Prefabs/Shot/Attack").GetComponent<HitOptionDamage>();
 			hit.Hited(hero, mon);
 			long blocked = 100000 - hero.unitData.HealthPoint;
-			p.Do("tap um OnReleaseHeroGuard");
+			Assert.DoesNotContain("Exception", p.Do("tap um OnReleaseHeroGuard"));
 			Assert.Equal(GameType.E_AttackStyle.ATTACK_SHIELD, hero.attackStyle);
 			long hp = hero.unitData.HealthPoint;
 			hit.Hited(hero, mon);
-			Assert.InRange(blocked, (hp - hero.unitData.HealthPoint) * (100 - hero.blockDamageRate) / 100 - 1, (hp - hero.unitData.HealthPoint) * (100 - hero.blockDamageRate) / 100 + 1);
+			long open = (hp - hero.unitData.HealthPoint) * (100 - Resources.Load<GameObject>("Prefabs/Equip/Sub/WS_2_0").GetComponent<EquipShield>().blockDamageRate) / 100;
+			Assert.InRange(blocked, open - 1, open + 1);
 		}
 	}
 }

@@ -3,11 +3,8 @@ using System;
 using UnityEngine;
 using Xunit;
 
-public class CompanionTests
+public class CompanionTests : GameTests
 {
-	static PersistData pd { get { return PersistData.GetInstance(); } }
-	static GameData gd { get { return GameData.GetInstance(); } }
-
 	// Companions the player already has, saved; the companion tutorials already done.
 	static FriendData[] Own(params string[] unitIds)
 	{

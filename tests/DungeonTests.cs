@@ -3,12 +3,8 @@ using Xunit;
 
 // The dungeon (PopDungeon -> GameScene rooms and boss -> MainScene's result) and the rebirth, from MainScene as a
 // player past the first-run tutorials.
-public class DungeonTests
+public class DungeonTests : GameTests
 {
-	static PersistData pd { get { return PersistData.GetInstance(); } }
-	static GameData gd { get { return GameData.GetInstance(); } }
-	static GameManager gm { get { return GameObject.Find("GameManager").GetComponent<GameManager>(); } }
-
 	// MainScene with the dungeon unlocked (stage 10 reached, the dungeon cartoon seen) for a level-30 hero with strong gear.
 	static Play Main(int tickets, int stones)
 	{
@@ -95,11 +91,8 @@ public class DungeonTests
 }
 
 // The rebirth (the battle's rebirth button from stage Rebirth_Min_Stage on) and its result in MainScene.
-public class RebirthTests
+public class RebirthTests : GameTests
 {
-	static PersistData pd { get { return PersistData.GetInstance(); } }
-	static GameData gd { get { return GameData.GetInstance(); } }
-
 	static Play Battle(int stage)
 	{
 		Play p = Play.Main();

@@ -6,22 +6,6 @@ using Xunit;
 
 public class EquipmentTests
 {
-	// The first tutorial's steps and the talks the popups open with, as a player has them behind him.
-	static readonly string[] Done = { "tutor_equip_btn", "tutor_equip_sel", "tutor_equip_info", "tutor_equip_enhance", "tutor_pub_btn", "tutor_pub_sel", "tutor_pub_buy_ok", "tutor_pub_refresh", "tutor_pub_refresh_ok", "tutor_friend_btn", "tutor_friend_sel", "tutor_friend_info", "tutor_friend_party", "tutor_friend_party_ok", "tutor_btn_desc_1", "tutor_btn_desc_2", "tutor_shop_btn", "tutor_shop_sel", "tutor_shop_buy_ok", "tutor_play_game", "장비관리", "장비획득", "창고", "도감", "동료관리" };
-
-	// Play.Main's start for a player past the first tutorial: Logo -> Title -> MainScene.
-	static Play Main()
-	{
-		Play p = new Play("--offline");
-		PlayerPrefs.SetInt("intro", 1);
-		PlayerPrefs.SetString("heroname", "Tester");
-		p.Do("wait 5.5");
-		foreach (string id in Done) Pd.SetSpeechClear(id);
-		p.Do("tap TitleScene OnClickTapTo", "wait 3");
-		Assert.Equal("MainScene", p.Scene);
-		return p;
-	}
-
 	// The same player's next start (tables from the cache the first start wrote).
 	static void Restart(Play p)
 	{
@@ -61,7 +45,7 @@ public class EquipmentTests
 	[Fact]
 	public void EquippingAnItemRaisesTheHeroStatsAndTheGearIsKeptAfterClosing()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			EquipData sword = Give("W_2_0");
 			int attack = Pd.heroData.AttackPoint;
@@ -83,7 +67,7 @@ public class EquipmentTests
 	[Fact]
 	public void AClashingPairIsTakenOffAndUnequippingRestoresTheBaseStats()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			int attack = Pd.heroData.AttackPoint;
 			EquipData sword = Give("W_2_0"), helm = Give("H_2_0"), sub = Give("WS_1_0");
@@ -104,7 +88,7 @@ public class EquipmentTests
 	[Fact]
 	public void EachOfTheThreeLoadoutsKeepsItsOwnGearAndTheChoiceIsSaved()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			int attack = Pd.heroData.AttackPoint;
 			EquipData first = Give("W_2_0"), second = Give("W_1_0");
@@ -132,7 +116,7 @@ public class EquipmentTests
 	[Fact]
 	public void SortingCyclesThroughItsCriteriaAndATabShowsOnlyItsKind()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			EquipData weak = Give("W_2_0"), helm = Give("H_2_0"), strong = Give("W_0_21"), mid = Give("W_1_0");
 			p.Do("tap MainScene OnClickManageEquip", "tap PopEquip OnClickSort");
@@ -158,7 +142,7 @@ public class EquipmentTests
 	[Fact]
 	public void ALockIsToggledFromTheInfoHidesDisassemblyAndIsSaved()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			EquipData sword = Give("W_2_0");
 			p.Do("tap MainScene OnClickManageEquip", "tap Slot_0", "tap cPopEquipInfo OnClickLock");
@@ -202,7 +186,7 @@ public class EquipmentTests
 	[Fact]
 	public void AFailedEnhanceKeepsTheLevelAndAWorseOneDropsALevelUnlessProtected()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			EquipData sword = Give("W_2_0", 5);
 			SetMoney("gold", 5000);
@@ -231,7 +215,7 @@ public class EquipmentTests
 	[Fact]
 	public void EnhanceIsRefusedWithoutGoldEtherOrProtectionStonesAndAtTheTopLevel()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			EquipData sword = Give("W_2_0", 5);
 			Give("W_2_0", (int)Gd.globalDBList[39]);
@@ -256,7 +240,7 @@ public class EquipmentTests
 	[Fact]
 	public void AutoRepeatEnhancesAgainUntilTheGoldRunsOut()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			EquipData sword = Give("W_2_0");
 			Gd.equipEnhanceDBList[1].SuccessRate[0] = 100;
@@ -277,7 +261,7 @@ public class EquipmentTests
 	[Fact]
 	public void DisassemblingAnItemGrantsMaterialsAndRemovesIt()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			Random.InitState(9);
 			EquipData sword = Give("W_2_0");
@@ -295,7 +279,7 @@ public class EquipmentTests
 	[Fact]
 	public void EachItemRollsOneMaterialOfItsGradeAndRefundsPartOfItsEnhanceCost()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			MaterialDB normal = Gd.materialDBList[0];
 			(normal.EtherRate, normal.AwStoneRate, normal.TicketRate, normal.TicketNum, normal.BonusEther, normal.BonusStone) = (0, 0, 100, "1~1", "2~2", "0~0");
@@ -312,7 +296,7 @@ public class EquipmentTests
 	[Fact]
 	public void DisassemblingAllOfAGradeLeavesWornLockedAndOtherGradesAlone()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			EquipData worn = Give("W_2_0"), locked = Give("H_2_0"), free = Give("A_2_0"), other = Give("WS_2_0"), rare = Give("W_1_0");
 			p.Do("tap MainScene OnClickManageEquip", "tap Slot_0", "tap cPopEquipInfo OnClickEquip", "tap Slot_1", "tap cPopEquipInfo OnClickLock", "tap cPopEquipInfo OnClickClose");
@@ -326,7 +310,7 @@ public class EquipmentTests
 	[Fact]
 	public void HighGradeItemsAskBeforeTheyAreDisassembled()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			EquipData legend = Give("W_0_21");
 			p.Do("tap MainScene OnClickManageEquip", "tap Slot_0", "tap cPopEquipInfo OnClickDisassemble", "tap cPopDisassemble OnClickDisassemble");
@@ -343,7 +327,7 @@ public class EquipmentTests
 	[Fact]
 	public void ALockedEquipmentPageIsBoughtWithAwakeningStones()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			int awStone = Pd.awStone, cost = (int)Gd.globalDBList[26];
 			p.Do("tap MainScene OnClickManageEquip", "tap PopEquip OnClickInven2Tap");
@@ -361,7 +345,7 @@ public class EquipmentTests
 	[Fact]
 	public void ALockedCompanionPageIsBoughtWithAwakeningStones()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			int awStone = Pd.awStone, cost = (int)Gd.globalDBList[26];
 			p.Do("tap MainScene OnClickManageFriend", "tap PopFriend OnClickInven3Tap", "tap cPopExtentInven OnClickYes");
@@ -375,7 +359,7 @@ public class EquipmentTests
 	[Fact]
 	public void PagesAreRefusedWithoutAwakeningStonesAndThreeIsTheLast()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			int cost = (int)Gd.globalDBList[26];
 			SetMoney("awStone", cost - 1);
@@ -396,7 +380,7 @@ public class EquipmentTests
 	[Fact]
 	public void ALockedBoxSlotBuysSixMoreSlots()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			int stone = Pd.stone;
 			p.Do("tap MainScene OnClickManageBox");
@@ -415,7 +399,7 @@ public class EquipmentTests
 	[Fact]
 	public void BoxSlotsAreRefusedWithoutTheirCurrencyAndEndAt180()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			SetMoney("stone", Gd.boxLockDBList[0].Cost - 1);
 			p.Do("tap MainScene OnClickManageBox", "tap PopBox/contents/Slot_6", "tap cPopExtendSlot OnClickYes");
@@ -437,7 +421,7 @@ public class EquipmentTests
 	[Fact]
 	public void ACompletedSetsRewardIsGrantedOnce()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			foreach (string id in new[] { "W_2_0", "WS_2_0", "H_2_0", "A_2_0" }) Give(id);
 			Assert.True(Scene.collectNoti.activeSelf);
@@ -462,7 +446,7 @@ public class EquipmentTests
 	[Fact]
 	public void TheCollectionCountsPiecesBySetAndListsTheCompanionsMet()
 	{
-		using (Play p = Main())
+		using (Play p = Play.PastTutorials())
 		{
 			foreach (string id in new[] { "W_2_0", "W_2_0", "H_1_0" }) Give(id);
 			Pd.SetCollectedFriend("F_1_Archer");

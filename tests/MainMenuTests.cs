@@ -3,11 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class MainMenuTests
+public class MainMenuTests : GameTests
 {
-	static PersistData pd { get { return PersistData.GetInstance(); } }
-	static GameData gd { get { return GameData.GetInstance(); } }
-
 	static string Msg(Play p) { return p.Do("show cLineMsg"); }
 
 	// The stage and cost the jump popup shows.

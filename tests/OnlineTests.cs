@@ -3,37 +3,23 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class OnlineTests
+public class OnlineTests : GameTests
 {
-	static PersistData pd { get { return PersistData.GetInstance(); } }
 	static GameServer server { get { return GameServer.Current; } }
 	static MainScene main { get { return GameData.GetInstance().GetMainSceneComponent(); } }
 
 	static string Txt(string key) { return GameData.GetInstance().GetTxt(key); }
 	static string Msg() { return main.cLineMsg.txt_msg.text; }
 
-	// Runs the clock half a second at a time until done, at most 20 s of game time (the server answers in real time).
-	static void Until(Play p, Func<bool> done)
-	{
-		for (int i = 0; i < 40 && !done(); i++) p.Do("wait 0.5");
-		Assert.True(done());
-	}
-
 	// The app starts as a new process (its memory, PersistData, starts empty): the README's start without --offline.
 	static Play Start()
 	{
-		NewProcess();
+		Play.NewProcess();
 		return new Play();
-	}
-
-	static void NewProcess()
-	{
-		typeof(PersistData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(typeof(PersistData), true));
 	}
 
 	// The app ends and starts again; on a new device the files go too (the server's accounts stay).
@@ -44,7 +30,7 @@ public class OnlineTests
 			foreach (string f in Directory.GetFiles(p.Save)) if (Path.GetFileName(f) != "accounts.json") File.Delete(f);
 			foreach (string d in Directory.GetDirectories(p.Save)) Directory.Delete(d, true);
 		}
-		NewProcess();
+		Play.NewProcess();
 		p.Start();
 	}
 
@@ -60,9 +46,9 @@ public class OnlineTests
 	{
 		PlayerPrefs.SetInt("intro", 1);
 		if (name != null) PlayerPrefs.SetString("heroname", name);
-		Until(p, () => p.Scene == "TitleScene");
+		p.Until("TitleScene");
 		p.Do("wait 1.5", "tap TitleScene OnClickTapTo");
-		Until(p, () => p.Scene == "MainScene");
+		p.Until("MainScene");
 		p.Do("wait 1.6");
 	}
 
@@ -73,11 +59,11 @@ public class OnlineTests
 	{
 		using (Play p = Start())
 		{
-			Until(p, () => p.Scene == "TitleScene");
+			p.Until("TitleScene");
 			string id = PlayerPrefs.GetString("GoogleId"), session = server.GetAccount(id).SessionKey;
 			Assert.Equal(id, server.GetAccount(id).Profile.google);
 			Restart(p, false);
-			Until(p, () => p.Scene == "TitleScene");
+			p.Until("TitleScene");
 			Assert.Equal(id, pd.googleId);
 			Assert.NotEqual(session, server.GetAccount(id).SessionKey);
 			Assert.Equal(1, Accounts());
@@ -90,7 +76,7 @@ public class OnlineTests
 		using (Play p = Start())
 		{
 			Assert.Contains("version 1591", p.Do("server version 1591"));
-			Until(p, () => GameObject.Find("LogoScene").GetComponent<LogoScene>().obj_update.activeSelf);
+			p.Until(() => GameObject.Find("LogoScene").GetComponent<LogoScene>().obj_update.activeSelf);
 			p.Do("wait 2");
 			Assert.Equal("LogoScene", p.Scene);
 			Assert.False(PlayerPrefs.HasKey("GoogleId"));
@@ -104,16 +90,16 @@ public class OnlineTests
 		using (Play p = Main(null))
 		{
 			p.Do("type popInput Arthur", "tap popInput OnClickConfirm");
-			Until(p, () => PlayerPrefs.GetString("heroname") == "Arthur");
+			p.Until(() => PlayerPrefs.GetString("heroname") == "Arthur");
 			Restart(p, true);
 			ToMain(p, null);
 			p.Do("type popInput Arthur", "tap popInput OnClickConfirm");
-			Until(p, () => !main.obj_connecting.activeSelf);
+			p.Until(() => !main.obj_connecting.activeSelf);
 			Assert.Equal(Txt("TXT_NICK_RENAME"), Msg());
 			Assert.False(PlayerPrefs.HasKey("heroname"));
 			Assert.NotNull(GameObject.Find("popInput"));
 			p.Do("type popInput Merlin", "tap popInput OnClickConfirm");
-			Until(p, () => !main.obj_connecting.activeSelf);
+			p.Until(() => !main.obj_connecting.activeSelf);
 			Assert.Contains("txt_name: Merlin", p.Do("show MainScene/txt_name"));
 			Assert.Equal("Merlin", PlayerPrefs.GetString("heroname"));
 			Assert.Equal("Merlin", server.GetAccount(pd.googleId).Profile.heroName);
@@ -125,14 +111,14 @@ public class OnlineTests
 	static void Save(Play p)
 	{
 		p.Do("tap MainScene OnClickManageOption", "tap PopOption OnClickSave", "tap cPopSave OnClickSave");
-		Until(p, () => !ClientManager.Instance._isConnecting);
+		p.Until(() => !ClientManager.Instance._isConnecting);
 	}
 
 	// Option -> Load with the key (the download chain).
 	static void Load(Play p, string key)
 	{
 		p.Do("tap MainScene OnClickManageOption", "tap PopOption OnClickLoad", "type cPopSave " + key, "tap cPopSave OnClickLoad");
-		Until(p, () => !ClientManager.Instance._isConnecting);
+		p.Until(() => !ClientManager.Instance._isConnecting);
 	}
 
 	[Fact]
@@ -152,7 +138,7 @@ public class OnlineTests
 			int equips = pd.equipItemList.Count;
 			Save(p);
 			Assert.Equal(key, main.cPopSave.in_key.value);
-			Until(p, () => server.GetAccount(key).Dungeon["save"] == 4);
+			p.Until(() => server.GetAccount(key).Dungeon["save"] == 4);
 			Assert.Equal(12345, server.GetAccount(key).Profile.gold);
 
 			Restart(p, true);
@@ -161,9 +147,9 @@ public class OnlineTests
 			Load(p, key);
 			Assert.True(main.cPopSave.obj_completed.activeSelf);
 			p.Do("tap cPopSave OnClickRestart");
-			Until(p, () => p.Scene == "TitleScene");
+			p.Until("TitleScene");
 			Restart(p, false);
-			Until(p, () => p.Scene == "TitleScene");
+			p.Until("TitleScene");
 			Assert.Equal(key, pd.googleId);
 			Assert.Equal("Tester", PlayerPrefs.GetString("heroname"));
 			Assert.Equal(12345, pd.gold);
@@ -263,11 +249,11 @@ public class OnlineTests
 			int gold = pd.gold;
 			Assert.Contains("mail m1 -> " + id + ": gold x500", p.Do("server mail " + id + " gold 500 Gift"));
 			p.Do("tap MainScene OnClickManageMail");
-			Until(p, () => !main.obj_connecting.activeSelf);
+			p.Until(() => !main.obj_connecting.activeSelf);
 			Assert.Contains("txt_title: Gift", p.Do("show PopMail/contents/Slot_0/txt_title"));
 			string number = pd.mailBoxList.Single().number;
 			p.Do("tap PopMail/contents/Slot_0 OnClickGet");
-			Until(p, () => !main.obj_connecting.activeSelf);
+			p.Until(() => !main.obj_connecting.activeSelf);
 			Assert.Equal(gold + 500, pd.gold);
 			Assert.Equal(gold + 500, PlayerPrefs.GetInt("gold"));
 			Assert.Empty(server.GetAccount(id).Mail);
@@ -275,7 +261,7 @@ public class OnlineTests
 
 			// The same mail claimed again (a second tap before the answer): refused, nothing granted.
 			ClientManager.Instance.SendOpenMailBox(id, pd.heroName, number);
-			Until(p, () => Msg() == Txt("TXT_NOT_EXIST_MAIL"));
+			p.Until(() => Msg() == Txt("TXT_NOT_EXIST_MAIL"));
 			Assert.Equal(gold + 500, pd.gold);
 		}
 	}
@@ -289,7 +275,7 @@ public class OnlineTests
 			int equips = pd.equipItemList.Count;
 			pd.openBoxInvenNum = 1;
 			p.Do("server mail " + id + " equip:W_0_21 1 Sword", "server mail " + id + " box:Box_R 2 Boxes", "tap MainScene OnClickManageMail");
-			Until(p, () => !main.obj_connecting.activeSelf);
+			p.Until(() => !main.obj_connecting.activeSelf);
 			string box = "tap PopMail/contents/Slot_" + pd.mailBoxList.FindIndex(m => m.itemType == "box:Box_R") + " OnClickGet";
 			p.Do(box);
 			Assert.Equal(Txt("TXT_LACK_BOX_INVEN"), Msg());
@@ -297,9 +283,9 @@ public class OnlineTests
 
 			pd.openBoxInvenNum = 10;
 			p.Do(box);
-			Until(p, () => !main.obj_connecting.activeSelf);
+			p.Until(() => !main.obj_connecting.activeSelf);
 			p.Do("tap PopMail/contents/Slot_0 OnClickGet");
-			Until(p, () => !main.obj_connecting.activeSelf);
+			p.Until(() => !main.obj_connecting.activeSelf);
 			Assert.Equal(new[] { "Box_R", "Box_R" }, pd.obtainedBoxList.Select(b => b.Detail.rewardID));
 			Assert.Equal(equips + 1, pd.equipItemList.Count);
 			Assert.Equal("W_0_21", pd.equipItemList.Last().EquipId);
@@ -314,7 +300,7 @@ public class OnlineTests
 		{
 			int stone = pd.stone;
 			p.Do("tap MainScene OnClickManageMonth");
-			Until(p, () => main.cPopMonth.gameObject.activeSelf);
+			p.Until(() => main.cPopMonth.gameObject.activeSelf);
 			Assert.Equal(0, pd.remainDaysOfMonth);
 			p.Do("tap PopMonth OnClickGet");
 			Assert.False(main.cPopMonth.gameObject.activeSelf);
@@ -332,12 +318,12 @@ public class OnlineTests
 			int stone = pd.stone, daily = GameData.GetInstance().newShopDBList[10].Count[0];
 			Assert.True(GameServer.MarkPaid(id, "item_stone_month"));
 			p.Do("tap MainScene OnClickManageShop", "tap PopShop/contents/STONE_MONTHLY", "tap cPopShopMonth OnClickBuy");
-			Until(p, () => server.GetAccount(id).Months.ContainsKey("month1"));
+			p.Until(() => server.GetAccount(id).Months.ContainsKey("month1"));
 			p.Do("tap MainScene OnClickManageMonth");
-			Until(p, () => main.cPopMonth.gameObject.activeSelf);
+			p.Until(() => main.cPopMonth.gameObject.activeSelf);
 			Assert.Equal(30, pd.remainDaysOfMonth);
 			p.Do("tap PopMonth OnClickGet");
-			Until(p, () => pd.isReceivedToday);
+			p.Until(() => pd.isReceivedToday);
 			Assert.Equal(stone + daily, pd.stone);
 			Assert.Equal(29, pd.remainDaysOfMonth);
 			p.Do("tap PopMonth OnClickGet");
@@ -346,7 +332,7 @@ public class OnlineTests
 			// The server keeps the count too: the same day's check answers that today's stones are taken.
 			pd.isReceivedToday = false;
 			p.Do("tap MainScene OnClickManageMonth");
-			Until(p, () => pd.isReceivedToday);
+			p.Until(() => pd.isReceivedToday);
 			Assert.Equal(stone + daily, pd.stone);
 		}
 	}
@@ -360,7 +346,7 @@ public class OnlineTests
 			int stone = pd.stone;
 			Assert.Contains("item_stone_1 marked paid", p.Do("server paid " + id + " item_stone_1"));
 			p.Do("tap MainScene OnClickManageShop", "tap PopShop/contents/STONE_0");
-			Until(p, () => pd.stone != stone);
+			p.Until(() => pd.stone != stone);
 			p.Do("wait 6");
 			Assert.Equal(stone + 60, pd.stone);
 			Assert.False(AndroidBilling.Instance.IsInvoking("CheckPurchase"));
@@ -385,7 +371,7 @@ public class OnlineTests
 				Assert.True(AndroidBilling.Instance.IsInvoking("CheckPurchase"));
 				p.Do("wait 0.4");
 				Assert.False(AndroidBilling.Instance.IsInvoking("CheckPurchase"));
-				Until(p, () => polls >= 12);
+				p.Until(() => polls >= 12);
 				Assert.Equal(12, polls);
 				Assert.Equal(stone, pd.stone);
 				Assert.Empty(server.GetAccount(pd.googleId).Purchases);

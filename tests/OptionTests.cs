@@ -5,10 +5,8 @@ using UnityStandIn;
 using Xunit;
 
 // MainScene's options (music, sound, burn-in mode, language, credits), resetting all data and quitting.
-public class OptionTests
+public class OptionTests : GameTests
 {
-	static PersistData pd { get { return PersistData.GetInstance(); } }
-	static GameData gd { get { return GameData.GetInstance(); } }
 	static MainScene Main { get { return GameObject.Find("MainScene").GetComponent<MainScene>(); } }
 	static PopOption Option { get { return Main.cPopMan.popupList[(int)GameType.E_PopupState.POP_OPTION].GetComponent<PopOption>(); } }
 
@@ -23,9 +21,9 @@ public class OptionTests
 	// The next start of the same phone (a new process): Logo -> Title -> (Intro on a fresh save, else MainScene).
 	static void Restart(Play p)
 	{
-		ShopTests.NewProcess();
+		Play.NewProcess();
 		p.Start("--offline");
-		for (int i = 0; i < 40 && p.Scene != "TitleScene"; i++) p.Do("wait 0.25");
+		p.Until("TitleScene");
 		p.Do("wait 1.5", "tap TitleScene OnClickTapTo", "wait 3");
 	}
 
@@ -188,8 +186,7 @@ public class OptionTests
 		using (Play p = new Play())
 		{
 			p.Do("server version 1600");
-			for (int i = 0; i < 40 && !Shown("LogoScene/obj_update"); i++) p.Do("wait 0.25");
-			Assert.True(Shown("LogoScene/obj_update"));
+			p.Until(() => Shown("LogoScene/obj_update"));
 			string log;
 			log = p.Do("tap LogoScene OnClickGoMarket");
 			Assert.Contains("OpenURL: https://www.taptap.com/app/63974", log);
@@ -197,7 +194,7 @@ public class OptionTests
 
 			p.Start();
 			p.Do("server version 1600");
-			for (int i = 0; i < 40 && !Shown("LogoScene/obj_update"); i++) p.Do("wait 0.25");
+			p.Until(() => Shown("LogoScene/obj_update"));
 			p.Do("tap LogoScene OnClickQuit");
 			Assert.True(Engine.QuitRequested);
 			Assert.Equal("LogoScene", p.Scene);

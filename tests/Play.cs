@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -23,15 +24,34 @@ public sealed class Play : IDisposable
 	}
 
 	// Past the first run (intro seen, hero named, as after the first battle): Logo -> Title -> MainScene.
-	public static Play Main(params string[] args)
+	public static Play Main(params string[] args) { return ToMain(args, new string[0]); }
+
+	// The first run's tutorial steps and the talks MainScene's popups open with, as a player has them behind him.
+	public static readonly string[] Tutorials = { "tutor_equip_btn", "tutor_equip_sel", "tutor_equip_info", "tutor_equip_enhance", "tutor_pub_btn", "tutor_pub_sel", "tutor_pub_buy_ok", "tutor_pub_refresh", "tutor_pub_refresh_ok", "tutor_friend_btn", "tutor_friend_sel", "tutor_friend_info", "tutor_friend_party", "tutor_friend_party_ok", "tutor_btn_desc_1", "tutor_btn_desc_2", "tutor_shop_btn", "tutor_shop_sel", "tutor_shop_buy_ok", "tutor_play_game", "tutor_gspeed_buy_ok", "장비관리", "장비획득", "창고", "도감", "동료관리" };
+
+	// Play.Main for a player past MainScene's tutorials too (and these talks), the app a new process.
+	public static Play PastTutorials(params string[] seen)
+	{
+		NewProcess();
+		return ToMain(new string[0], Tutorials.Concat(seen).ToArray());
+	}
+
+	static Play ToMain(string[] args, string[] seen)
 	{
 		Play p = new Play(args.Length == 0 ? new[] { "--offline" } : args);
 		PlayerPrefs.SetInt("intro", 1);
 		PlayerPrefs.SetString("heroname", "Tester");
 		p.Until("TitleScene");
+		foreach (string id in seen) PersistData.GetInstance().SetSpeechClear(id);
 		p.Do("wait 1.5", "tap TitleScene OnClickTapTo", "wait 3");
 		Assert.Equal("MainScene", p.Scene);
 		return p;
+	}
+
+	// The app's memory (PersistData) is a new process's, not what an earlier test left.
+	public static void NewProcess()
+	{
+		typeof(PersistData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(typeof(PersistData), true));
 	}
 
 	void Record(string text, string trace, LogType type) { log.WriteLine(type == LogType.Log ? text : type + ": " + text); }
@@ -70,4 +90,12 @@ public sealed class Play : IDisposable
 		Host.Out = Console.Out;
 		try { Directory.Delete(Save, true); } catch (IOException) { }
 	}
+}
+
+// The game's singletons and its battle, as the test classes read them.
+public abstract class GameTests
+{
+	protected static PersistData pd { get { return PersistData.GetInstance(); } }
+	protected static GameData gd { get { return GameData.GetInstance(); } }
+	protected static GameManager gm { get { return GameObject.Find("GameManager").GetComponent<GameManager>(); } }
 }

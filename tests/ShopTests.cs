@@ -1,37 +1,17 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Together;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
 
 // The shop (in-game currency, ad-priced and cash rows) from MainScene, as a player past the first run and its tutorials.
-public class ShopTests
+public class ShopTests : GameTests
 {
-	static PersistData pd { get { return PersistData.GetInstance(); } }
-	static GameData gd { get { return GameData.GetInstance(); } }
-
-	// The app's memory (PersistData) is a new process's, not what an earlier test left.
-	internal static void NewProcess()
-	{
-		typeof(PersistData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(typeof(PersistData), true));
-	}
-
-	// Play.Main's start with MainScene's tutorials done (and the shop's first-visit dialog seen unless asked).
+	// Play.PastTutorials, the shop's first-visit dialog seen unless asked.
 	internal static Play Main(bool shopSeen = true)
 	{
-		NewProcess();
-		Play p = new Play("--offline");
-		PlayerPrefs.SetInt("intro", 1);
-		PlayerPrefs.SetString("heroname", "Tester");
-		p.Do("wait 1");
-		foreach (string id in new[] { "tutor_equip_enhance", "tutor_pub_refresh_ok", "tutor_friend_party_ok", "tutor_btn_desc_2", "tutor_shop_buy_ok", "tutor_play_game", "tutor_gspeed_buy_ok" })
-			pd.SetSpeechClear(id);
-		if (shopSeen) pd.SetSpeechClear("상점");
-		for (int i = 0; i < 40 && p.Scene != "TitleScene"; i++) p.Do("wait 0.25");
-		p.Do("wait 1.5", "tap TitleScene OnClickTapTo", "wait 3");
-		Assert.Equal("MainScene", p.Scene);
+		Play p = Play.PastTutorials(shopSeen ? new[] { "상점" } : new string[0]);
 		Assert.False(gd.isTutor);
 		return p;
 	}

@@ -111,4 +111,45 @@ public class StoryTests
 			Assert.Null(GameObject.Find("GameManager/um/dialogSystem"));
 		}
 	}
+
+	// A tap on a unit or box the battle spawned (its path in the scene).
+	static void Tap(Play p, Component c, string handler)
+	{
+		string path = c.name;
+		for (Transform t = c.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+		p.Do("tap " + path + " " + handler);
+	}
+
+	// The player fights on (the attack button, the skill when it is ready) until done.
+	static void Fight(Play p, System.Func<bool> done)
+	{
+		for (int i = 0; i < 600 && !done(); i++) p.Do("tap um OnPressHeroAttack", "tap um OnClickHeroSkill", "wait 0.1");
+		Assert.True(done(), "hero hp " + gm.cHero.unitData.HealthPoint + " stage " + pd.curStageNo + " wave " + gm.monCamp.curWave);
+	}
+
+	// The first-run tutorial battle from the start: speech 1, the description, the gold goblin.
+	[Fact]
+	public void TheFirstRunsTutorialBattleClearsTheDescAndGoblinStepsByTaps()
+	{
+		using (Play p = FirstRun())
+		{
+			Random.InitState(5);
+			TapThrough(p, "MainScene/dialogSystem");
+			p.Until("GameScene");
+			TapThrough(p, "GameManager/um/dialogSystem");
+			// Speech 1 -> the description, which pauses the battle until its panel is tapped.
+			p.Until(() => GameObject.Find("tutor_desc") != null);
+			Assert.True(gm.isPause && gd.isTutor);
+			p.Do("tap tutor_desc ClickEvent");
+			Assert.True(pd.speechClearList.ContainsKey("tutor_desc"));
+			Assert.False(gm.isPause || gd.isTutor || GameObject.Find("tutor_desc") != null);
+			// Wave 2: the gold goblin walks up; its panel opens when the hero nears it, a tap on the goblin clears it.
+			Fight(p, () => GameObject.Find("tutor_goblin") != null);
+			Assert.True(gm.isPause);
+			Tap(p, gm.GetComponentsInChildren<NpcUnit>()[0], "OnClick");
+			Assert.True(pd.speechClearList.ContainsKey("tutor_goblin"));
+			Assert.False(gm.isPause);
+			// Left: the counter step (wave 3) onward; a level-1 hero falls in wave 3 before the elite's panel opens.
+		}
+	}
 }

@@ -3,160 +3,141 @@
 // write and read; no caller saves a Unity object (Transform, Mesh, Texture2D, colliders, ...) or a Gradient, so
 // their handlers exist and keep nothing.
 using System;
+using System.IO;
 using UnityEngine;
 
-public class ES2_bool : ES2Type
+// A handler that writes and reads the value straight through the file's BinaryWriter and BinaryReader.
+public class ES2Value<T> : ES2Type
 {
-	public ES2_bool() : base(typeof(bool)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((bool)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadBoolean(); }
+	readonly Action<BinaryWriter, T> write;
+	readonly Func<BinaryReader, object> read;
+
+	public ES2Value(Action<BinaryWriter, T> write, Func<BinaryReader, object> read) : base(typeof(T))
+	{
+		this.write = write;
+		this.read = read;
+	}
+
+	public override void Write(object data, ES2Writer writer) { write(writer.writer, (T)data); }
+	public override object Read(ES2Reader reader) { return read(reader.reader); }
 }
 
-public class ES2_byte : ES2Type
+// A handler of a type no caller saves: it writes nothing and reads null.
+public class ES2Unkept : ES2Type
 {
-	public ES2_byte() : base(typeof(byte)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((byte)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadByte(); }
+	public ES2Unkept(Type type) : base(type) {}
+	public override void Write(object data, ES2Writer writer) {}
+	public override object Read(ES2Reader reader) { return null; }
 }
 
-public class ES2_char : ES2Type
+public class ES2_bool : ES2Value<bool>
 {
-	public ES2_char() : base(typeof(char)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((char)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadChar(); }
+	public ES2_bool() : base((w, v) => w.Write(v), r => r.ReadBoolean()) {}
 }
 
-public class ES2_decimal : ES2Type
+public class ES2_byte : ES2Value<byte>
 {
-	public ES2_decimal() : base(typeof(decimal)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((decimal)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadDecimal(); }
+	public ES2_byte() : base((w, v) => w.Write(v), r => r.ReadByte()) {}
 }
 
-public class ES2_double : ES2Type
+public class ES2_char : ES2Value<char>
 {
-	public ES2_double() : base(typeof(double)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((double)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadDouble(); }
+	public ES2_char() : base((w, v) => w.Write(v), r => r.ReadChar()) {}
 }
 
-public class ES2_float : ES2Type
+public class ES2_decimal : ES2Value<decimal>
 {
-	public ES2_float() : base(typeof(float)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((float)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadSingle(); }
+	public ES2_decimal() : base((w, v) => w.Write(v), r => r.ReadDecimal()) {}
 }
 
-public class ES2_int : ES2Type
+public class ES2_double : ES2Value<double>
 {
-	public ES2_int() : base(typeof(int)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((int)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadInt32(); }
+	public ES2_double() : base((w, v) => w.Write(v), r => r.ReadDouble()) {}
 }
 
-public class ES2_long : ES2Type
+public class ES2_float : ES2Value<float>
 {
-	public ES2_long() : base(typeof(long)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((long)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadInt64(); }
+	public ES2_float() : base((w, v) => w.Write(v), r => r.ReadSingle()) {}
 }
 
-public class ES2_sbyte : ES2Type
+public class ES2_int : ES2Value<int>
 {
-	public ES2_sbyte() : base(typeof(sbyte)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((sbyte)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadSByte(); }
+	public ES2_int() : base((w, v) => w.Write(v), r => r.ReadInt32()) {}
 }
 
-public class ES2_short : ES2Type
+public class ES2_long : ES2Value<long>
 {
-	public ES2_short() : base(typeof(short)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((short)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadInt16(); }
+	public ES2_long() : base((w, v) => w.Write(v), r => r.ReadInt64()) {}
 }
 
-public class ES2_string : ES2Type
+public class ES2_sbyte : ES2Value<sbyte>
 {
-	public ES2_string() : base(typeof(string)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((string)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadString(); }
+	public ES2_sbyte() : base((w, v) => w.Write(v), r => r.ReadSByte()) {}
 }
 
-public class ES2_uint : ES2Type
+public class ES2_short : ES2Value<short>
 {
-	public ES2_uint() : base(typeof(uint)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((uint)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadUInt32(); }
+	public ES2_short() : base((w, v) => w.Write(v), r => r.ReadInt16()) {}
 }
 
-public class ES2_ulong : ES2Type
+public class ES2_string : ES2Value<string>
 {
-	public ES2_ulong() : base(typeof(ulong)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((ulong)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadUInt64(); }
+	public ES2_string() : base((w, v) => w.Write(v), r => r.ReadString()) {}
 }
 
-public class ES2_ushort : ES2Type
+public class ES2_uint : ES2Value<uint>
 {
-	public ES2_ushort() : base(typeof(ushort)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write((ushort)data); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadUInt16(); }
+	public ES2_uint() : base((w, v) => w.Write(v), r => r.ReadUInt32()) {}
 }
 
-public class ES2_Enum : ES2Type
+public class ES2_ulong : ES2Value<ulong>
 {
-	public ES2_Enum() : base(typeof(Enum)) {}
-	public override void Write(object data, ES2Writer writer) { writer.writer.Write(Convert.ToInt64(data)); }
-	public override object Read(ES2Reader reader) { return reader.reader.ReadInt64(); }
+	public ES2_ulong() : base((w, v) => w.Write(v), r => r.ReadUInt64()) {}
 }
 
-public class ES2_Vector2 : ES2Type
+public class ES2_ushort : ES2Value<ushort>
 {
-	public ES2_Vector2() : base(typeof(Vector2)) {}
-	public override void Write(object data, ES2Writer writer) { Vector2 v = (Vector2)data; writer.writer.Write(v.x); writer.writer.Write(v.y); }
-	public override object Read(ES2Reader reader) { System.IO.BinaryReader r = reader.reader; return new Vector2(r.ReadSingle(), r.ReadSingle()); }
+	public ES2_ushort() : base((w, v) => w.Write(v), r => r.ReadUInt16()) {}
 }
 
-public class ES2_Vector3 : ES2Type
+public class ES2_Enum : ES2Value<Enum>
 {
-	public ES2_Vector3() : base(typeof(Vector3)) {}
-	public override void Write(object data, ES2Writer writer) { Vector3 v = (Vector3)data; writer.writer.Write(v.x); writer.writer.Write(v.y); writer.writer.Write(v.z); }
-	public override object Read(ES2Reader reader) { System.IO.BinaryReader r = reader.reader; return new Vector3(r.ReadSingle(), r.ReadSingle(), r.ReadSingle()); }
+	public ES2_Enum() : base((w, v) => w.Write(Convert.ToInt64(v)), r => r.ReadInt64()) {}
 }
 
-public class ES2_Vector4 : ES2Type
+public class ES2_Vector2 : ES2Value<Vector2>
 {
-	public ES2_Vector4() : base(typeof(Vector4)) {}
-	public override void Write(object data, ES2Writer writer) { Vector4 v = (Vector4)data; writer.writer.Write(v.x); writer.writer.Write(v.y); writer.writer.Write(v.z); writer.writer.Write(v.w); }
-	public override object Read(ES2Reader reader) { System.IO.BinaryReader r = reader.reader; return new Vector4(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle()); }
+	public ES2_Vector2() : base((w, v) => { w.Write(v.x); w.Write(v.y); }, r => new Vector2(r.ReadSingle(), r.ReadSingle())) {}
 }
 
-public class ES2_Quaternion : ES2Type
+public class ES2_Vector3 : ES2Value<Vector3>
 {
-	public ES2_Quaternion() : base(typeof(Quaternion)) {}
-	public override void Write(object data, ES2Writer writer) { Quaternion v = (Quaternion)data; writer.writer.Write(v.x); writer.writer.Write(v.y); writer.writer.Write(v.z); writer.writer.Write(v.w); }
-	public override object Read(ES2Reader reader) { System.IO.BinaryReader r = reader.reader; return new Quaternion(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle()); }
+	public ES2_Vector3() : base((w, v) => { w.Write(v.x); w.Write(v.y); w.Write(v.z); }, r => new Vector3(r.ReadSingle(), r.ReadSingle(), r.ReadSingle())) {}
 }
 
-public class ES2_Color : ES2Type
+public class ES2_Vector4 : ES2Value<Vector4>
 {
-	public ES2_Color() : base(typeof(Color)) {}
-	public override void Write(object data, ES2Writer writer) { Color v = (Color)data; writer.writer.Write(v.r); writer.writer.Write(v.g); writer.writer.Write(v.b); writer.writer.Write(v.a); }
-	public override object Read(ES2Reader reader) { System.IO.BinaryReader r = reader.reader; return new Color(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle()); }
+	public ES2_Vector4() : base((w, v) => { w.Write(v.x); w.Write(v.y); w.Write(v.z); w.Write(v.w); }, r => new Vector4(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle())) {}
 }
 
-public class ES2_Color32 : ES2Type
+public class ES2_Quaternion : ES2Value<Quaternion>
 {
-	public ES2_Color32() : base(typeof(Color32)) {}
-	public override void Write(object data, ES2Writer writer) { Color32 v = (Color32)data; writer.writer.Write(v.r); writer.writer.Write(v.g); writer.writer.Write(v.b); writer.writer.Write(v.a); }
-	public override object Read(ES2Reader reader) { System.IO.BinaryReader r = reader.reader; return new Color32(r.ReadByte(), r.ReadByte(), r.ReadByte(), r.ReadByte()); }
+	public ES2_Quaternion() : base((w, v) => { w.Write(v.x); w.Write(v.y); w.Write(v.z); w.Write(v.w); }, r => new Quaternion(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle())) {}
 }
 
-public class ES2_Rect : ES2Type
+public class ES2_Color : ES2Value<Color>
 {
-	public ES2_Rect() : base(typeof(Rect)) {}
-	public override void Write(object data, ES2Writer writer) { Rect v = (Rect)data; writer.writer.Write(v.x); writer.writer.Write(v.y); writer.writer.Write(v.width); writer.writer.Write(v.height); }
-	public override object Read(ES2Reader reader) { System.IO.BinaryReader r = reader.reader; return new Rect(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle()); }
+	public ES2_Color() : base((w, v) => { w.Write(v.r); w.Write(v.g); w.Write(v.b); w.Write(v.a); }, r => new Color(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle())) {}
+}
+
+public class ES2_Color32 : ES2Value<Color32>
+{
+	public ES2_Color32() : base((w, v) => { w.Write(v.r); w.Write(v.g); w.Write(v.b); w.Write(v.a); }, r => new Color32(r.ReadByte(), r.ReadByte(), r.ReadByte(), r.ReadByte())) {}
+}
+
+public class ES2_Rect : ES2Value<Rect>
+{
+	public ES2_Rect() : base((w, v) => { w.Write(v.x); w.Write(v.y); w.Write(v.width); w.Write(v.height); }, r => new Rect(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle())) {}
 }
 
 public class ES2_Bounds : ES2Type
@@ -189,11 +170,9 @@ public class ES2_BoneWeight : ES2Type
 	}
 }
 
-public class ES2_GradientAlphaKey : ES2Type
+public class ES2_GradientAlphaKey : ES2Value<GradientAlphaKey>
 {
-	public ES2_GradientAlphaKey() : base(typeof(GradientAlphaKey)) {}
-	public override void Write(object data, ES2Writer writer) { GradientAlphaKey v = (GradientAlphaKey)data; writer.writer.Write(v.alpha); writer.writer.Write(v.time); }
-	public override object Read(ES2Reader reader) { return new GradientAlphaKey(reader.reader.ReadSingle(), reader.reader.ReadSingle()); }
+	public ES2_GradientAlphaKey() : base((w, v) => { w.Write(v.alpha); w.Write(v.time); }, r => new GradientAlphaKey(r.ReadSingle(), r.ReadSingle())) {}
 }
 
 public class ES2_GradientColorKey : ES2Type
@@ -203,79 +182,57 @@ public class ES2_GradientColorKey : ES2Type
 	public override object Read(ES2Reader reader) { return new GradientColorKey(reader.Read<Color>(), reader.reader.ReadSingle()); }
 }
 
-public class ES2_Gradient : ES2Type
+public class ES2_Gradient : ES2Unkept
 {
 	public ES2_Gradient() : base(typeof(Gradient)) {}
-	public override void Write(object data, ES2Writer writer) {}
-	public override object Read(ES2Reader reader) { return null; }
 }
 
-public class ES2_AudioClip : ES2Type
+public class ES2_AudioClip : ES2Unkept
 {
 	public ES2_AudioClip() : base(typeof(AudioClip)) {}
-	public override void Write(object data, ES2Writer writer) {}
-	public override object Read(ES2Reader reader) { return null; }
 }
 
-public class ES2_Material : ES2Type
+public class ES2_Material : ES2Unkept
 {
 	public ES2_Material() : base(typeof(Material)) {}
-	public override void Write(object data, ES2Writer writer) {}
-	public override object Read(ES2Reader reader) { return null; }
 }
 
-public class ES2_Mesh : ES2Type
+public class ES2_Mesh : ES2Unkept
 {
 	public ES2_Mesh() : base(typeof(Mesh)) {}
-	public override void Write(object data, ES2Writer writer) {}
-	public override object Read(ES2Reader reader) { return null; }
 }
 
-public class ES2_Texture2D : ES2Type
+public class ES2_Texture2D : ES2Unkept
 {
 	public ES2_Texture2D() : base(typeof(Texture2D)) {}
-	public override void Write(object data, ES2Writer writer) {}
-	public override object Read(ES2Reader reader) { return null; }
 }
 
-public class ES2_Sprite : ES2Type
+public class ES2_Sprite : ES2Unkept
 {
 	public ES2_Sprite() : base(typeof(Sprite)) {}
-	public override void Write(object data, ES2Writer writer) {}
-	public override object Read(ES2Reader reader) { return null; }
 }
 
-public class ES2_Transform : ES2Type
+public class ES2_Transform : ES2Unkept
 {
 	public ES2_Transform() : base(typeof(Transform)) {}
-	public override void Write(object data, ES2Writer writer) {}
-	public override object Read(ES2Reader reader) { return null; }
 }
 
-public class ES2_BoxCollider : ES2Type
+public class ES2_BoxCollider : ES2Unkept
 {
 	public ES2_BoxCollider() : base(typeof(BoxCollider)) {}
-	public override void Write(object data, ES2Writer writer) {}
-	public override object Read(ES2Reader reader) { return null; }
 }
 
-public class ES2_CapsuleCollider : ES2Type
+public class ES2_CapsuleCollider : ES2Unkept
 {
 	public ES2_CapsuleCollider() : base(typeof(CapsuleCollider)) {}
-	public override void Write(object data, ES2Writer writer) {}
-	public override object Read(ES2Reader reader) { return null; }
 }
 
-public class ES2_SphereCollider : ES2Type
+public class ES2_SphereCollider : ES2Unkept
 {
 	public ES2_SphereCollider() : base(typeof(SphereCollider)) {}
-	public override void Write(object data, ES2Writer writer) {}
-	public override object Read(ES2Reader reader) { return null; }
 }
 
-public class ES2_MeshCollider : ES2Type
+public class ES2_MeshCollider : ES2Unkept
 {
 	public ES2_MeshCollider() : base(typeof(MeshCollider)) {}
-	public override void Write(object data, ES2Writer writer) {}
-	public override object Read(ES2Reader reader) { return null; }
 }

@@ -17,36 +17,20 @@ public class ES2Writer
 
 	public void Write<T>(T param)
 	{
-		if (param == null)
-		{
-			writer.Write(0);
-			return;
-		}
-		writer.Write(ES2Layout.Tag(typeof(T), ""));
-		ES2TypeManager.GetES2Type(typeof(T)).Write(param, this);
+		if (Header(param, typeof(T), ""))
+			ES2TypeManager.GetES2Type(typeof(T)).Write(param, this);
 	}
 
 	public void Write<T>(T[] param)
 	{
-		if (param == null)
-		{
-			writer.Write(0);
-			return;
-		}
-		writer.Write(ES2Layout.Tag(typeof(T), "[]"));
-		writer.Write(param.Length);
-		foreach (T item in param)
-			Write<T>(item);
+		if (Header(param, typeof(T), "[]"))
+			Items(param);
 	}
 
 	public void Write<T>(T[,] param)
 	{
-		if (param == null)
-		{
-			writer.Write(0);
+		if (!Header(param, typeof(T), "[,]"))
 			return;
-		}
-		writer.Write(ES2Layout.Tag(typeof(T), "[,]"));
 		writer.Write(param.GetLength(0));
 		writer.Write(param.GetLength(1));
 		for (int i = 0; i < param.GetLength(0); i++)
@@ -56,31 +40,34 @@ public class ES2Writer
 
 	internal void WriteList<T>(List<T> param)
 	{
-		if (param == null)
-		{
-			writer.Write(0);
-			return;
-		}
-		writer.Write(ES2Layout.Tag(typeof(T), " List"));
-		writer.Write(param.Count);
-		foreach (T item in param)
-			Write<T>(item);
+		if (Header(param, typeof(T), " List"))
+			Items(param);
 	}
 
 	internal void WriteDictionary<TKey, TValue>(Dictionary<TKey, TValue> param)
 	{
-		if (param == null)
-		{
-			writer.Write(0);
+		if (!Header(param, typeof(TKey), "," + ES2Layout.Name(typeof(TValue)) + " Dictionary"))
 			return;
-		}
-		writer.Write(ES2Layout.Tag(typeof(TKey), "," + ES2Layout.Name(typeof(TValue)) + " Dictionary"));
 		writer.Write(param.Count);
 		foreach (KeyValuePair<TKey, TValue> pair in param)
 		{
 			Write<TKey>(pair.Key);
 			Write<TValue>(pair.Value);
 		}
+	}
+
+	void Items<T>(ICollection<T> items)
+	{
+		writer.Write(items.Count);
+		foreach (T item in items)
+			Write<T>(item);
+	}
+
+	// 0 for null, else the tag; true when the value follows.
+	bool Header(object param, Type type, string form)
+	{
+		writer.Write(param == null ? 0 : ES2Layout.Tag(type, form));
+		return param != null;
 	}
 }
 
@@ -105,12 +92,7 @@ public class ES2Reader
 
 	public T[] ReadArray<T>()
 	{
-		if (!Header(typeof(T), "[]"))
-			return null;
-		T[] result = new T[reader.ReadInt32()];
-		for (int i = 0; i < result.Length; i++)
-			result[i] = Read<T>();
-		return result;
+		return Header(typeof(T), "[]") ? Items<T>().ToArray() : null;
 	}
 
 	public T[,] Read2DArray<T>()
@@ -127,13 +109,7 @@ public class ES2Reader
 
 	internal List<T> ReadList<T>()
 	{
-		if (!Header(typeof(T), " List"))
-			return null;
-		int count = reader.ReadInt32();
-		List<T> result = new List<T>(count);
-		for (int i = 0; i < count; i++)
-			result.Add(Read<T>());
-		return result;
+		return Header(typeof(T), " List") ? Items<T>() : null;
 	}
 
 	internal Dictionary<TKey, TValue> ReadDictionary<TKey, TValue>()
@@ -147,6 +123,15 @@ public class ES2Reader
 			TKey key = Read<TKey>();
 			result[key] = Read<TValue>();
 		}
+		return result;
+	}
+
+	List<T> Items<T>()
+	{
+		int count = reader.ReadInt32();
+		List<T> result = new List<T>(count);
+		for (int i = 0; i < count; i++)
+			result.Add(Read<T>());
 		return result;
 	}
 

@@ -16,6 +16,56 @@ public partial class GameServer
 	static Frame Error(int code) { return new Frame(ServerPacket.SC_ERRORACK).U8(code); }
 	static Frame Say(string command) { return new Frame(ServerPacket.SC_COMMAND).Str(command); }
 
+	// An upload: the row replaces any with its key; 1 if one was there.
+	static int Put<T>(List<T> table, T e, Predicate<T> same)
+	{
+		int had = table.RemoveAll(same);
+		table.Add(e);
+		return had > 0 ? 1 : 0;
+	}
+
+	// A delete by key; the key is the answer.
+	static K Delete<T, K>(List<T> table, K key, Func<T, K> keyOf)
+	{
+		table.RemoveAll(x => EqualityComparer<K>.Default.Equals(keyOf(x), key));
+		return key;
+	}
+
+	// A download: a frame per row; none answers the empty ack, all of them the "all" error (where the client has one).
+	static void Rows<T>(List<Frame> o, IEnumerable<T> rows, bool all, Func<T, Frame> row, Frame none, int allDone = 0)
+	{
+		int n = o.Count;
+		o.AddRange(rows.Select(row));
+		if (o.Count == n)
+			o.Add(none);
+		else if (all && allDone > 0)
+			o.Add(Error(allDone));
+	}
+
+	// A download by index: all of them (index < 0) in index order, or the one.
+	static void Rows<T>(List<Frame> o, List<T> table, short i, Func<T, int> index, Func<T, Frame> row, ServerPacket none, int allDone)
+	{
+		Rows(o, table.Where(x => i < 0 || index(x) == i).OrderBy(index), i < 0, row, new Frame(none).I32(i), allDone);
+	}
+
+	// The four option slots of an item row: ids, then values.
+	static void Options(Reader r, int[] idx, float[] value)
+	{
+		for (int k = 0; k < 4; k++)
+			idx[k] = r.I32();
+		for (int k = 0; k < 4; k++)
+			value[k] = r.F32();
+	}
+
+	static Frame Options(Frame f, int[] idx, float[] value)
+	{
+		for (int k = 0; k < 4; k++)
+			f.I32(idx[k]);
+		for (int k = 0; k < 4; k++)
+			f.F32(value[k]);
+		return f;
+	}
+
 	Account Create(string id)
 	{
 		Account a = new Account { Id = id };
@@ -209,134 +259,70 @@ public partial class GameServer
 			S_EquipData e = new S_EquipData { google = g, index = (short)r.I32(), EquipId = r.Str(), Name = r.Str(), Grade = r.I32(), Level = r.I32(), DropLevel = r.I32(),
 				AttackSpeed = r.F32(), AttackDelay = r.F32(), AttackPoint = r.I32(), DefensePoint = r.I32(), HealthPoint = r.I32(), Type = r.I32(), PairType = r.I32(),
 				EquipSetId = r.Str(), EquipedIdx = r.I32() };
-			for (int k = 0; k < 4; k++)
-				e.OptionIdx[k] = r.I32();
-			for (int k = 0; k < 4; k++)
-				e.OptionValue[k] = r.F32();
+			Options(r, e.OptionIdx, e.OptionValue);
 			e.InitValue = r.I32(); e.IsLock = r.Bool(); e.fallPoint = r.I32(); e.jewel = r.Str(); e.enhancePoint = r.I32();
 			e.OptionIdx[4] = r.I32(); e.OptionValue[4] = r.F32(); e.OptionTrans = r.Str();
-			List<S_EquipData> list = Own(g).Equips;
-			int had = list.RemoveAll(x => x.index == e.index);
-			list.Add(e);
-			o.Add(new Frame(ServerPacket.SC_NEWEQUIPACK).U8(had > 0 ? 1 : 0).I32(e.index));
+			o.Add(new Frame(ServerPacket.SC_NEWEQUIPACK).U8(Put(Own(g).Equips, e, x => x.index == e.index)).I32(e.index));
 			break;
 		}
 		case ClientPacket.CS_EQUIPREQ:
-		{
-			short i = r.I16();
-			List<S_EquipData> rows = any.Equips.Where(x => i < 0 || x.index == i).OrderBy(x => x.index).ToList();
-			foreach (S_EquipData e in rows)
-			{
-				Frame f = new Frame(ServerPacket.SC_EQUIPACK).I16(e.index).Str(e.EquipId).Str(e.Name).I32(e.Grade).I32(e.Level).I32(e.DropLevel)
-					.F32(e.AttackSpeed).F32(e.AttackDelay).I32(e.AttackPoint).I32(e.DefensePoint).I32(e.HealthPoint).I32(e.Type).I32(e.PairType)
-					.Str(e.EquipSetId).I32(e.EquipedIdx);
-				for (int k = 0; k < 4; k++)
-					f.I32(e.OptionIdx[k]);
-				for (int k = 0; k < 4; k++)
-					f.F32(e.OptionValue[k]);
-				o.Add(f.I32(e.InitValue).Bool(e.IsLock).I32(e.fallPoint).Str(e.jewel).I32(e.enhancePoint).I32(e.OptionIdx[4]).F32(e.OptionValue[4]).Str(e.OptionTrans));
-			}
-			if (rows.Count == 0)
-				o.Add(new Frame(ServerPacket.SC_REQEQUIPACK).I32(i));
-			else if (i < 0)
-				o.Add(Error(AllEquips));
+			Rows(o, any.Equips, r.I16(), x => x.index, e => Options(new Frame(ServerPacket.SC_EQUIPACK).I16(e.index).Str(e.EquipId).Str(e.Name).I32(e.Grade).I32(e.Level).I32(e.DropLevel)
+				.F32(e.AttackSpeed).F32(e.AttackDelay).I32(e.AttackPoint).I32(e.DefensePoint).I32(e.HealthPoint).I32(e.Type).I32(e.PairType)
+				.Str(e.EquipSetId).I32(e.EquipedIdx), e.OptionIdx, e.OptionValue)
+				.I32(e.InitValue).Bool(e.IsLock).I32(e.fallPoint).Str(e.jewel).I32(e.enhancePoint).I32(e.OptionIdx[4]).F32(e.OptionValue[4]).Str(e.OptionTrans), ServerPacket.SC_REQEQUIPACK, AllEquips);
 			break;
-		}
 		case ClientPacket.CS_EQUIPDEL:
-		{
-			short i = r.I16();
-			Own(g).Equips.RemoveAll(x => x.index == i);
+			Delete(Own(g).Equips, r.I16(), x => x.index);
 			break;
-		}
 		case ClientPacket.CS_FRIENDDATA:
 		{
 			S_FriendData e = new S_FriendData { google = g, Index = (short)r.I32(), UnitId = r.Str(), Name = r.Str(), HealthPoint = r.I64(), MaxHealthPoint = r.I64(),
 				AttackPoint = r.I64(), DefensePoint = r.I64(), AttackSpeed = r.F32(), MoveSpeed = r.F32(), AttackDelay = r.F32(), CriticalRate = r.F32(),
 				CriticalPoint = r.I32(), AvoidRate = r.F32(), MaxLevel = r.I32(), Level = r.I32(), Grade = r.I32(), EquipedIdx = r.I32(), SlotIdx = r.I32(),
 				IsLock = r.Bool(), Rank = r.I32() };
-			List<S_FriendData> list = Own(g).Friends;
-			int had = list.RemoveAll(x => x.Index == e.Index);
-			list.Add(e);
-			o.Add(new Frame(ServerPacket.SC_NEWFRIENDACK).U8(had > 0 ? 1 : 0).I32(e.Index));
+			o.Add(new Frame(ServerPacket.SC_NEWFRIENDACK).U8(Put(Own(g).Friends, e, x => x.Index == e.Index)).I32(e.Index));
 			break;
 		}
 		case ClientPacket.CS_FRENDREQ:
-		{
-			short i = r.I16();
-			List<S_FriendData> rows = any.Friends.Where(x => i < 0 || x.Index == i).OrderBy(x => x.Index).ToList();
-			foreach (S_FriendData e in rows)
-				o.Add(new Frame(ServerPacket.SC_FRENDACK).I16(e.Index).Str(e.UnitId).Str(e.Name).I64(e.HealthPoint).I64(e.MaxHealthPoint).I64(e.AttackPoint).I64(e.DefensePoint)
-					.F32(e.AttackSpeed).F32(e.MoveSpeed).F32(e.AttackDelay).F32(e.CriticalRate).I32(e.CriticalPoint).F32(e.AvoidRate)
-					.I32(e.MaxLevel).I32(e.Level).I32(e.Grade).I32(e.EquipedIdx).I32(e.SlotIdx).Bool(e.IsLock).I32(e.Rank));
-			if (rows.Count == 0)
-				o.Add(new Frame(ServerPacket.SC_REQFRIENDACK).I32(i));
-			else if (i < 0)
-				o.Add(Error(AllFriends));
+			Rows(o, any.Friends, r.I16(), x => x.Index, e => new Frame(ServerPacket.SC_FRENDACK).I16(e.Index).Str(e.UnitId).Str(e.Name).I64(e.HealthPoint).I64(e.MaxHealthPoint).I64(e.AttackPoint).I64(e.DefensePoint)
+				.F32(e.AttackSpeed).F32(e.MoveSpeed).F32(e.AttackDelay).F32(e.CriticalRate).I32(e.CriticalPoint).F32(e.AvoidRate)
+				.I32(e.MaxLevel).I32(e.Level).I32(e.Grade).I32(e.EquipedIdx).I32(e.SlotIdx).Bool(e.IsLock).I32(e.Rank), ServerPacket.SC_REQFRIENDACK, AllFriends);
 			break;
-		}
 		case ClientPacket.CS_FRIENDDEL:
-		{
-			short i = r.I16();
-			Own(g).Friends.RemoveAll(x => x.Index == i);
-			o.Add(new Frame(ServerPacket.SC_DELFRIENDACK).I32(i));
+			o.Add(new Frame(ServerPacket.SC_DELFRIENDACK).I32(Delete(Own(g).Friends, r.I16(), x => x.Index)));
 			break;
-		}
 		case ClientPacket.CS_BOXDATA:
 		{
 			S_BoxData e = new S_BoxData { google = g, index = r.I32(), rewardID = r.Str(), EquipIndex = r.Str(), EquipOptionIndex = r.Str(), isEquiReforged = r.U8(),
 				FriendIndex = r.Str(), moneyType = r.Str(), moneyCount = r.I32() };
-			Own(g).Boxes.RemoveAll(x => x.index == e.index);
-			Own(g).Boxes.Add(e);
+			Put(Own(g).Boxes, e, x => x.index == e.index);
 			o.Add(Say("REQBOX"));
 			break;
 		}
 		case ClientPacket.CS_REQBOX:
-		{
-			short i = r.I16();
-			List<S_BoxData> rows = any.Boxes.Where(x => i < 0 || x.index == i).OrderBy(x => x.index).ToList();
-			foreach (S_BoxData e in rows)
-				o.Add(new Frame(ServerPacket.SC_BOXDATAACK).I16(e.index).Str(e.rewardID).Str(e.EquipIndex).Str(e.EquipOptionIndex).U8(e.isEquiReforged)
-					.Str(e.FriendIndex).Str(e.moneyType).I32(e.moneyCount));
-			if (rows.Count == 0)
-				o.Add(new Frame(ServerPacket.SC_REQBOXACK).I32(i));
-			else if (i < 0)
-				o.Add(Error(AllBoxes));
+			Rows(o, any.Boxes, r.I16(), x => x.index, e => new Frame(ServerPacket.SC_BOXDATAACK).I16(e.index).Str(e.rewardID).Str(e.EquipIndex).Str(e.EquipOptionIndex).U8(e.isEquiReforged)
+				.Str(e.FriendIndex).Str(e.moneyType).I32(e.moneyCount), ServerPacket.SC_REQBOXACK, AllBoxes);
 			break;
-		}
 		case ClientPacket.CS_BOXDEL:
-		{
-			short i = r.I16();
-			Own(g).Boxes.RemoveAll(x => x.index == i);
-			o.Add(new Frame(ServerPacket.SC_DELBOXACK).I32(i));
+			o.Add(new Frame(ServerPacket.SC_DELBOXACK).I32(Delete(Own(g).Boxes, (int)r.I16(), x => x.index)));
 			break;
-		}
 		case ClientPacket.CS_COLEQUIPDATA:
 		{
 			S_ColEquipData e = new S_ColEquipData { google = g, indexKey = r.Str(), collected = r.Str(), reward = r.I32() };
-			Own(g).ColEquips.RemoveAll(x => x.indexKey == e.indexKey);
-			Own(g).ColEquips.Add(e);
+			Put(Own(g).ColEquips, e, x => x.indexKey == e.indexKey);
 			o.Add(Say("REQCOLEQUIP"));
 			break;
 		}
 		case ClientPacket.CS_COLEQUIPREQ:
 		{
 			string key = r.Str();
-			List<S_ColEquipData> rows = any.ColEquips.Where(x => key == "all" || x.indexKey == key).ToList();
-			foreach (S_ColEquipData e in rows)
-				o.Add(new Frame(ServerPacket.SC_COLEQUIPACK).Str(e.indexKey).Str(e.collected).I32(e.reward));
-			if (rows.Count == 0)
-				o.Add(new Frame(ServerPacket.SC_REQCOLEQUIPACK).Str(key));
-			else if (key == "all")
-				o.Add(Error(AllColEquips));
+			Rows(o, any.ColEquips.Where(x => key == "all" || x.indexKey == key), key == "all", e => new Frame(ServerPacket.SC_COLEQUIPACK).Str(e.indexKey).Str(e.collected).I32(e.reward),
+				new Frame(ServerPacket.SC_REQCOLEQUIPACK).Str(key), AllColEquips);
 			break;
 		}
 		case ClientPacket.CS_COLEQUIPDEL:
-		{
-			string key = r.Str();
-			Own(g).ColEquips.RemoveAll(x => x.indexKey == key);
-			o.Add(new Frame(ServerPacket.SC_DELCOLEQUIPACK).Str(key));
+			o.Add(new Frame(ServerPacket.SC_DELCOLEQUIPACK).Str(Delete(Own(g).ColEquips, r.Str(), x => x.indexKey)));
 			break;
-		}
 		case ClientPacket.CS_NICKSAVE:
 		{
 			string name = r.Str();
@@ -460,91 +446,44 @@ public partial class GameServer
 		case ClientPacket.CS_RELICDATA:
 		{
 			S_Relic e = new S_Relic { google = g, relicId = r.Str(), relicLv = r.I32(), relicVal = r.Str() };
-			int had = Own(g).Relics.RemoveAll(x => x.relicId == e.relicId);
-			Own(g).Relics.Add(e);
-			o.Add(new Frame(ServerPacket.SC_NEWRELICACK).U8(had > 0 ? 1 : 0).Str(e.relicId));
+			o.Add(new Frame(ServerPacket.SC_NEWRELICACK).U8(Put(Own(g).Relics, e, x => x.relicId == e.relicId)).Str(e.relicId));
 			break;
 		}
 		case ClientPacket.CS_RELICREQ:
 		{
 			string id = r.Str();
-			List<S_Relic> rows = any.Relics.Where(x => id == "all" || x.relicId == id).ToList();
-			foreach (S_Relic e in rows)
-				o.Add(new Frame(ServerPacket.SC_RELICACK).Str(e.relicId).I32(e.relicLv).Str(e.relicVal));
-			if (rows.Count == 0)
-				o.Add(new Frame(ServerPacket.SC_REQRELICACK).Str(id));
-			else if (id == "all")
-				o.Add(Error(AllRelics));
+			Rows(o, any.Relics.Where(x => id == "all" || x.relicId == id), id == "all", e => new Frame(ServerPacket.SC_RELICACK).Str(e.relicId).I32(e.relicLv).Str(e.relicVal),
+				new Frame(ServerPacket.SC_REQRELICACK).Str(id), AllRelics);
 			break;
 		}
 		case ClientPacket.CS_AVATARDATA:
 		{
 			S_AvatarData e = new S_AvatarData { google = g, AvatarId = r.Str(), Name = r.Str(), Grade = r.I32(), PieceNum = r.I32(), Type = r.I32(), PairType = r.I32(), EquipedIdx = r.I32() };
-			for (int k = 0; k < 4; k++)
-				e.OptionIdx[k] = r.I32();
-			for (int k = 0; k < 4; k++)
-				e.OptionValue[k] = r.F32();
-			int had = Own(g).Avatars.RemoveAll(x => x.AvatarId == e.AvatarId);
-			Own(g).Avatars.Add(e);
-			o.Add(new Frame(ServerPacket.SC_NEWAVATARACK).U8(had > 0 ? 1 : 0).Str(e.AvatarId));
+			Options(r, e.OptionIdx, e.OptionValue);
+			o.Add(new Frame(ServerPacket.SC_NEWAVATARACK).U8(Put(Own(g).Avatars, e, x => x.AvatarId == e.AvatarId)).Str(e.AvatarId));
 			break;
 		}
 		case ClientPacket.CS_AVATARREQ:
 		{
 			string id = r.Str();
 			bool all = id.Length == 0 || id == "all";
-			List<S_AvatarData> rows = any.Avatars.Where(x => all || x.AvatarId == id).ToList();
-			foreach (S_AvatarData e in rows)
-			{
-				Frame f = new Frame(ServerPacket.SC_AVATARACK).Str(e.AvatarId).Str(e.Name).I32(e.Grade).I32(e.PieceNum).I32(e.Type).I32(e.PairType).I32(e.EquipedIdx);
-				for (int k = 0; k < 4; k++)
-					f.I32(e.OptionIdx[k]);
-				for (int k = 0; k < 4; k++)
-					f.F32(e.OptionValue[k]);
-				o.Add(f);
-			}
-			if (rows.Count == 0)
-				o.Add(new Frame(ServerPacket.SC_REQAVATARACK).Str(all ? "" : id));
+			Rows(o, any.Avatars.Where(x => all || x.AvatarId == id), all, e => Options(new Frame(ServerPacket.SC_AVATARACK).Str(e.AvatarId).Str(e.Name).I32(e.Grade).I32(e.PieceNum).I32(e.Type).I32(e.PairType).I32(e.EquipedIdx),
+				e.OptionIdx, e.OptionValue), new Frame(ServerPacket.SC_REQAVATARACK).Str(all ? "" : id));
 			break;
 		}
 		case ClientPacket.CS_AVOPTDATA:
 		{
 			S_AvoptData e = new S_AvoptData { google = g, Index = (short)r.I32(), Type = r.I32() };
-			for (int k = 0; k < 4; k++)
-				e.OptionIdx[k] = r.I32();
-			for (int k = 0; k < 4; k++)
-				e.OptionValue[k] = r.F32();
-			int had = Own(g).Avopts.RemoveAll(x => x.Index == e.Index);
-			Own(g).Avopts.Add(e);
-			o.Add(new Frame(ServerPacket.SC_NEWAVOPTACK).U8(had > 0 ? 1 : 0).I32(e.Index));
+			Options(r, e.OptionIdx, e.OptionValue);
+			o.Add(new Frame(ServerPacket.SC_NEWAVOPTACK).U8(Put(Own(g).Avopts, e, x => x.Index == e.Index)).I32(e.Index));
 			break;
 		}
 		case ClientPacket.CS_AVOPTREQ:
-		{
-			short i = r.I16();
-			List<S_AvoptData> rows = any.Avopts.Where(x => i < 0 || x.Index == i).OrderBy(x => x.Index).ToList();
-			foreach (S_AvoptData e in rows)
-			{
-				Frame f = new Frame(ServerPacket.SC_AVOPTACK).I16(e.Index).I32(e.Type);
-				for (int k = 0; k < 4; k++)
-					f.I32(e.OptionIdx[k]);
-				for (int k = 0; k < 4; k++)
-					f.F32(e.OptionValue[k]);
-				o.Add(f);
-			}
-			if (rows.Count == 0)
-				o.Add(new Frame(ServerPacket.SC_REQAVOPTACK).I32(i));
-			else if (i < 0)
-				o.Add(Error(AllAvopts));
+			Rows(o, any.Avopts, r.I16(), x => x.Index, e => Options(new Frame(ServerPacket.SC_AVOPTACK).I16(e.Index).I32(e.Type), e.OptionIdx, e.OptionValue), ServerPacket.SC_REQAVOPTACK, AllAvopts);
 			break;
-		}
 		case ClientPacket.CS_AVOPTDEL:
-		{
-			short i = r.I16();
-			Own(g).Avopts.RemoveAll(x => x.Index == i);
-			o.Add(new Frame(ServerPacket.SC_DELAVOPTACK).I32(i));
+			o.Add(new Frame(ServerPacket.SC_DELAVOPTACK).I32(Delete(Own(g).Avopts, r.I16(), x => x.Index)));
 			break;
-		}
 		default:
 			StandInServers.Write("game: no answer to " + Name(cmd));
 			break;
