@@ -347,7 +347,12 @@ public static class Host
 			List<string> units = new List<string> { "Hero/Knight/Knight" };
 			foreach (string id in gd.unitMonDBList.Keys) units.Add("Monster/" + id + "/" + id);
 			foreach (string id in gd.unitFriendDBList.Keys) foreach (string evo in new[] { "", "_Evo", "_Evo_6" }) units.Add("Friend/" + id + evo + "/" + id + evo);
-			foreach (string u in units) Resources.Load<GameObject>("Prefabs/Unit/" + u).GetComponent<BaseUnit>().prefab_shot = shot;
+			// A unit's body is narrower than a unit square, so units meet closer than a unit apart (the counter step opens within 1).
+			foreach (string u in units)
+			{
+				Resources.Load<GameObject>("Prefabs/Unit/" + u).GetComponent<BaseUnit>().prefab_shot = shot;
+				Resources.Load<GameObject>("Prefabs/Unit/" + u).GetComponent<BoxCollider2D>().size = new Vector2(0.6f, 1f);
+			}
 			foreach (EquipDB e in gd.equipWeaponDBList.Values)
 			{
 				EquipWeapon w = Resources.Load<GameObject>("Prefabs/Equip/Weapon/" + e.EquipId).GetComponent<EquipWeapon>();

@@ -1,11 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-public class BattleTests
+public class BattleTests : GameTests
 {
-	static PersistData pd { get { return PersistData.GetInstance(); } }
-	static GameManager gm { get { return GameObject.Find("GameManager").GetComponent<GameManager>(); } }
-
 	// MainScene's Play for a hero of level 20 past the first-run tutorials, with the x3 game speed ad buff running.
 	static Play Battle(int stage = 2, System.Action setup = null)
 	{
@@ -26,6 +23,7 @@ public class BattleTests
 	[Fact]
 	public void AStageRunsItsWavesAndBossThenCreditsTheRewardsAndStartsTheNext()
 	{
+		Random.InitState(3); // the drops roll (a box among them)
 		using (Play p = Battle(5))
 		{
 			int gold = pd.gold, boxes = pd.obtainedBoxList.Count;

@@ -93,23 +93,10 @@ public class DungeonTests : GameTests
 // The rebirth (the battle's rebirth button from stage Rebirth_Min_Stage on) and its result in MainScene.
 public class RebirthTests : GameTests
 {
-	static Play Battle(int stage)
-	{
-		Play p = Play.Main();
-		pd.curStageNo = pd.maxStage = stage;
-		pd.SetSpeechClear("tutor_play_game");
-		pd.SetSpeechClear("tutor_gspeed_buy_ok");
-		pd.heroData.Level = 20;
-		pd.SetEquipedSlotStat(pd.heroData);
-		p.Do("tap MainScene OnClickPlay");
-		p.Until("GameScene");
-		return p;
-	}
-
 	[Fact]
 	public void RebirthGrantsTheStagesSoulRestartsAtStageOneAndMainSceneShowsTheResult()
 	{
-		using (Play p = Battle(7))
+		using (Play p = Play.Battle(7, "tutor_gspeed_buy_ok"))
 		{
 			int soul = pd.soul, stone = pd.stone, gain = (int)gd.GetStageAbility(7, GameType.E_StageAbility.SOUL);
 			p.Do("wait 1");
@@ -139,7 +126,7 @@ public class RebirthTests : GameTests
 	[Fact]
 	public void TheBetterRebirthCostsStonesForMoreSoulAndIsRefusedWithoutThem()
 	{
-		using (Play p = Battle(7))
+		using (Play p = Play.Battle(7, "tutor_gspeed_buy_ok"))
 		{
 			int gain = (int)gd.GetStageAbility(7, GameType.E_StageAbility.SOUL), cost = (int)gd.globalDBList[43], soul = pd.soul;
 			pd.stone = cost - 1;
@@ -161,7 +148,7 @@ public class RebirthTests : GameTests
 	[Fact]
 	public void TheRebirthButtonWaitsForTheMinimumStage()
 	{
-		using (Play p = Battle(4))
+		using (Play p = Play.Battle(4, "tutor_gspeed_buy_ok"))
 		{
 			Assert.Equal(5, pd.minRebirthStage);
 			p.Do("wait 1");

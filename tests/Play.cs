@@ -48,6 +48,20 @@ public sealed class Play : IDisposable
 		return p;
 	}
 
+	// MainScene's Play at a stage for a level-20 hero past the first-run battle (and these talks): MainScene -> GameScene.
+	public static Play Battle(int stage, params string[] seen)
+	{
+		Play p = Main();
+		PersistData pd = PersistData.GetInstance();
+		pd.curStageNo = pd.maxStage = stage;
+		foreach (string id in seen.Prepend("tutor_play_game")) pd.SetSpeechClear(id);
+		pd.heroData.Level = 20;
+		pd.SetEquipedSlotStat(pd.heroData);
+		p.Do("tap MainScene OnClickPlay");
+		p.Until("GameScene");
+		return p;
+	}
+
 	// The app's memory (PersistData) is a new process's, not what an earlier test left.
 	public static void NewProcess()
 	{

@@ -229,19 +229,13 @@ public partial class GameServer
 			Command(conn, Own(g), r.Str(), o);
 			break;
 		case ClientPacket.CS_ADDSPEECH:
-		{
-			string key = r.Str();
-			if (!Own(g).Speech.Contains(key))
-				Own(g).Speech.Add(key);
-			o.Add(Say("ADDSPEECH"));
-			break;
-		}
 		case ClientPacket.CS_ADDPARTY:
 		{
 			string key = r.Str();
-			if (!Own(g).Party.Contains(key))
-				Own(g).Party.Add(key);
-			o.Add(Say("ADDPARTY"));
+			List<string> list = cmd == ClientPacket.CS_ADDSPEECH ? Own(g).Speech : Own(g).Party;
+			if (!list.Contains(key))
+				list.Add(key);
+			o.Add(Say(cmd == ClientPacket.CS_ADDSPEECH ? "ADDSPEECH" : "ADDPARTY"));
 			break;
 		}
 		case ClientPacket.CS_REQSPEECH:
