@@ -129,9 +129,8 @@ public class ClientDemo : ConnectServer {
 		} else if (code == 2) {
 			Debug.Log ("버전이 다릅니다.");
 		} else if (code == 1) {
-			// New account. The default profile is uploaded and then the profile is requested
-			// again, which returns through OnGetUserInfo and continues the normal login chain.
-			// Without the second request, login would stop here.
+			// New account. The default profile is uploaded; ConnectServer's MYINFO answer then requests
+			// the profile again, which returns through OnGetUserInfo and continues the normal login chain.
 			Debug.Log ("계정이 없습니다. 여기서 기존 데이터를 모두 서버로 보내줍니다.");
 			S_UserData myinfo = new S_UserData();
 			myinfo.uid = SystemInfo.deviceUniqueIdentifier;
