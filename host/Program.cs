@@ -186,6 +186,36 @@ public static class Host
 		foreach (string p in paths) UnityEngine.Object.DestroyImmediate(root.transform.Find(p).gameObject);
 	}
 
+	// The host's one melee shot on every unit prefab (whose body is narrower than a unit square, so units meet closer than
+	// a unit apart: the counter step opens within 1) and on every weapon and sub gear; the tables must be in.
+	static void ArmPrefabs()
+	{
+		GameData gd = GameData.GetInstance();
+		GameObject shot = Resources.Load<GameObject>("Prefabs/Shot/Attack");
+		shot.GetComponent<ShotBase>().shotRange = 1.5f;
+		List<string> units = new List<string> { "Hero/Knight/Knight" };
+		foreach (string id in gd.unitMonDBList.Keys) units.Add("Monster/" + id + "/" + id);
+		foreach (string id in gd.unitFriendDBList.Keys) foreach (string evo in new[] { "", "_Evo", "_Evo_6" }) units.Add("Friend/" + id + evo + "/" + id + evo);
+		foreach (string u in units)
+		{
+			Resources.Load<GameObject>("Prefabs/Unit/" + u).GetComponent<BaseUnit>().prefab_shot = shot;
+			Resources.Load<GameObject>("Prefabs/Unit/" + u).GetComponent<BoxCollider2D>().size = new Vector2(0.6f, 1f);
+		}
+		foreach (EquipDB e in gd.equipWeaponDBList.Values)
+		{
+			EquipWeapon w = Resources.Load<GameObject>("Prefabs/Equip/Weapon/" + e.EquipId).GetComponent<EquipWeapon>();
+			w.shot_attack = new[] { new RefShotSet { clip_name = GameType.ClipAttackType.attack, prefab_shot = shot } };
+			w.shot_skill = new[] { new RefShotSet { clip_name = GameType.ClipAttackType.attack, prefab_shot = shot } };
+			w.shot_dash = new RefDashSet { prefab_shot = shot };
+		}
+		foreach (EquipDB e in gd.equipSubDBList.Values)
+		{
+			BaseEquip sub = Resources.Load<GameObject>("Prefabs/Equip/Sub/" + e.EquipId).GetComponent<BaseEquip>();
+			if (sub is EquipShield) ((EquipShield)sub).prefab_shot = shot;
+			else ((EquipSub)sub).prefab_attack = shot;
+		}
+	}
+
 	static void RegisterScenes()
 	{
 		Engine.RegisterPrefab("prefabs/Effect/BombPack", typeof(BombPack));
@@ -340,32 +370,9 @@ public static class Host
 				for (int i = 0; i < 3 && !s.EndsWith("Label") && s != "Blood" && s != "MeatPiece"; i++) Obj(s, kind, s == "BOX" ? typeof(DropBox) : s == "ARTIFACT_BOX" ? typeof(DropArtifactBox) : typeof(DropItem)).SetActive(false);
 				foreach (DropItem d in kind.GetComponentsInChildren<DropItem>(true)) d.itemType = (GameType.E_DropType)Enum.Parse(typeof(GameType.E_DropType), s); // a drop's kind is its prefab's setting
 			}
-			GameObject shot = Resources.Load<GameObject>("Prefabs/Shot/Attack");
-			shot.GetComponent<ShotBase>().shotRange = 1.5f;
+			ArmPrefabs();
 			GameObject meat = Resources.Load<GameObject>("Prefabs/Etc/MeatPiece");
 			meat.GetComponent<MeatPiece>().sprites = new[] { meat.transform.Find("spr_meat").GetComponent<tk2dSprite>() };
-			List<string> units = new List<string> { "Hero/Knight/Knight" };
-			foreach (string id in gd.unitMonDBList.Keys) units.Add("Monster/" + id + "/" + id);
-			foreach (string id in gd.unitFriendDBList.Keys) foreach (string evo in new[] { "", "_Evo", "_Evo_6" }) units.Add("Friend/" + id + evo + "/" + id + evo);
-			// A unit's body is narrower than a unit square, so units meet closer than a unit apart (the counter step opens within 1).
-			foreach (string u in units)
-			{
-				Resources.Load<GameObject>("Prefabs/Unit/" + u).GetComponent<BaseUnit>().prefab_shot = shot;
-				Resources.Load<GameObject>("Prefabs/Unit/" + u).GetComponent<BoxCollider2D>().size = new Vector2(0.6f, 1f);
-			}
-			foreach (EquipDB e in gd.equipWeaponDBList.Values)
-			{
-				EquipWeapon w = Resources.Load<GameObject>("Prefabs/Equip/Weapon/" + e.EquipId).GetComponent<EquipWeapon>();
-				w.shot_attack = new[] { new RefShotSet { clip_name = GameType.ClipAttackType.attack, prefab_shot = shot } };
-				w.shot_skill = new[] { new RefShotSet { clip_name = GameType.ClipAttackType.attack, prefab_shot = shot } };
-				w.shot_dash = new RefDashSet { prefab_shot = shot };
-			}
-			foreach (EquipDB e in gd.equipSubDBList.Values)
-			{
-				BaseEquip sub = Resources.Load<GameObject>("Prefabs/Equip/Sub/" + e.EquipId).GetComponent<BaseEquip>();
-				if (sub is EquipShield) ((EquipShield)sub).prefab_shot = shot;
-				else ((EquipSub)sub).prefab_attack = shot;
-			}
 			// The hero's shield guard display (a BoneGuard child, hidden until a shield guard shows it).
 			Transform guard = Resources.Load<GameObject>("Prefabs/Unit/Hero/Knight/Knight").transform.Find("guard");
 			guard.gameObject.SetActive(false);
@@ -406,14 +413,13 @@ public static class Host
 			foreach (string s in new[] { "HitedLabel", "MissLabel", "CoinLabel", "Blood", "MeatPiece" }) Obj(s, pool);
 			test.cHero = Obj("cHero", gm, typeof(HeroUnit), typeof(BoxCollider2D)).GetComponent<HeroUnit>();
 			test.cHero.prefab_shot = Resources.Load<GameObject>("Prefabs/Shot/Attack");
-			// The units the lists spawn carry their shot, as GameScene's do; their prefabs are known once the tables are in.
+			// The units the lists spawn and the gear carry their shot, as GameScene's do, once the tables are in.
 			Action shots = null;
 			Engine.Tick += shots = () =>
 			{
 				if (!GameData.GetInstance().isLoaded) return;
 				Engine.Tick -= shots;
-				foreach (string id in GameData.GetInstance().unitMonDBList.Keys) Resources.Load<GameObject>("Prefabs/Unit/Monster/" + id + "/" + id).GetComponent<BaseUnit>().prefab_shot = test.cHero.prefab_shot;
-				foreach (string id in GameData.GetInstance().unitFriendDBList.Keys) Resources.Load<GameObject>("Prefabs/Unit/Friend/" + id + "/" + id).GetComponent<BaseUnit>().prefab_shot = test.cHero.prefab_shot;
+				ArmPrefabs();
 			};
 			// The three lists (opened by their buttons): slots whose txt_unitId/txt_name labels PlayGame fills.
 			Transform[] lists = Array.ConvertAll(new[] { "mon", "friend", "equip" }, s => Obj(s + "List", Obj(s + "Panel", root)).transform);
