@@ -23,8 +23,7 @@ public class BattleTests : GameTests
 	[Fact]
 	public void AStageRunsItsWavesAndBossThenCreditsTheRewardsAndStartsTheNext()
 	{
-		Random.InitState(3); // the drops roll (a box among them)
-		using (Play p = Battle(5))
+		using (Play p = Battle(5, () => Random.InitState(3))) // the drops roll (a box among them); the start reseeds Random
 		{
 			int gold = pd.gold, boxes = pd.obtainedBoxList.Count;
 			Assert.Equal(3f, Time.timeScale);
