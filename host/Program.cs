@@ -380,9 +380,10 @@ public static class Host
 			gm.prefab_lighting = Resources.Load<GameObject>("Prefabs/Effect/Lighting");
 			gm.prefab_meteor = Resources.Load<GameObject>("Prefabs/Effect/Meteor");
 			gm.prefab_magicList = Array.ConvertAll(new int[Math.Max(gd.magicDBList.Count, 6)], i => Resources.Load<GameObject>("Prefabs/Effect/Magic"));
-			// The rebirth popup and its scene (hidden), and the go-main toggle in a panel of its own (a dungeon hides the panel).
+			// The rebirth and goblin portal popups, the rebirth scene (hidden), and the go-main toggle in a panel of its own (a dungeon hides the panel).
 			UIManager ui = um.GetComponent<UIManager>();
 			ui.popRebirth = Obj("popRebirth", um, typeof(PopRebirth));
+			ui.popGoblinPotal = Obj("popGoblinPotal", um, typeof(PopGoblinPotal));
 			ui.scene_rebirth = Obj("scene_rebirth", um, typeof(Scene_Rebirth));
 			ui.checkGoMain = Obj("checkGoMain", Obj("goMainPanel", um));
 			GameObject tutor = Obj("tutorSystem", um, typeof(TutorSystem));

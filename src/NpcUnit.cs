@@ -190,6 +190,11 @@ public class NpcUnit : MonoBehaviour {
             AddBox(gGDB.Box1, gGDB.Count1);
         }
 
+        if (IsObtained(gGDB.GoblinRoomRate))
+        {
+            gm.OpenGoblinPotal();
+        }
+
         gm.um.SetUIMoney();
     }
 

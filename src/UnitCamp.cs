@@ -447,6 +447,7 @@ public class UnitCamp : BaseCamp
         if(cHero != null)
         {
             cHero.unable = false;
+            cHero.isDead = false;
             cHero.unitData.HealthPoint = cHero.unitData.MaxHealthPoint;
         }
         else

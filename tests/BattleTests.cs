@@ -229,7 +229,7 @@ public class BattleTests : GameTests
 	{
 		using (Play p = Battle())
 		{
-			Random.InitState(5);
+			Random.InitState(3);
 			gm.monCamp.GenerateGoldGoblin();
 			NpcUnit goblin = gm.monsterLayer.GetComponentInChildren<NpcUnit>();
 			string tap = "tap monsterLayer/" + goblin.name + " OnClick";
@@ -240,6 +240,29 @@ public class BattleTests : GameTests
 			Assert.Equal(stone, pd.stone);
 			p.Do("wait 6");
 			Assert.True(pd.gold > gold || pd.stone > stone || pd.ether > ether);
+		}
+	}
+
+	// A goblin hit rolls GoblinRoomRate for the portal: yes plays the goblin stage, whose gold lands at its clear, then the
+	// stage the hero was on goes on.
+	[Fact]
+	public void AGoblinHitOpensThePortalToTheGoblinStageWhichPaysItsGoldThenTheStageGoesOn()
+	{
+		using (Play p = Battle())
+		{
+			Random.InitState(1);
+			gm.monCamp.GenerateGoldGoblin();
+			string tap = "tap monsterLayer/" + gm.monsterLayer.GetComponentInChildren<NpcUnit>().name + " OnClick";
+			for (int i = 0; i < 80 && !gm.um.popGoblinPotal.activeSelf; i++) p.Do(tap);
+			Assert.True(gm.um.popGoblinPotal.activeSelf && gm.isPause);
+			p.Do("tap popGoblinPotal OnClickYes");
+			Assert.Equal(GameType.E_StageMode.GOBLIN, GameData.GetInstance().stageMode);
+			Assert.False(gm.isPause);
+			int gold = pd.gold, stageGold = gm.monCamp.stageGold;
+			Assert.Equal(GameData.GetInstance().GetStageEntry(2).Gold * GameData.GetInstance().goblinStageEntryDBList[0].Gold, stageGold);
+			p.Until(() => GameData.GetInstance().stageMode == GameType.E_StageMode.NORMAL);
+			Assert.True(pd.gold >= gold + stageGold, pd.gold + " " + gold + " " + stageGold);
+			Assert.Equal(2, pd.curStageNo);
 		}
 	}
 
@@ -263,7 +286,7 @@ public class BattleTests : GameTests
 	}
 
 	[Fact]
-	public void GivingUpGoesBackAStageWithTheDeathPenaltyOnExpAndGold()
+	public void GivingUpGoesBackAStageWithTheDeathPenaltyOnExpAndGoldAndTheHeroFightsAgain()
 	{
 		using (Play p = Battle(3))
 		{
@@ -275,6 +298,10 @@ public class BattleTests : GameTests
 			Assert.Equal(3, pd.deathStageNo);
 			Assert.True(gm.GetExpAdjustingDeathPenalty(1000) < 1000);
 			Assert.True(gm.GetGoldPenaltyRatioPercent() < 100);
+			long kills = pd.killNum; // the hero fights again: kills count, and the pause button answers
+			p.Until(() => pd.killNum > kills);
+			p.Do("tap um OnClickPause");
+			Assert.True(gm.um.popPause.activeSelf);
 		}
 	}
 
