@@ -79,7 +79,7 @@ public static class Host
 		game = null;
 	}
 
-	// One typed line: a player's input. False when the line asks to quit.
+	// One typed line: a player's input. False once the app has quit (the line `quit`, or the game's Application.Quit).
 	public static bool Input(string line)
 	{
 		string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -95,12 +95,12 @@ public static class Host
 		else if (w[0] == "type" && go.GetComponentsInChildren<UnityEngine.UI.InputField>().Length > 0) go.GetComponentsInChildren<UnityEngine.UI.InputField>()[0].text = w.Length > 2 ? w[2] : "";
 		else if (w[0] == "type") go.GetComponentsInChildren<UIInput>()[0].value = w.Length > 2 ? w[2] : "";
 		else if (w[0] == "scene") Out.WriteLine(SceneManager.GetActiveScene().name);
-		else if (w[0] == "quit") return false;
+		else if (w[0] == "quit") Application.Quit();
 		else if (w[0] == "server") Out.WriteLine(game == null ? "no game server (--offline)" : game.Command(line.Trim().Substring(6)));
 		else if (w[0] == "ads" && w.Length > 1) Ads(w[1]);
 		else Out.WriteLine("lines: tap NAME [Handler] | key escape | wait SECONDS | show NAME | type NAME TEXT | scene | server COMMAND | ads finish|cancel|unready | quit");
 		Engine.Step();
-		return true;
+		return !Engine.QuitRequested;
 	}
 
 	// How the ad stand-ins answer the next ads: finish (as by default), cancel (the ad fails or is skipped) or unready.

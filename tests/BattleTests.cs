@@ -40,6 +40,26 @@ public class BattleTests : GameTests
 		}
 	}
 
+	// Quitting mid-battle: as the app closes every live object gets OnDisable, and GameManager's saves the battle's kills and
+	// play time, which the next start reads.
+	[Fact]
+	public void QuittingMidBattleSavesItsKillsAndPlayTimeForTheNextStart()
+	{
+		using (Play p = Battle())
+		{
+			p.Until(() => pd.killNum > 0 && pd.playTime > 0);
+			long kills = pd.killNum;
+			float time = pd.playTime;
+			p.Do("quit");
+			Assert.Equal(kills, ES2.Load<long>(pd.GameSaveKey("killNum")));
+			Play.NewProcess();
+			p.Start("--offline", "--local");
+			p.Until("TitleScene");
+			Assert.Equal(kills, pd.killNum);
+			Assert.Equal(time, pd.playTime);
+		}
+	}
+
 	[Fact]
 	public void KillExpLevelsTheHeroUpWithTheNextLevelsStats()
 	{

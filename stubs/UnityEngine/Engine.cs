@@ -135,6 +135,10 @@ namespace UnityStandIn
 			{
 				quitSent = true;
 				foreach (MonoBehaviour mb in behaviours.ToArray()) if (!mb.destroyed) Call(mb, "OnApplicationQuit");
+				// Then, as the app closes, every live object gets OnDisable and OnDestroy, and no scene loads any more.
+				foreach (GameObject g in Roots) DestroyTree(g);
+				pendingScene = null;
+				pendingOp = null;
 			}
 			if (pendingScene != null)
 			{
