@@ -47,9 +47,10 @@ public static class Host
 		// A start is a new process: the game's plain C# singletons (tables, progress) start over (a test's restart too).
 		foreach (Type t in new[] { typeof(GameData), typeof(PersistData) }) t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(t, true));
 		// The table cache goes to Application.dataPath + "/Resources/Data" and is read from ResourcesPath/Data, so
-		// Resources is the save folder's copy of the repo's Resources/ (as in Unity, dataPath/Resources).
+		// Resources is the app folder's copy of the repo's Resources/ (as in Unity, dataPath/Resources). As on a phone the
+		// app folder lies apart from the save folder (persistentDataPath): DIR.data beside DIR, which a data reset leaves.
 		Engine.PersistentDataPath = Path.GetFullPath(save);
-		Engine.DataPath = Path.Combine(Engine.PersistentDataPath, "data");
+		Engine.DataPath = Engine.PersistentDataPath + ".data";
 		string repoResources = Engine.FindResources();
 		Engine.ResourcesPath = Path.Combine(Engine.DataPath, "Resources");
 		foreach (string f in Directory.GetFiles(repoResources, "*", SearchOption.AllDirectories))

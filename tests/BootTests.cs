@@ -49,7 +49,7 @@ public class BootTests
 			Assert.Contains("LoadData", log);
 			Assert.Equal("Knight", PersistData.GetInstance().heroData.UnitId);
 			Assert.Equal((int)GameData.GetInstance().globalDBList[(int)GameType.E_GlobalData.StartGold], PlayerPrefs.GetInt("gold", -1));
-			Assert.True(File.Exists(Path.Combine(p.Save, "data", "Resources", "Data", "GlobalDB.bytes")));
+			Assert.True(File.Exists(Path.Combine(p.Save + ".data", "Resources", "Data", "GlobalDB.bytes")));
 			Assert.Equal(58, Regex.Matches(log, "^완료:", RegexOptions.Multiline).Count);
 			Dictionary<string, string> first = Tables();
 			// Every table a sheet fills has rows (the connectors request no avatar or other-world sheet).

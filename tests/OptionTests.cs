@@ -18,11 +18,11 @@ public class OptionTests : GameTests
 
 	static bool Shown(string name) { return GameObject.Find(name) != null; }
 
-	// The next start of the same phone (a new process): Logo -> Title -> (Intro on a fresh save, else MainScene).
+	// The next start of the same phone (a new process, the tables from its cache): Logo -> Title -> (Intro on a fresh save, else MainScene).
 	static void Restart(Play p)
 	{
 		Play.NewProcess();
-		p.Start("--offline");
+		p.Start("--offline", "--local");
 		p.Until("TitleScene");
 		p.Do("wait 1.5", "tap TitleScene OnClickTapTo", "wait 3");
 	}
@@ -133,7 +133,7 @@ public class OptionTests : GameTests
 			Assert.False(PlayerPrefs.HasKey("heroname"));
 			Assert.False(PlayerPrefs.HasKey("gold"));
 			Assert.False(ES2.Exists("MtCElXD/9jLS0mpGVv5/jA=="));
-			Assert.DoesNotContain(Directory.GetFiles(p.Save, "*", SearchOption.AllDirectories), f => !f.EndsWith("PlayerPrefs.txt") && !f.Contains(Path.Combine("data", "Resources")));
+			Assert.DoesNotContain(Directory.GetFiles(p.Save, "*", SearchOption.AllDirectories), f => !f.EndsWith("PlayerPrefs.txt"));
 
 			Restart(p);
 			Assert.Equal("IntroScene", p.Scene);

@@ -102,7 +102,7 @@ public sealed class Play : IDisposable
 		Host.Stop();
 		Engine.Reset(true);
 		Host.Out = Console.Out;
-		try { Directory.Delete(Save, true); } catch (IOException) { }
+		foreach (string d in new[] { Save, Save + ".data" }) try { Directory.Delete(d, true); } catch (IOException) { }
 	}
 }
 
