@@ -344,7 +344,7 @@ public class OnlineTests : GameTests
 		{
 			string id = pd.googleId;
 			int stone = pd.stone;
-			Assert.Contains("item_stone_1 marked paid", p.Do("server paid " + id + " item_stone_1"));
+			Assert.True(GameServer.MarkPaid(id, "item_stone_1"));
 			p.Do("tap MainScene OnClickManageShop", "tap PopShop/contents/STONE_0");
 			p.Until(() => pd.stone != stone);
 			p.Do("wait 6");

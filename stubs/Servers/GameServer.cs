@@ -1,4 +1,4 @@
-// Stand-in for the game's TCP server (not the real server): frames of src/ConnectServer.cs, accounts kept in a JSON file, commands for mail, payments and counters.
+// Stand-in for the game's TCP server (not the real server): frames of src/ConnectServer.cs, accounts kept in a JSON file, commands for mail and counters.
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
@@ -145,18 +145,6 @@ public partial class GameServer
 				a.Mail.Add(m);
 				Save();
 				return string.Format("mail {0} -> {1}: {2} x{3}", m.number, a.Id, m.itemType, m.amount);
-			case "paid":
-				if (w.Length < 3)
-					return "usage: paid <userId> <sku>";
-				return Paid(w[1], w[2]) ? string.Format("{0}: {1} marked paid", w[1], w[2]) : "no account " + w[1];
-			case "month":
-				if (w.Length < 4 || !int.TryParse(w[3], out n))
-					return "usage: month <userId> <month1|month2> <days>";
-				if (a == null)
-					return "no account " + w[1];
-				Month(a, w[2]).Days = n;
-				Save();
-				return string.Format("{0}: {1} {2} days", a.Id, w[2], n);
 			case "dungeon":
 				if (w.Length < 4 || !int.TryParse(w[3], out n))
 					return "usage: dungeon <userId> <name> <count>   (names the client uses: save, load)";
@@ -186,7 +174,7 @@ public partial class GameServer
 			case "show":
 				return a == null ? "no account " + (w.Length > 1 ? w[1] : "") : JsonSerializer.Serialize(a, json);
 			default:
-				return "commands: mail <userId> <itemType> <amount> [text] | paid <userId> <sku> | month <userId> <month1|month2> <days> | dungeon <userId> <name> <count> | version [n] | coupon <code> <reward> | accounts | show <userId>";
+				return "commands: mail <userId> <itemType> <amount> [text] | dungeon <userId> <name> <count> | version [n] | coupon <code> <reward> | accounts | show <userId>";
 			}
 		}
 	}
