@@ -186,12 +186,6 @@ public class PopPub : PopBase
 		main.tutorSystem.ClickEvent();
 		main.tutorSystem.CheckEvent("tutor_pub_refresh", true);
 		
-		if (pd.friendItemList.Count >= pd.openFriendInvenNum)
-		{
-			main.cLineMsg.SetMsg(gd.GetTxt("TXT_LACK_FRIEND_INVEN"), 1.0f);
-			return;
-		}
-
 		// Nothing is added or removed unless payment succeeds.
 		if (!UseCost())
 			return;

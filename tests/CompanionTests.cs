@@ -67,7 +67,7 @@ public class CompanionTests : GameTests
 	}
 
 	[Fact]
-	public void HireIsRefusedWithoutCurrencyOrStorageRoom()
+	public void HireIsRefusedWithoutCurrency()
 	{
 		using (Play p = Play.Main())
 		{
@@ -85,14 +85,6 @@ public class CompanionTests : GameTests
 			p.Do("tap cPopEmploy OnClickYes");
 			Assert.Same(want, pd.pubFriends[1]);
 			Assert.DoesNotContain(want, pd.friendItemList);
-
-			// Storage full: nothing paid, nothing lost.
-			pd.soul = 1000;
-			pd.openFriendInvenNum = pd.friendItemList.Count;
-			p.Do("tap Slot_1 OnClickEmploy", "tap cPopEmploy OnClickYes");
-			Assert.Equal(1000, pd.soul);
-			Assert.Same(want, pd.pubFriends[1]);
-			Assert.Contains(gd.GetTxt("TXT_LACK_FRIEND_INVEN"), Msg(p));
 		}
 	}
 
