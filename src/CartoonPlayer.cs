@@ -1,6 +1,5 @@
 using UnityEngine;
 
-
 /// <summary>
 /// Shows cut scenes in order on each click; cuts stay on as later ones are added, and all are
 /// hidden at the end.

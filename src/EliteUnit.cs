@@ -1,4 +1,5 @@
-using UnityEngine; using DG.Tweening;
+using UnityEngine;
+using DG.Tweening;
 
 /// <summary>
 /// Elite monster that flags strong and unguardable attacks with a mark, blinks red before an

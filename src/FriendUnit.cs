@@ -1,4 +1,5 @@
-using UnityEngine; using DG.Tweening;
+using UnityEngine;
+using DG.Tweening;
 
 public class PassiveDash : MonoBehaviour
 {

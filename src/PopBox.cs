@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-
 //박스 리스트 팝업
 public class PopBox : PopBase {
     public UIScrollView scrollview;         //스크롤 뷰
