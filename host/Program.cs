@@ -47,9 +47,10 @@ public static class Host
 		// A start is a new process: the game's plain C# singletons (tables, progress) start over (a test's restart too).
 		foreach (Type t in new[] { typeof(GameData), typeof(PersistData) }) t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(t, true));
 		// The table cache goes to Application.dataPath + "/Resources/Data" and is read from ResourcesPath/Data, so
-		// Resources is the save folder's copy of the repo's Resources/ (as in Unity, dataPath/Resources).
+		// Resources is the app folder's copy of the repo's Resources/ (as in Unity, dataPath/Resources). As on a phone the
+		// app folder lies apart from the save folder (persistentDataPath): DIR.data beside DIR, which a data reset leaves.
 		Engine.PersistentDataPath = Path.GetFullPath(save);
-		Engine.DataPath = Path.Combine(Engine.PersistentDataPath, "data");
+		Engine.DataPath = Engine.PersistentDataPath + ".data";
 		string repoResources = Engine.FindResources();
 		Engine.ResourcesPath = Path.Combine(Engine.DataPath, "Resources");
 		foreach (string f in Directory.GetFiles(repoResources, "*", SearchOption.AllDirectories))
@@ -79,7 +80,7 @@ public static class Host
 		game = null;
 	}
 
-	// One typed line: a player's input. False when the line asks to quit.
+	// One typed line: a player's input. False once the app has quit (the line `quit`, or the game's Application.Quit).
 	public static bool Input(string line)
 	{
 		string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -95,12 +96,12 @@ public static class Host
 		else if (w[0] == "type" && go.GetComponentsInChildren<UnityEngine.UI.InputField>().Length > 0) go.GetComponentsInChildren<UnityEngine.UI.InputField>()[0].text = w.Length > 2 ? w[2] : "";
 		else if (w[0] == "type") go.GetComponentsInChildren<UIInput>()[0].value = w.Length > 2 ? w[2] : "";
 		else if (w[0] == "scene") Out.WriteLine(SceneManager.GetActiveScene().name);
-		else if (w[0] == "quit") return false;
+		else if (w[0] == "quit") Application.Quit();
 		else if (w[0] == "server") Out.WriteLine(game == null ? "no game server (--offline)" : game.Command(line.Trim().Substring(6)));
 		else if (w[0] == "ads" && w.Length > 1) Ads(w[1]);
 		else Out.WriteLine("lines: tap NAME [Handler] | key escape | wait SECONDS | show NAME | type NAME TEXT | scene | server COMMAND | ads finish|cancel|unready | quit");
 		Engine.Step();
-		return true;
+		return !Engine.QuitRequested;
 	}
 
 	// How the ad stand-ins answer the next ads: finish (as by default), cancel (the ad fails or is skipped) or unready.
