@@ -20,16 +20,40 @@ public class DungeonTests : GameTests
 		return p;
 	}
 
-	[Fact]
-	public void ADungeonRunsItsRoomsUntilTheBossGaugeThenTheBossAndShowsTheRewardsInMainScene()
+	// MainScene for a hero as the first run leaves him: the first run's gear (speech 4's sword and shield, the tutorial
+	// box's armor) worn by taps, and stages 1-3 played by waiting, so his level is what they gave (none is set by hand).
+	static Play Played()
 	{
-		using (Play p = Main(1, 0))
+		Play p = Play.PastTutorials("1", "3", "4");
+		Random.InitState(7);
+		PlayerPrefs.SetInt("cartoon_dungeon", 1);
+		MainScene main = GameObject.Find("MainScene").GetComponent<MainScene>();
+		EquipData[] gear = { main.cPopEquip.ObtainEquipItem("W_2_0", 0, false), main.cPopEquip.ObtainEquipItem("WS_2_0", 0, false), main.cPopEquip.ObtainEquipItem("A_0_21", 0, false) };
+		p.Do("tap MainScene OnClickManageEquip");
+		foreach (EquipData item in gear) p.Do("tap PopEquip/contents/Slot_" + pd.equipItemList.IndexOf(item), "tap cPopEquipInfo OnClickEquip");
+		p.Do("tap PopEquip OnClickClose", "tap MainScene OnClickPlay");
+		// The hero fights on his own; a stage takes about a minute.
+		for (int stage = 2; stage <= 4; stage++)
 		{
-			Random.InitState(7);
-			int awStone = pd.awStone, boxes = pd.obtainedBoxList.Count;
+			p.Do("wait 40");
+			p.Until(() => pd.curStageNo == stage);
+		}
+		p.Do("tap um OnClickGoMain");
+		p.Until("MainScene");
+		p.Do("wait 2");
+		return p;
+	}
+
+	[Fact]
+	public void Tier1IsWonByAHeroOfStages1To3InTheFirstRunsGearItsRoomsRunUntilTheBossGaugeThenTheBossAndMainSceneShowsTheRewards()
+	{
+		using (Play p = Played())
+		{
+			Assert.InRange(pd.heroData.Level, 2, 4);
+			int awStone = pd.awStone, boxes = pd.obtainedBoxList.Count, tickets = pd.ticket;
 			p.Do("tap MainScene OnClickManageDungeon", "tap PopDungeon OnClickChallenge", "tap cPopEnterDungeon OnClickYes");
 			p.Until("GameScene");
-			Assert.Equal(0, pd.ticket);
+			Assert.Equal(tickets - 1, pd.ticket);
 			Assert.Contains(gd.curDungeonNo, gd.challengeTierDBList[0].StageNo);
 			p.Until(() => gd.isDungeonBoss);
 			Assert.Equal(gd.challengeTierDBList[0].BossStageNo[0], gd.curDungeonNo);
@@ -41,7 +65,7 @@ public class DungeonTests : GameTests
 			Assert.Equal(awStone + gd.dungeonRwdAwStone, pd.awStone);
 			Assert.True(pd.obtainedBoxList.Count > boxes, "boss boxes");
 			Assert.Equal(GameType.E_StageMode.NORMAL, gd.stageMode);
-			Assert.Equal(10, pd.curStageNo);
+			Assert.Equal(4, pd.curStageNo);
 		}
 	}
 
