@@ -23,7 +23,7 @@ public class BattleTests : GameTests
 	[Fact]
 	public void AStageRunsItsWavesAndBossThenCreditsTheRewardsAndStartsTheNext()
 	{
-		using (Play p = Battle(5, () => Random.InitState(3))) // the drops roll (a box among them); the start reseeds Random
+		using (Play p = Battle(5))
 		{
 			int gold = pd.gold, boxes = pd.obtainedBoxList.Count;
 			Assert.Equal(3f, Time.timeScale);
@@ -34,9 +34,9 @@ public class BattleTests : GameTests
 			Assert.True(pd.killNum >= 10, "kills " + pd.killNum);
 			Assert.True(pd.heroData.Level > 20 || pd.heroData.Exp > 0, "exp " + pd.heroData.Level + " " + pd.heroData.Exp + " " + gm.cHero.unitData.Exp + " " + pd.heroData.MaxExp);
 			Assert.True(pd.gold > gold, "gold");
-			Assert.True(pd.obtainedBoxList.Count > boxes, "box");
 			Assert.True(pd.playTime > 0);
 			Assert.Equal(1, gm.monCamp.curWave);
+			p.Until(() => pd.obtainedBoxList.Count > boxes); // the clear's box, once its drop lands (it may fly after the next stage began)
 		}
 	}
 
@@ -249,7 +249,8 @@ public class BattleTests : GameTests
 	{
 		using (Play p = Battle())
 		{
-			Random.InitState(3);
+			Random.InitState(5);
+			gd.goldGoblinDBList[0].GoblinRoomRate = 0; // no portal: its rewards are this test's
 			gm.monCamp.GenerateGoldGoblin();
 			NpcUnit goblin = gm.monsterLayer.GetComponentInChildren<NpcUnit>();
 			string tap = "tap monsterLayer/" + goblin.name + " OnClick";
@@ -270,17 +271,17 @@ public class BattleTests : GameTests
 	{
 		using (Play p = Battle())
 		{
-			Random.InitState(1);
+			gd.goldGoblinDBList[0].GoblinRoomRate = 10000; // the first hit opens it
 			gm.monCamp.GenerateGoldGoblin();
 			string tap = "tap monsterLayer/" + gm.monsterLayer.GetComponentInChildren<NpcUnit>().name + " OnClick";
-			for (int i = 0; i < 80 && !gm.um.popGoblinPotal.activeSelf; i++) p.Do(tap);
+			for (int i = 0; i < 10; i++) p.Do(tap);
 			Assert.True(gm.um.popGoblinPotal.activeSelf && gm.isPause);
 			p.Do("tap popGoblinPotal OnClickYes");
-			Assert.Equal(GameType.E_StageMode.GOBLIN, GameData.GetInstance().stageMode);
+			Assert.Equal(GameType.E_StageMode.GOBLIN, gd.stageMode);
 			Assert.False(gm.isPause);
 			int gold = pd.gold, stageGold = gm.monCamp.stageGold;
-			Assert.Equal(GameData.GetInstance().GetStageEntry(2).Gold * GameData.GetInstance().goblinStageEntryDBList[0].Gold, stageGold);
-			p.Until(() => GameData.GetInstance().stageMode == GameType.E_StageMode.NORMAL);
+			Assert.Equal(gd.GetStageEntry(2).Gold * gd.goblinStageEntryDBList[0].Gold, stageGold);
+			p.Until(() => gd.stageMode == GameType.E_StageMode.NORMAL);
 			Assert.True(pd.gold >= gold + stageGold, pd.gold + " " + gold + " " + stageGold);
 			Assert.Equal(2, pd.curStageNo);
 		}

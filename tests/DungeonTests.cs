@@ -25,7 +25,6 @@ public class DungeonTests : GameTests
 	static Play Played()
 	{
 		Play p = Play.PastTutorials("1", "3", "4");
-		Random.InitState(7);
 		PlayerPrefs.SetInt("cartoon_dungeon", 1);
 		MainScene main = GameObject.Find("MainScene").GetComponent<MainScene>();
 		EquipData[] gear = { main.cPopEquip.ObtainEquipItem("W_2_0", 0, false), main.cPopEquip.ObtainEquipItem("WS_2_0", 0, false), main.cPopEquip.ObtainEquipItem("A_0_21", 0, false) };
@@ -50,10 +49,12 @@ public class DungeonTests : GameTests
 		using (Play p = Played())
 		{
 			Assert.InRange(pd.heroData.Level, 2, 4);
-			int awStone = pd.awStone, boxes = pd.obtainedBoxList.Count, tickets = pd.ticket;
+			pd.ticket = 1;
+			pd.obtainedBoxList.Clear(); // the stages' boxes opened: room for the boss's
+			int awStone = pd.awStone, boxes = pd.obtainedBoxList.Count;
 			p.Do("tap MainScene OnClickManageDungeon", "tap PopDungeon OnClickChallenge", "tap cPopEnterDungeon OnClickYes");
 			p.Until("GameScene");
-			Assert.Equal(tickets - 1, pd.ticket);
+			Assert.Equal(0, pd.ticket);
 			Assert.Contains(gd.curDungeonNo, gd.challengeTierDBList[0].StageNo);
 			p.Until(() => gd.isDungeonBoss);
 			Assert.Equal(gd.challengeTierDBList[0].BossStageNo[0], gd.curDungeonNo);
