@@ -48,8 +48,9 @@ public class Attack_InstantShot : ShotBase {
 
     public override void PlayShot() {
         
-        // With no target, targetUnitPos keeps whatever value it last held, and only the random
+        // With no target, targetUnitPos starts at the owner's position, and only the random
         // offset and z nudge are added.
+        targetUnitPos = owner.transform.position;
         if (targetUnit != null) {
             targetUnitPos = targetUnit.transform.position;
             if (shotTargetPoint == GameType.E_HitPosition.CENTER) {
