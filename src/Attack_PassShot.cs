@@ -98,9 +98,8 @@ public class Attack_PassShot : ShotBase
 			GameObject hitObj = hits[i].collider.gameObject;
 			Vector3 effectPos = hitObj.transform.position;
 
-			// Targets are deduplicated by GameObject name, so two targets sharing a name count as
-			// one.
-			if(hitNameList.Contains(hitObj.name) == true) {
+			// Targets are deduplicated by GameObject instance, so each object is hit at most once.
+			if(hitNameList.Contains(hitObj.GetInstanceID().ToString()) == true) {
 				continue;
 			}
 
@@ -111,7 +110,7 @@ public class Attack_PassShot : ShotBase
 
 			PlayHitEffect(effectPos, 1);
 			cUnit.Hited(this.gameObject);
-			hitNameList.Add(hitObj.name);
+			hitNameList.Add(hitObj.GetInstanceID().ToString());
 		}
 	}
 }
