@@ -79,13 +79,13 @@ public class AvatarItem : MonoBehaviour
 	{
 		spr_sel.gameObject.SetActive(bSel);
 
-		// The parent keeps only one current item, so deselecting any slot clears it even if
-		// another slot was current.
+		// The parent keeps only one current item, so deselecting a slot clears it only when
+		// that slot is the current one.
 		if(bSel)
 		{
 			cParent.curAvatarItem = this;
 		}
-		else
+		else if(cParent.curAvatarItem == this)
 		{
 			cParent.curAvatarItem = null;
 		}
