@@ -72,6 +72,7 @@ public class AvatarShopItem : MonoBehaviour
 
 		// Each currency type picks its own cost icon; any type not listed falls through to the key
 		// icon.
+		cost_icon.gameObject.SetActive (true);
 		if(db.CostType == "cash")
 		{
 			// Cash prices hide the icon and put a backslash-prefixed amount in the label instead.
