@@ -41,10 +41,7 @@ public class BurrowApear : BaseApear
     void Update()
     {
         // With playOnStart the proximity check is skipped entirely.
-        if (playOnStart)
-            return;
-
-        if (!bStarted)
+        if (!playOnStart && !bStarted)
         {
             stopTarget = owner.StopCollision(transform.position, actionDistance, (int)(owner.targetLayer));
 
