@@ -471,7 +471,7 @@ public class ClientDemo : ConnectServer {
 			S_BoxData data = new S_BoxData();
 
 			data.google = googleid;           // 구글계정 ( 이 정보는 보내지 마시고 ConnectServer.cs 파일의 myInfo.google 정보를 사용하세요. 
-			data.index = 0;                     // 인벤 인덱스
+			data.index = (short)index;                     // 인벤 인덱스
 			data.rewardID = string.Empty;        // 아이템 고유번호	
 			data.EquipIndex = string.Empty;      // 장비고유번호
 			data.EquipOptionIndex = string.Empty; // 장비 옵션 고유번호
