@@ -128,13 +128,26 @@ public 	class	ConnectServer	: MonoBehaviour
 		serverSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 10000);
 		serverSocket.SetSocketOption (SocketOptionLevel.Socket, SocketOptionName.SendTimeout, 10000);
 		serverSocket.Connect(new IPEndPoint(target, Convert.ToInt32(port_notice)));
+		byte[] buffer = new byte[PacketBuffer];
+		int readlen = 0;
 		while (true)
 		{
-			if (serverSocket.Available > 0)
 			{
 				byte[] buff = new byte[10000];
-				int count = Math.Min(serverSocket.Available, Math.Min(buff.Length, buffer.Length - readlen));
-				int nread = serverSocket.Receive(buff, count, SocketFlags.None);
+				int count = Math.Min(buff.Length, buffer.Length - readlen);
+				int nread = 0;
+				try
+				{
+					nread = serverSocket.Receive(buff, count, SocketFlags.None);
+				}
+				catch (SocketException)
+				{
+				}
+				if (nread <= 0)
+				{
+					serverSocket.Close();
+					return;
+				}
 				if (nread > 0)
 				{
 					Buffer.BlockCopy(buff, 0, buffer, readlen, nread);
@@ -234,6 +247,7 @@ public 	class	ConnectServer	: MonoBehaviour
 
 	public void Disconnect()
 	{
+		readlen = 0;
 		if (SocketTCP != null && SocketTCP.Connected)
 		{
 			StopCoroutine(PacketProc());
@@ -268,6 +282,10 @@ public 	class	ConnectServer	: MonoBehaviour
 							if (readlen >= length)
 							{
 								TCPPacket(buffer, length-2);
+								// A handler that disconnects ends the old stream; Disconnect has already dropped
+								// its bytes.
+								if (readlen == 0)
+									break;
 
 								readlen -= length;
 								Buffer.BlockCopy(buffer, length, buffer, 0, readlen);
@@ -486,7 +504,8 @@ public 	class	ConnectServer	: MonoBehaviour
 				}
 				AndroidBilling.Instance.CloseWebview();
 				MainScene oScene = (MainScene) GameData.GetInstance().GetMainSceneComponent();
-				oScene.cPopShop.CallbackSupply(token[1], "google");
+				if(oScene != null)
+					oScene.cPopShop.CallbackSupply(token[1], "google");
 			}
 			else if (token[0].Equals("PURCHASEFAILED"))
 			{
