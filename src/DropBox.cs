@@ -168,6 +168,7 @@ public class DropBox : MonoBehaviour
             }
 
             bCompleted = true;
+            CancelInvoke("Clear");
 
             PlayEffect(finishEff);
 
