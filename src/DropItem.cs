@@ -124,6 +124,7 @@ public class DropItem : MonoBehaviour {
         if (bCompleted == false)
         {
             bCompleted = true;
+            CancelInvoke("Clear");
 
             if (itemType == GameType.E_DropType.GOLD)
             {
