@@ -155,7 +155,7 @@ public class EquipItem : MonoBehaviour
 		{
 			cParent.cSelectedItem = this;
 		}
-		else
+		else if(cParent.cSelectedItem == this)
 		{
 			cParent.cSelectedItem = null;
 		}
