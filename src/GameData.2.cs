@@ -535,6 +535,9 @@ public partial class GameData : MonoBehaviour
 			unitData.AvoidRate = fDB.AvoidRate;
 		}
 
+		if ( fDB == null )
+			return;
+
 		// The enhance row is indexed by Level-1, so Level must be at least 1.
 		FriendEnhanceDB fEnhDB = friendEnhanceDBList[unitData.Level-1];
 		// Applies the rank bonus first, then scales by the level rate for the grade. Attack 200 at
