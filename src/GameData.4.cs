@@ -1,7 +1,16 @@
 using UnityEngine;
 using LitJson;
+using System.Globalization;
 
 public partial class GameData {
+
+	private static float ParseTableFloat(JsonData value)
+	{
+		if (value.IsDouble) return (float)(double)value;
+		if (value.IsInt) return (int)value;
+		if (value.IsLong) return (long)value;
+		return float.Parse(value.ToString(), CultureInfo.InvariantCulture);
+	}
 
 	/// <summary>
 	/// Reads one armor option row per JSON entry into an EquipOptionDB keyed by OptionID. Every
@@ -137,42 +146,42 @@ public partial class GameData {
 			EnhanceAddOptionDB _data = new EnhanceAddOptionDB();
 			_data.Level = (int)data["Level"];
 			_data.OptionIdx1_1[0] = data["WeaponOption1_1"].ToString();
-			// float.Parse uses the current culture. A value like "1.5" can fail or misparse on a
-			// locale that uses a comma as the decimal separator.
-			_data.OptionValue1_1[0] = float.Parse(data["WeaponOptionValue1_1"].ToString());
+			// Values are read independently of the current culture, so a value like "1.5" reads
+			// the same on a locale that uses a comma as the decimal separator.
+			_data.OptionValue1_1[0] = ParseTableFloat(data["WeaponOptionValue1_1"]);
 			_data.Desc1_1[0] = data["WeaponOptionDesc1_1"].ToString();
 			_data.OptionIdx1_2[0] = data["WeaponOption1_2"].ToString();
-			_data.OptionValue1_2[0] = float.Parse(data["WeaponOptionValue1_2"].ToString());
+			_data.OptionValue1_2[0] = ParseTableFloat(data["WeaponOptionValue1_2"]);
 			_data.Desc1_2[0] = data["WeaponOptionDesc1_2"].ToString();
 			_data.OptionIdx1_1[1] = data["SubOption1_1"].ToString();
-			_data.OptionValue1_1[1] = float.Parse(data["SubOptionValue1_1"].ToString());
+			_data.OptionValue1_1[1] = ParseTableFloat(data["SubOptionValue1_1"]);
 			_data.Desc1_1[1] = data["SubOptionDesc1_1"].ToString();
 			_data.OptionIdx1_2[1] = data["SubOption1_2"].ToString();
-			_data.OptionValue1_2[1] = float.Parse(data["SubOptionValue1_2"].ToString());
+			_data.OptionValue1_2[1] = ParseTableFloat(data["SubOptionValue1_2"]);
 			_data.Desc1_2[1] = data["SubOptionDesc1_2"].ToString();
 			_data.OptionIdx1_1[2] = data["HelmOption1_1"].ToString();
-			_data.OptionValue1_1[2] = float.Parse(data["HelmOptionValue1_1"].ToString());
+			_data.OptionValue1_1[2] = ParseTableFloat(data["HelmOptionValue1_1"]);
 			_data.Desc1_1[2] = data["HelmOptionDesc1_1"].ToString();
 			_data.OptionIdx1_2[2] = data["HelmOption1_2"].ToString();
-			_data.OptionValue1_2[2] = float.Parse(data["HelmOptionValue1_2"].ToString());
+			_data.OptionValue1_2[2] = ParseTableFloat(data["HelmOptionValue1_2"]);
 			_data.Desc1_2[2] = data["HelmOptionDesc1_2"].ToString();
 			_data.OptionIdx1_1[3] = data["ArmorOption1_1"].ToString();
-			_data.OptionValue1_1[3] = float.Parse(data["ArmorOptionValue1_1"].ToString());
+			_data.OptionValue1_1[3] = ParseTableFloat(data["ArmorOptionValue1_1"]);
 			_data.Desc1_1[3] = data["ArmorOptionDesc1_1"].ToString();
 			_data.OptionIdx1_2[3] = data["ArmorOption1_2"].ToString();
-			_data.OptionValue1_2[3] = float.Parse(data["ArmorOptionValue1_2"].ToString());
+			_data.OptionValue1_2[3] = ParseTableFloat(data["ArmorOptionValue1_2"]);
 			_data.Desc1_2[3] = data["ArmorOptionDesc1_2"].ToString();
 			_data.OptionIdx2_1[0] = data["WeaponOption2_1"].ToString();
-			_data.OptionValue2_1[0] = float.Parse(data["WeaponOptionValue2_1"].ToString());
+			_data.OptionValue2_1[0] = ParseTableFloat(data["WeaponOptionValue2_1"]);
 			_data.Desc2_1[0] = data["WeaponOptionDesc2_1"].ToString();
 			_data.OptionIdx2_2[0] = data["WeaponOption2_2"].ToString();
-			_data.OptionValue2_2[0] = float.Parse(data["WeaponOptionValue2_2"].ToString());
+			_data.OptionValue2_2[0] = ParseTableFloat(data["WeaponOptionValue2_2"]);
 			_data.Desc2_2[0] = data["WeaponOptionDesc2_2"].ToString();
 			_data.OptionIdx2_1[1] = data["SubOption2_1"].ToString();
-			_data.OptionValue2_1[1] = float.Parse(data["SubOptionValue2_1"].ToString());
+			_data.OptionValue2_1[1] = ParseTableFloat(data["SubOptionValue2_1"]);
 			_data.Desc2_1[1] = data["SubOptionDesc2_1"].ToString();
 			_data.OptionIdx2_2[1] = data["SubOption2_2"].ToString();
-			_data.OptionValue2_2[1] = float.Parse(data["SubOptionValue2_2"].ToString());
+			_data.OptionValue2_2[1] = ParseTableFloat(data["SubOptionValue2_2"]);
 			_data.Desc2_2[1] = data["SubOptionDesc2_2"].ToString();
 			// Helm and armor slots (indices 2 and 3) have no second-tier enhance options in the
 			// table. They get "~" ids and a zero value so every slot holds a non-null entry.
@@ -206,8 +215,8 @@ public partial class GameData {
 			_data.EquipType = (int)data["EquipType"];
 			_data.Grade = (int)data["Grade"];
 			_data.Option = data["Option"].ToString();
-			_data.Min = float.Parse(data["Min"].ToString());
-			_data.Max = float.Parse(data["Max"].ToString());
+			_data.Min = ParseTableFloat(data["Min"]);
+			_data.Max = ParseTableFloat(data["Max"]);
 
 			// Composite key built as EquipType_Grade_Option, for example equip type 2, grade 3 and
 			// option "ATK" give "2_3_ATK". Two rows that differ only in Min or Max map to the same
@@ -248,10 +257,10 @@ public partial class GameData {
 			_data.PairType = (int)data["PairType"];
 			_data.Rarity = (int)data["Rarity"];
 			_data.RewardCategory = data["RewardCategory"].ToString();
-			_data.MoveSpeed = float.Parse(data["MoveSpeed"].ToString());
-			_data.DashCoolTime = float.Parse(data["DashCoolTime"].ToString());
-			_data.AttackSpeed = float.Parse(data["AttackSpeed"].ToString());
-			_data.AttackDelay = float.Parse(data["AttackDelay"].ToString());
+			_data.MoveSpeed = ParseTableFloat(data["MoveSpeed"]);
+			_data.DashCoolTime = ParseTableFloat(data["DashCoolTime"]);
+			_data.AttackSpeed = ParseTableFloat(data["AttackSpeed"]);
+			_data.AttackDelay = ParseTableFloat(data["AttackDelay"]);
 			_data.AttackPoint = (int)data["AttackPoint"];
 			_data.AttackPointMax = (int)data["AttackPointMax"];
 			_data.Attack1Param = data["Attack1Param"].ToString();
@@ -260,7 +269,7 @@ public partial class GameData {
 			_data.EquipSetId = data["EquipSetId"].ToString();
 			
 			_data.SkillName = data["SkillName"].ToString();
-			_data.CoolTime = float.Parse(data["CoolTime"].ToString());
+			_data.CoolTime = ParseTableFloat(data["CoolTime"]);
 			_data.SkillParam = data["SkillParam"].ToString();
 			_data.SkillDesc = data["SkillDesc"].ToString();
 
@@ -612,7 +621,7 @@ public partial class GameData {
 		{
 			MonDropDB _data = new MonDropDB();
 
-			_data.DropRate = float.Parse(data["DropRate"].ToString());
+			_data.DropRate = ParseTableFloat(data["DropRate"]);
 			_data.BoxNum = (int)data["BoxNum"];
 
 			_data.BoxRate[0] = (int)data["Box1Rate"];
@@ -621,8 +630,8 @@ public partial class GameData {
 			_data.BoxRate[3] = (int)data["Box4Rate"];
 			_data.BoxRate[4] = (int)data["Box5Rate"];
 
-			_data.GoldRate = float.Parse(data["GoldRate"].ToString());
-			_data.GoldWeight = float.Parse(data["GoldWeight"].ToString());
+			_data.GoldRate = ParseTableFloat(data["GoldRate"]);
+			_data.GoldWeight = ParseTableFloat(data["GoldWeight"]);
 
 			monDropDBList.Add(_data);
 		}
@@ -681,9 +690,9 @@ public partial class GameData {
 			
 			_data.Name = data["Name"].ToString();
 			_data.CostType = data["CostType"].ToString();
-			// A value written as an int in the JSON still parses through ToString, so whole-number
+			// A value written as an int in the JSON is still read as a float, so whole-number
 			// costs are accepted here.
-			_data.Cost = float.Parse(data["Cost"].ToString());
+			_data.Cost = ParseTableFloat(data["Cost"]);
 			_data.ProductSKU = data["ProductSKU"].ToString();
 			_data.Ref = data["Ref"].ToString();
 			_data.Itemid[0] = data["Itemid1"].ToString();
@@ -715,7 +724,7 @@ public partial class GameData {
 
 			int _level				= (int)data["Level"];
 			_data.Cost 				= (int)data["Cost"];
-			_data.Speed 			= float.Parse(data["Speed"].ToString());
+			_data.Speed 			= ParseTableFloat(data["Speed"]);
 			_data.Time 				= (int)data["Time"];
 			_data.CoolTime 			= (int)data["CoolTime"];
 			
@@ -731,7 +740,7 @@ public partial class GameData {
 	{
 		foreach (JsonData data in datas)
 		{
-			float param = float.Parse(data["Param"].ToString());
+			float param = ParseTableFloat(data["Param"]);
 			globalDBList.Add(param);
 		}
 	}
@@ -751,7 +760,7 @@ public partial class GameData {
 			_data.Rate = (int)data["Rate"];
 			_data.NoAdRate = (int)data["NoAdRate"];
 			_data.Sec = (int)data["Sec"];
-			_data.Param1 = float.Parse(data["Param1"].ToString());
+			_data.Param1 = ParseTableFloat(data["Param1"]);
 			_data.Param2 = (int)data["Param2"];
 			_data.Desc = data["Desc"].ToString();
 			
@@ -788,7 +797,7 @@ public partial class GameData {
 
 			_data.Level 			= (int)data["Level"];
 			_data.Cost 				= (int)data["Cost"];
-			_data.Rate 				= float.Parse(data["Rate"].ToString());
+			_data.Rate 				= ParseTableFloat(data["Rate"]);
 
 			magicKeyDBList.Add(_data);
 		}
