@@ -40,9 +40,9 @@ public partial class GameData{
       e.KindNumList[1]=data["EliteKindNum"].ToString();
       e.NumList[2]=data["BossNum"].ToString();
       e.KindNumList[2]=data["BossKindNum"].ToString();
-      // float.Parse follows the current culture's decimal separator. The text from the JSON uses a
-      // dot, for example 1.5.
-      e.MonGap=float.Parse(data["MonGap"].ToString());
+      // ParseTableFloat reads a JSON number as it is, and text with a dot, for example 1.5,
+      // whatever the current culture.
+      e.MonGap=ParseTableFloat(data["MonGap"]);
 
       waveTypeDBList.Add(e);
     }
@@ -57,15 +57,15 @@ public partial class GameData{
       e.Level=(int)data["Level"];
       e.Exp=(int)data["Exp"];
       e.AttackPoint=(int)data["AttackPoint"];
-      // Reading through ToString and float.Parse lets this column be written as 0, 0.05 or "0.05".
+      // Reading through ParseTableFloat lets this column be written as 0, 0.05 or "0.05".
       // A plain (int) cast would reject the fractional forms.
-      e.CriticalRate=float.Parse(data["CriticalRate"].ToString());
+      e.CriticalRate=ParseTableFloat(data["CriticalRate"]);
       e.CriticalPoint=(int)data["CriticalPoint"];
       e.HealthPoint=(int)data["HealthPoint"];
       e.DefensePoint=(int)data["DefensePoint"];
       e.PiercePoint=(int)data["PiercePoint"];
-      e.AvoidRate=float.Parse(data["AvoidRate"].ToString());
-      e.AttackSpeed=float.Parse(data["AttackSpeed"].ToString());
+      e.AvoidRate=ParseTableFloat(data["AvoidRate"]);
+      e.AttackSpeed=ParseTableFloat(data["AttackSpeed"]);
 
       heroLevelDBList.Add(e);
     }
@@ -84,14 +84,14 @@ public partial class GameData{
       e.Type=(int)data["Type"];
       e.TypeDesc=data["TypeDesc"].ToString();
       e.Rarity=(int)data["Rarity"];
-      e.AttackDelay=float.Parse(data["AttackDelay"].ToString());
+      e.AttackDelay=ParseTableFloat(data["AttackDelay"]);
       e.AttackPoint=(int)data["AttackPoint"];
       e.HealthPoint=(int)data["HealthPoint"];
       e.DefensePoint=(int)data["DefensePoint"];
       e.PiercePoint=(int)data["PiercePoint"];
-      e.CriticalRate=float.Parse(data["CriticalRate"].ToString());
-      e.AvoidRate=float.Parse(data["AvoidRate"].ToString());
-      e.MoveSpeed=float.Parse(data["MoveSpeed"].ToString());
+      e.CriticalRate=ParseTableFloat(data["CriticalRate"]);
+      e.AvoidRate=ParseTableFloat(data["AvoidRate"]);
+      e.MoveSpeed=ParseTableFloat(data["MoveSpeed"]);
 
       // Rank slots run 0 = NoRank, 1 = C, 2 = B, 3 = A, 4 = AA, 5 = S, so Rank must already hold
       // six entries.
@@ -125,12 +125,12 @@ public partial class GameData{
       e.AttackPoint=(int)data["AttackPoint"];
       e.DefensePoint=(int)data["DefensePoint"];
       e.PiercePoint=(int)data["PiercePoint"];
-      e.AttackDelay=float.Parse(data["AttackDelay"].ToString());
-      e.MoveSpeed=float.Parse(data["MoveSpeed"].ToString());
+      e.AttackDelay=ParseTableFloat(data["AttackDelay"]);
+      e.MoveSpeed=ParseTableFloat(data["MoveSpeed"]);
       // MaxWeakenPoint must be a whole JSON integer because it goes through the cast. WeakenTime
-      // may be fractional because it is parsed from text.
+      // may be fractional because it is read by ParseTableFloat.
       e.MaxWeakenPoint=(int)data["MaxWeakenPoint"];
-      e.WeakenTime=float.Parse(data["WeakenTime"].ToString());
+      e.WeakenTime=ParseTableFloat(data["WeakenTime"]);
       e.GoldWeight=(int)data["GoldWeight"];
       e.Exp=(int)data["Exp"];
 
