@@ -91,6 +91,7 @@ public class IntroScene : MonoBehaviour {
 			if(bomb != null){
 				Destroy(bomb);
 			}
+			CancelInvoke("CoBomb");
 			CancelInvoke("CoShake");
 		}
 		
