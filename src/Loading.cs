@@ -55,7 +55,7 @@ public class Loading : MonoBehaviour
             }, 1.0f, time).OnComplete(OnComplete);
         }
         else {
-            int randomBg = Random.Range(0, bg_list.Length);
+            int randomBg = isCustom ? bgIdx : Random.Range(0, bg_list.Length);
             spr_bg.mainTexture = bg_list[randomBg];
 
             int randomTxt = Random.Range(0, gd.loadingTextDBList.Count);
