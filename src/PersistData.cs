@@ -308,6 +308,7 @@ public class PersistData
 		awStone =				PlayerPrefs.GetInt("awStone", 0);
 		deathCount =			PlayerPrefs.GetInt("deathCount", 0);
 		deathStageNo =			PlayerPrefs.GetInt("deathStageNo", 0);
+		openAnotherWorldNo =	PlayerPrefs.GetInt("openAnotherWorldNo", openAnotherWorldNo);
 
 		if (ES2.Exists(GameSaveKey("curStageNo")))
 		{
@@ -1096,7 +1097,6 @@ public class PersistData
         InitHeroLevelStat(unitData);
 
         int           atk                   = 0;
-        float         atkSpd                = 0;
         int           def                   = 0;
         int           hp                    = 0;
         
@@ -1108,7 +1108,6 @@ public class PersistData
                 if (equipData.Type == GameType.E_EquipType.WEAPON)
                 {
                     atk += equipData.AttackPoint;
-                    atkSpd += equipData.AttackSpeed;
                     // The last weapon found overwrites AttackDelay. Bonuses are summed, and HP
                     // resets to the new max at the end.
                     unitData.AttackDelay = equipData.AttackDelay;
@@ -1132,7 +1131,6 @@ public class PersistData
         }
 
         unitData.AttackPoint += atk;
-        unitData.AttackSpeed += atkSpd;
         unitData.DefensePoint += def;
         unitData.HealthPoint += hp;
         unitData.MaxHealthPoint = unitData.HealthPoint;
@@ -1272,7 +1270,7 @@ public class PersistData
 		// Every currency except tickets is capped at 2,000,000,000 and floored at 0. The cap is
 		// checked before the add, so a large positive n cannot overflow past int.MaxValue from
 		// below the cap. For example, gold 1,999,999,000 plus 5,000 gives 2,000,000,000.
-		if (gold + n > 2000000000)
+		if (n > 2000000000 - gold)
 		{
 			gold = 2000000000;
 		}
@@ -1301,7 +1299,7 @@ public class PersistData
 		if (n == 0)
 			return;
 		 
-		if (stone + n > 2000000000)
+		if (n > 2000000000 - stone)
 		{
 			stone = 2000000000;
 		}
@@ -1330,7 +1328,7 @@ public class PersistData
 		if (n == 0)
 			return;
 		
-		if (key + n > 2000000000)
+		if (n > 2000000000 - key)
 		{
 			key = 2000000000;
 		}
@@ -1357,7 +1355,7 @@ public class PersistData
 		if (n == 0)
 			return;
 		
-		if (ether + n > 2000000000)
+		if (n > 2000000000 - ether)
 		{
 			ether = 2000000000;
 		}
@@ -1384,7 +1382,7 @@ public class PersistData
 		if (n == 0)
 			return;
 		
-		if (awStone + n > 2000000000)
+		if (n > 2000000000 - awStone)
 		{
 			awStone = 2000000000;
 		}
@@ -1411,7 +1409,7 @@ public class PersistData
 		if (n == 0)
 			return;
 		
-		if (potion + n > 2000000000)
+		if (n > 2000000000 - potion)
 		{
 			potion = 2000000000;
 		}
@@ -1463,7 +1461,7 @@ public class PersistData
 		if (n == 0)
 			return;
 		
-		if (soul + n > 2000000000)
+		if (n > 2000000000 - soul)
 		{
 			soul = 2000000000;
 		}

@@ -61,6 +61,13 @@ public class EquipmentTests
 			EquipData kept = Pd.equipedSlot[0, WEAPON];
 			Assert.Equal(("W_2_0", sword.InitValue, 0), (kept.EquipId, kept.InitValue, kept.EquipedIdx));
 			Assert.Equal(attack + sword.AttackPoint, Pd.heroData.AttackPoint);
+
+			// A faster weapon adds its attack speed once to the level's.
+			float speed = Pd.heroData.AttackSpeed;
+			EquipData fast = Give("W_0_21");
+			p.Do("tap MainScene OnClickManageEquip", "tap Slot_1", "tap cPopEquipInfo OnClickEquip");
+			Assert.Same(fast, Pd.equipedSlot[0, WEAPON]);
+			Assert.Equal((speed + fast.AttackSpeed).ToString("F1"), Label(p, "PopEquip/attr/ASpd/txt_num"));
 		}
 	}
 
