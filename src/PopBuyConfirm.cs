@@ -139,9 +139,9 @@ public class PopBuyConfirm : PopSubBase
 		int cost = cParent.GetCost(cParent.curSlotIdx);
 
 		// Price is charged per bundle: with itemCount 10, cost 50 and totalCount 30, multi is 3
-		// and value 150. Counts that are not a multiple of itemCount are rounded down in price,
-		// and itemCount 0 throws.
-		int multi = totalCount / itemCount;
+		// and value 150. Counts that are not a multiple of itemCount are rounded up to a whole
+		// bundle in price, and itemCount 0 throws.
+		int multi = (totalCount + itemCount - 1) / itemCount;
 		
 		int value = cost*multi;
 
