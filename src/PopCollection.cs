@@ -65,6 +65,7 @@ public class PopCollection : PopBase
     /// </summary>
     void OnEnable()
     {
+        ResetFriendUnit();
         SelectedTap(E_CollectionMenuType.EQUIP);
         equipScroll.SetActive(true);
         equipInfo.SetActive(true);
