@@ -258,6 +258,7 @@ public class PopEquip : PopBase
 		// index 200.
 		int indexOffset = this.curInvenIdx*100;
 		int listIndex = 0;
+		int matchCount = 0;
 		// The loop runs over every opened slot across all pages, but it stops once 100 cells on
 		// the current page are filled. Slot cells are cleared only while i is below the child
 		// count of contents.
@@ -315,13 +316,14 @@ public class PopEquip : PopBase
 							{
 								if( itemData.EquipedIdx == -1 && !itemData.IsLock )
 								{
-									listIndex++;
-									// listIndex counts every match, including matches on earlier
-									// pages. It therefore also moves the target cell on, which is
-									// why the cell is fetched again from listIndex on the next
-									// pass.
-									if( listIndex > indexOffset )
+									matchCount++;
+									// matchCount counts every match, including matches on earlier
+									// pages. listIndex moves on only for matches shown on this
+									// page, which is why the cell is fetched again from listIndex
+									// on the next pass.
+									if( matchCount > indexOffset )
 									{
+										listIndex++;
 										cnt++;
 										cItem.SetData(itemData);
 									}
@@ -329,9 +331,10 @@ public class PopEquip : PopBase
 							}
 							else
 							{
-								listIndex++;
-								if( listIndex > indexOffset )
+								matchCount++;
+								if( matchCount > indexOffset )
 								{
+									listIndex++;
 									cnt++;
 									cItem.SetData(itemData);
 								}

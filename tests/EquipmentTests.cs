@@ -346,6 +346,12 @@ public class EquipmentTests
 			p.Do("tap PopEquip OnClickInven2Tap");
 			Assert.False(Equip.cPopExtentInven.gameObject.activeSelf);
 			Assert.Equal("0/100", Label(p, "PopEquip/txt_total"));
+
+			// A tab's second page starts at its 101st item.
+			EquipData[] swords = Enumerable.Range(0, 101).Select(i => Give("W_2_0")).ToArray();
+			p.Do("tap PopEquip OnClickWeaponTap", "tap PopEquip OnClickInven2Tap");
+			Assert.Same(swords[100], Cell(0));
+			Assert.Equal("1/100", Label(p, "PopEquip/txt_total"));
 		}
 	}
 
