@@ -222,9 +222,12 @@ public class PopEquipObtain : PopSubBase
 
     public void OnClickOk()
     {
-        // While an auto confirm is pending a manual tap is ignored, so OkObtainBox runs only once.
+        // While auto-confirm is on and pending a manual tap is ignored; otherwise a pending call is
+        // cancelled, so OkObtainBox runs only once.
         if (cParent.autoOk == true && IsInvoking("AutoOk"))
             return;
+
+        CancelInvoke("AutoOk");
 
         gameObject.SetActive(false);
         cParent.OkObtainBox();
