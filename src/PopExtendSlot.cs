@@ -17,6 +17,7 @@ public class PopExtendSlot : MonoBehaviour
         // The text gives the max box count minus six, the size of one extension.
         desc = desc.Replace("#1", (gd.GetMaxBoxNum() - 6).ToString());
         gd.SetStringLanguage(txt_desc, desc);
+        txt_cost.text = cost.ToString();
 
         if (type == "stone") {
             icon_anim.Play("stone");
