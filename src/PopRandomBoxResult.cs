@@ -84,7 +84,7 @@ public class PopRandomBoxResult : PopSubBase
     {
         // While an automatic confirm is pending, a manual OK is ignored so that OkObtainBox does
         // not run twice.
-        if (cParent.autoOk && IsInvoking("AutoOk"))
+        if (IsInvoking("AutoOk"))
             return;
 
         base.gameObject.SetActive(false);
