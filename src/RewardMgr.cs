@@ -155,11 +155,11 @@ public class RewardMgr : MonoBehaviour {
 				int _min = 0;
 				int _extra = 0;
 				int _max = 0;
-				// Cumulative upper bound includes the "~" rates before slot i, even though the
-				// total skipped them. Rates 50,"~"30,20 give a total of 70, but the last slot's
-				// bound is 100.
+				// Cumulative upper bound skips the "~" rates before slot i, as the total does.
+				// Rates 50,"~"30,20 give a total of 70, and the last slot's
+				// bound is 70.
 				for (int k=0; k<=i; k++) {
-					_min += _New_StageDropDB.Rate[k];
+					if (_New_StageDropDB.Box[k] != "~") { _min += _New_StageDropDB.Rate[k]; }
 				}
 				// Integer bonus on top of the cumulative bound. Rate 20 with a 50% chance adds 10,
 				// so a bound of 70 becomes 80 and that slot also wins rolls 70..79.
@@ -253,7 +253,7 @@ public class RewardMgr : MonoBehaviour {
 				int _extra = 0;
 				int _max = 0;
 				for (int k=0; k<=i; k++) {
-					_min += _New_DungeonDropDB.Rate[k];
+					if (_New_DungeonDropDB.Box[k] != "~") { _min += _New_DungeonDropDB.Rate[k]; }
 				}
 				_extra = (_New_DungeonDropDB.Rate[i] * _magicChance) / 100;
 				_max = _min + _extra;
@@ -330,7 +330,7 @@ public class RewardMgr : MonoBehaviour {
 				int _extra = 0;
 				int _max = 0;
 				for (int k=0; k<=i; k++) {
-					_min += _New_BossDungeonDropDB.Rate[k];
+					if (_New_BossDungeonDropDB.Box[k] != "~") { _min += _New_BossDungeonDropDB.Rate[k]; }
 				}
 				_extra = (_New_BossDungeonDropDB.Rate[i] * _magicChance) / 100;
 				_max = _min + _extra;
