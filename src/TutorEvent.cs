@@ -19,6 +19,7 @@ public class TutorEvent : MonoBehaviour
     {
         public UIPanel panel;
         public int depth;
+        public int sortingOrder;
     }
     List<PanelVal> refPanels = new List<PanelVal>();
 
@@ -63,9 +64,9 @@ public class TutorEvent : MonoBehaviour
             {
                 PanelVal pv = new PanelVal();
                 pv.panel = panel;
-                // sortingOrder is what gets saved, and ClearPanel restores it into both depth and
-                // sortingOrder.
-                pv.depth = panel.sortingOrder;
+                // depth and sortingOrder are both saved, and ClearPanel restores each of them.
+                pv.depth = panel.depth;
+                pv.sortingOrder = panel.sortingOrder;
                 refPanels.Add(pv);
             }
             else
@@ -86,7 +87,7 @@ public class TutorEvent : MonoBehaviour
         for (int i = 0; i < refPanels.Count; i++)
         {
             PanelVal pv = refPanels[i];
-            pv.panel.sortingOrder = pv.depth;
+            pv.panel.sortingOrder = pv.sortingOrder;
             pv.panel.depth = pv.depth;
         }
         refPanels.Clear();
