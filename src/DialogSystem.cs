@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using DG.Tweening;
 
 /// <summary>
@@ -333,7 +334,7 @@ public class DialogSystem : MonoBehaviour
 				break;
 
 			case "스킵타임":
-				float sec = float.Parse (evt [1]);
+				float sec = float.Parse (evt [1], CultureInfo.InvariantCulture);
 				this.skipTime = sec;
 				break;
 

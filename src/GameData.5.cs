@@ -357,12 +357,11 @@ public partial class GameData
 			goldGoblinDB.SummonRate = (int)data ["SummonRate"];
 			goldGoblinDB.SummonNumMin = (int)data ["SummonNumMin"];
 			goldGoblinDB.SummonNumMax = (int)data ["SummonNumMax"];
-			// The float columns go through ToString and float.Parse, which also accepts integers
-			// and doubles. Parsing uses the current culture, so a locale with a comma decimal
-			// separator can misread values such as "1.5".
-			goldGoblinDB.Gab = float.Parse (data ["Gab"].ToString ());
-			goldGoblinDB.MoveSpeedMin = float.Parse (data ["MoveSpeedMin"].ToString ());
-			goldGoblinDB.MoveSpeedMax = float.Parse (data ["MoveSpeedMax"].ToString ());
+			// The float columns go through ParseTableFloat, which also accepts integers and doubles,
+			// and reads text such as "1.5" the same on a locale with a comma decimal separator.
+			goldGoblinDB.Gab = ParseTableFloat (data ["Gab"]);
+			goldGoblinDB.MoveSpeedMin = ParseTableFloat (data ["MoveSpeedMin"]);
+			goldGoblinDB.MoveSpeedMax = ParseTableFloat (data ["MoveSpeedMax"]);
 
 			goldGoblinDB.HpMin = (int)data ["HpMin"];
 			goldGoblinDB.HpMax = (int)data ["HpMax"];

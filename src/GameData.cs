@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public partial class GameData
 {
@@ -731,23 +732,23 @@ public partial class GameData
         }
         else if (key == "치명타피해증가")
         {
-            optionList[3] += float.Parse(value);
+            optionList[3] += float.Parse(value, CultureInfo.InvariantCulture);
         }
         else if (key == "스킬피해량증가")
         {
-            optionList[4] += float.Parse(value);
+            optionList[4] += float.Parse(value, CultureInfo.InvariantCulture);
         }
         else if (key == "스킬쿨타임감소")
         {
-            optionList[5] += float.Parse(value);
+            optionList[5] += float.Parse(value, CultureInfo.InvariantCulture);
         }
         else if (key == "방어력증가")
         {
-            optionList[6] += float.Parse(value);
+            optionList[6] += float.Parse(value, CultureInfo.InvariantCulture);
         }
         else if (key == "생명력증가")
         {
-            optionList[7] += float.Parse(value);
+            optionList[7] += float.Parse(value, CultureInfo.InvariantCulture);
         }
         else if (key == "회피율증가")
         {
