@@ -1,4 +1,4 @@
-// The avatar job (issue 9): buy in the avatar shop, wear and take off an avatar, set its magic, and the avatars kept
+// The avatar job: buy in the avatar shop, wear and take off an avatar, set its magic, and the avatars kept
 // after a restart; then the rules it rests on (gear under a worn avatar, the weapon's pair type, the shop's and the
 // magic's prices, packs).
 using System.Linq;

@@ -1,4 +1,4 @@
-// The start-up jobs (issue 7) from the start: boot and the table cache, the title tap, the intro, the name prompt, and
+// The start-up jobs from the start: boot and the table cache, the title tap, the intro, the name prompt, and
 // local progress after a restart of the host.
 using System.Collections;
 using System.Collections.Generic;

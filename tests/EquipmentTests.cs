@@ -1,4 +1,4 @@
-// The equipment jobs (issue 9), each from the start with typed taps: equip/unequip, loadouts, sort and tabs, lock;
+// The equipment jobs, each from the start with typed taps: equip/unequip, loadouts, sort and tabs, lock;
 // enhance; disassemble; storage (equipment pages, companion storage, box slots); the collection and its set reward.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The online jobs (issue 8) from the start, with the network flag on and the game server stand-in: start-up, hero
+// The online jobs from the start, with the network flag on and the game server stand-in: start-up, hero
 // name, server save and load, mail, monthly pass, cash purchase; and the branches their chains rest on.
 using System;
 using System.IO;

@@ -184,7 +184,8 @@ namespace UnityStandIn
 			if (Resetting != null) Resetting();
 		}
 
-		// Emulates Unity's deserialisation of a scene object's serialized fields (see PLAN.md, placeholders).
+		// Emulates Unity's deserialisation of a scene object's serialized fields: each empty one gets a blank
+		// placeholder, as the scene content is not written.
 		public static void FillSerialized(Component c)
 		{
 			if (c == null) return;
