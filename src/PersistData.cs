@@ -1270,9 +1270,9 @@ public class PersistData
 		// Every currency except tickets is capped at 2,000,000,000 and floored at 0. The cap is
 		// checked before the add, so a large positive n cannot overflow past int.MaxValue from
 		// below the cap. For example, gold 1,999,999,000 plus 5,000 gives 2,000,000,000.
-		if (n > 2000000000 - gold)
+		if (n > Const.maxInt - gold)
 		{
-			gold = 2000000000;
+			gold = Const.maxInt;
 		}
 		else
 		{
@@ -1299,9 +1299,9 @@ public class PersistData
 		if (n == 0)
 			return;
 		 
-		if (n > 2000000000 - stone)
+		if (n > Const.maxInt - stone)
 		{
-			stone = 2000000000;
+			stone = Const.maxInt;
 		}
 		else
 		{ 
@@ -1328,9 +1328,9 @@ public class PersistData
 		if (n == 0)
 			return;
 		
-		if (n > 2000000000 - key)
+		if (n > Const.maxInt - key)
 		{
-			key = 2000000000;
+			key = Const.maxInt;
 		}
 		else {
 			key += n;
@@ -1355,9 +1355,9 @@ public class PersistData
 		if (n == 0)
 			return;
 		
-		if (n > 2000000000 - ether)
+		if (n > Const.maxInt - ether)
 		{
-			ether = 2000000000;
+			ether = Const.maxInt;
 		}
 		else {
 			ether += n;
@@ -1382,9 +1382,9 @@ public class PersistData
 		if (n == 0)
 			return;
 		
-		if (n > 2000000000 - awStone)
+		if (n > Const.maxInt - awStone)
 		{
-			awStone = 2000000000;
+			awStone = Const.maxInt;
 		}
 		else {
 			awStone += n;
@@ -1409,9 +1409,9 @@ public class PersistData
 		if (n == 0)
 			return;
 		
-		if (n > 2000000000 - potion)
+		if (n > Const.maxInt - potion)
 		{
-			potion = 2000000000;
+			potion = Const.maxInt;
 		}
 		else {
 			potion += n;
@@ -1461,9 +1461,9 @@ public class PersistData
 		if (n == 0)
 			return;
 		
-		if (n > 2000000000 - soul)
+		if (n > Const.maxInt - soul)
 		{
-			soul = 2000000000;
+			soul = Const.maxInt;
 		}
 		else {
 			soul += n;
