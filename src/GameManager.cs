@@ -1079,11 +1079,11 @@ public class GameManager : MonoBehaviour
 		}
 		if ( stageEntryDB != null )
 		{
-			float from = stageEntryDB.ZoomFactor; 
-			float to = 1f;
-			// Tweens the zoom from the stage's value down to 1, and the fourth argument is the
-			// time in seconds.
-			DOTween.To(()=> tkCamera.ZoomFactor, x=> tkCamera.ZoomFactor = x, from, to);
+			float zoom = stageEntryDB.ZoomFactor; 
+			float duration = 1f;
+			// Tweens the zoom from its current value, 3 after ResetMap, to the stage's value in
+			// duration seconds.
+			DOTween.To(()=> tkCamera.ZoomFactor, x=> tkCamera.ZoomFactor = x, zoom, duration);
 		}
 	}
 
