@@ -62,7 +62,7 @@ public class HitBufBurn : HitBuf {
 	/// reduction is 100/200 = 0.5, so 100 per tick.
 	/// </summary>
 	private void CalcDamage(){
-		damage = (long)(att * (float)(attPer/100f));
+		damage = (long)(att * (attPer/100f));
 
 		//		#기획서 몬스터 착용수칙
 		if(cUnit.unitType == GameType.E_UnitType.MONSTER){
