@@ -18,7 +18,7 @@ public class Attack_PassShot : ShotBase
 	public GameType.E_HitPosition hitEffectTargetPoint;
 
 	GameObject body;
-	List<string> hitNameList = new List<string>();
+	List<string> hitIdList = new List<string>();
 	Vector2 collDir = Vector2.zero;
 	float angle = 0;
 
@@ -63,7 +63,7 @@ public class Attack_PassShot : ShotBase
 		}
 
 		// Clearing here lets a pooled shot hit the same targets again on its next fire.
-		hitNameList.Clear();
+		hitIdList.Clear();
 		PlayShot();
 	}
 
@@ -99,7 +99,7 @@ public class Attack_PassShot : ShotBase
 			Vector3 effectPos = hitObj.transform.position;
 
 			// Targets are deduplicated by GameObject instance, so each object is hit at most once.
-			if(hitNameList.Contains(hitObj.GetInstanceID().ToString()) == true) {
+			if(hitIdList.Contains(hitObj.GetInstanceID().ToString()) == true) {
 				continue;
 			}
 
@@ -110,7 +110,7 @@ public class Attack_PassShot : ShotBase
 
 			PlayHitEffect(effectPos, 1);
 			cUnit.Hited(this.gameObject);
-			hitNameList.Add(hitObj.GetInstanceID().ToString());
+			hitIdList.Add(hitObj.GetInstanceID().ToString());
 		}
 	}
 }
