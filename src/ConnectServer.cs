@@ -143,11 +143,6 @@ public 	class	ConnectServer	: MonoBehaviour
 				catch (SocketException)
 				{
 				}
-				if (nread <= 0)
-				{
-					serverSocket.Close();
-					return;
-				}
 				if (nread > 0)
 				{
 					Buffer.BlockCopy(buff, 0, buffer, readlen, nread);
@@ -177,6 +172,11 @@ public 	class	ConnectServer	: MonoBehaviour
 						else
 							break;
 					}
+				}
+				else
+				{
+					serverSocket.Close();
+					return;
 				}
 			}
 		}
