@@ -103,7 +103,6 @@ public class ClientDemo : ConnectServer {
 		// Passing -1 asks for every companion in one call. Completion is reported as code 3.
 		SendGetFriend(googleid, -1); // 동료를 한명씩 요청하는 방법과, -1을 전송해서 모든 동료를 요청하는 2가지 방법이 있습니다.
 		SendGetEquip(googleid, -1);	// 장비를 한개씩 요청하는 방법과, -1을 전송해서 모든 장비를 요청하는 2가지 방법이 있습니다.
-		SendDelEquip(googleid, 0);
 		SendGetAvatar(googleid, "0");
 		SendGetOption(googleid);
 		SendGetBox(googleid, -1);

@@ -44,6 +44,8 @@ public class DevSceneTests
 			Assert.Equal("g20000001", PlayerPrefs.GetString("YOURID"));
 			Until(p, log => log.Contains("0번 장비 신규 저장"), "tap Equip");
 			Assert.Equal("장비아이디", GameServer.Current.GetAccount("g20000001").Equips.Single().EquipId);
+			Until(p, log => log.Contains("메일함을 모두 가져왔습니다."), "tap Login");
+			Assert.Equal("장비아이디", GameServer.Current.GetAccount("g20000001").Equips.Single().EquipId);
 			string coupons = Until(p, log => log.Contains("존재하지 않는 쿠폰 번호입니다."), "type CouponCode STANDIN-GOLD", "tap Coupon", "tap Coupon", "type CouponCode NO-SUCH", "tap Coupon");
 			string[] said = coupons.Split('\n').Select(l => l.Trim()).Where(l => l.EndsWith("니다.")).ToArray();
 			Assert.Equal(new[] { "정상적으로 사용됐습니다.", "이미 사용된 쿠폰입니다.", "존재하지 않는 쿠폰 번호입니다." }, said);
