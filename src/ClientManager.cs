@@ -932,9 +932,9 @@ public class ClientManager : ConnectServer
     private void SetSpeech()
     {
         pd.speechClearList.Clear();
-        // The local list now shares the same dictionary as the receive buffer, so clearing the
-        // buffer for a later load also empties the saved list.
-        pd.speechClearList = serverSpeechCelarList;
+        // A copy of the receive buffer, so the next load's clearing of the buffer leaves the saved
+        // list as it is.
+        pd.speechClearList = new Dictionary<string, bool>(serverSpeechCelarList);
     }
 
     public override void OnGetEquip(Protocol.S_EquipData result)
@@ -1147,8 +1147,8 @@ public class ClientManager : ConnectServer
     private void SetCollectFriend()
     {
         pd.collectFriendDataList.Clear();
-        // Same sharing as SetSpeech: the local dictionary becomes the receive buffer itself.
-        pd.collectFriendDataList = servercollectFriendList;
+        // A copy of the receive buffer, as in SetSpeech.
+        pd.collectFriendDataList = new Dictionary<string, int>(servercollectFriendList);
     }
 
     /// <summary>

@@ -133,6 +133,7 @@ public class OnlineTests : GameTests
 			main.cPopEquip.ObtainEquipItem("W_0_21", 3, false);
 			pd.AddFriendItem(GameData.GetInstance().MakeFriendData("F_1_Guard"));
 			pd.SetCollectedFriend("F_1_Guard");
+			pd.SetSpeechClear("1");
 			pd.AddBoxItem(RewardMgr.Instance.CreateBox("Box_R", 1), false);
 			pd.openEquipInvenNum = 40;
 			int equips = pd.equipItemList.Count;
@@ -146,6 +147,11 @@ public class OnlineTests : GameTests
 			Assert.NotEqual(key, pd.googleId);
 			Load(p, key);
 			Assert.True(main.cPopSave.obj_completed.activeSelf);
+			// A second load in the same session keeps the collections it brings.
+			p.Do("tap cPopSave OnClickClose");
+			Load(p, key);
+			Assert.True(pd.speechClearList.ContainsKey("1"));
+			Assert.True(pd.collectFriendDataList.ContainsKey("F_1_Guard"));
 			p.Do("tap cPopSave OnClickRestart");
 			p.Until("TitleScene");
 			Restart(p, false);
@@ -161,7 +167,8 @@ public class OnlineTests : GameTests
 			Assert.True(pd.collectEquipDataList["0_21"].collected[(int)GameType.E_EquipType.WEAPON]);
 			Assert.True(pd.collectFriendDataList.ContainsKey("F_1_Guard"));
 			Assert.Equal(40, pd.openEquipInvenNum);
-			Assert.Equal(4, server.GetAccount(key).Dungeon["load"]);
+			Assert.True(pd.speechClearList.ContainsKey("1"));
+			Assert.Equal(3, server.GetAccount(key).Dungeon["load"]);
 		}
 	}
 
